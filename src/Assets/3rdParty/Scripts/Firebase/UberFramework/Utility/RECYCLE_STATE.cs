@@ -1,0 +1,6 @@
+public enum RECYCLE_STATE
+{
+	ABANDONED = 0,
+	PREPARED,
+	OCCUPIED,
+}

@@ -1,0 +1,14 @@
+namespace Com.Google.Android.Gms.Games.Stats {
+	public interface PlayerStats {
+		float getAverageSessionLength();
+		float getChurnProbability();
+		int getDaysSinceLastPlayed();
+		int getNumberOfPurchases();
+		int getNumberOfSessions();
+		float getSessionPercentile();
+		float getSpendPercentile();
+		float getSpendProbability();
+		float getHighSpenderProbability();
+		float getTotalSpendNext28Days();
+	}
+}

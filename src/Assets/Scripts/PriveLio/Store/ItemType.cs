@@ -1,0 +1,8 @@
+namespace PriveLio
+{
+	public enum ItemType
+	{
+		Cash2Item,
+		Action2Item,
+	}
+}

@@ -1,0 +1,8 @@
+namespace PriveLio
+{
+	public enum PriceType
+	{
+		Cash,
+		Action,
+	}
+}

@@ -1,0 +1,6 @@
+public enum STRETCH_SIDE
+{
+	VIRTICAL = 0,
+	HORIZONTAL = 1,
+	BOTH = 2,
+}

@@ -1,0 +1,7 @@
+using System.Collections;
+
+public interface IAnimationHandler
+{
+    IEnumerator CoShowAnimation();
+    IEnumerator CoHideAnimation();
+}

@@ -1,0 +1,5 @@
+public interface IGameScene : IHandlerBase
+{
+    void OnEnterScene(object param);
+    void OnLeaveScene();
+}

@@ -1,0 +1,4 @@
+public interface IHandlerBase
+{
+    void DoDataExchange();
+}

@@ -1,0 +1,5 @@
+public interface IPopupWnd : IHandlerBase
+{
+    void OnEnterPopup(object param);
+    void OnLeavePopup();
+}

@@ -1,0 +1,5 @@
+public interface IUIOverlay : IHandlerBase
+{
+    void OnEnterUIOveray(object param);
+    void OnLeaveUIOveray();
+}

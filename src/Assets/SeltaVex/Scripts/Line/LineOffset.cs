@@ -1,0 +1,9 @@
+namespace SeltaVex
+{
+	public enum LineOffset
+	{
+		Centered,
+		Inner,
+		Outer,
+	}
+}

@@ -1,0 +1,9 @@
+public enum DIRECTION
+{
+    NONE = 0,
+    UP,
+    DOWN,
+    LEFT,
+    RIGHT,
+    RANDOM
+}

@@ -1,0 +1,6 @@
+public enum PAGE_ICON_ALIGN
+{
+    DISABLE = 0,
+    TOP,
+    BOTTOM,
+}

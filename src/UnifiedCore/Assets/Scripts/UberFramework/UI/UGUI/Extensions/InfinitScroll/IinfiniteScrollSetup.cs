@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IInfiniteScrollSetup
+{
+	void OnPostSetupItems(InfiniteScroll scroll);
+	void OnUpdateItem(int itemCount, ScrollItem obj);
+}
