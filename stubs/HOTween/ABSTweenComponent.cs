@@ -1,0 +1,112 @@
+// Stand-in for Holoville.HOTween.ABSTweenComponent (HOTween tween engine).
+using System;
+using Holoville.HOTween.Core;
+
+namespace Holoville.HOTween
+{
+	public abstract class ABSTweenComponent : IHOTweenComponent
+	{
+		internal float __delay;
+		internal int __loops = 1;
+		internal LoopType __loopType;
+		internal TweenDelegate.TweenCallback __onUpdate;
+		internal TweenDelegate.TweenCallback __onComplete;
+		internal Sequence __owner;
+		internal bool __started;
+		internal float __elapsed;
+		int __loopIndex;
+
+		public bool destroyed { get; private set; }
+		public bool isPaused { get; internal set; }
+		public bool isComplete { get; private set; }
+		public float elapsed { get { return __elapsed; } }
+		public abstract float duration { get; }
+
+		internal float TotalTime
+		{
+			get { return __loops < 0 ? float.PositiveInfinity : __delay + duration * Math.Max(1, __loops); }
+		}
+
+		public void Play()
+		{
+			isPaused = false;
+			if (__owner == null && !destroyed)
+				HOTween.Add(this);
+		}
+
+		public void Pause()
+		{
+			isPaused = true;
+		}
+
+		public virtual void Kill()
+		{
+			destroyed = true;
+		}
+
+		public void Complete()
+		{
+			if (!destroyed && __loops >= 0)
+				GoTo(TotalTime);
+		}
+
+		protected abstract void Startup();
+
+		protected abstract void ApplyAt(float time);
+
+		protected virtual bool IsTargetGone()
+		{
+			return false;
+		}
+
+		internal void GoTo(float t)
+		{
+			if (destroyed)
+				return;
+			if (IsTargetGone())
+			{
+				Kill();
+				return;
+			}
+			float total = TotalTime;
+			bool end = t >= total;
+			if (end)
+				t = total;
+			if (t == __elapsed && end == isComplete && (__started || t < __delay))
+				return;
+			__elapsed = t;
+			if (!__started)
+			{
+				if (t < __delay)
+					return;
+				__started = true;
+				Startup();
+			}
+			float d = duration, p = Math.Max(0f, t - __delay);
+			int k = d > 0f ? (int)(p / d) : 0;
+			float lt = p - k * d;
+			if (end)
+			{
+				k = Math.Max(1, __loops) - 1;
+				lt = d;
+			}
+			bool yoyo = __loopType == LoopType.Yoyo;
+			if (k != __loopIndex)
+				ApplyAt(yoyo && __loopIndex % 2 == 1 ? 0f : d);
+			__loopIndex = k;
+			ApplyAt(yoyo && k % 2 == 1 ? d - lt : lt);
+			if (__onUpdate != null)
+				__onUpdate();
+			if (end == isComplete)
+				return;
+			isComplete = end;
+			if (end)
+			{
+				if (__onComplete != null)
+					__onComplete();
+				if (__owner == null)
+					Kill();
+			}
+		}
+	}
+}

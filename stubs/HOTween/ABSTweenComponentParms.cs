@@ -1,0 +1,23 @@
+// Stand-in for Holoville.HOTween.ABSTweenComponentParms (HOTween tween engine).
+using Holoville.HOTween.Core;
+
+namespace Holoville.HOTween
+{
+	public abstract class ABSTweenComponentParms
+	{
+		internal float __delay;
+		internal int __loops = 1;
+		internal LoopType __loopType;
+		internal TweenDelegate.TweenCallback __onUpdate;
+		internal TweenDelegate.TweenCallback __onComplete;
+
+		internal void InitComponent(ABSTweenComponent c)
+		{
+			c.__delay = __delay;
+			c.__loops = __loops;
+			c.__loopType = __loopType;
+			c.__onUpdate = __onUpdate;
+			c.__onComplete = __onComplete;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for Holoville.HOTween.LoopType (HOTween tween engine).
+namespace Holoville.HOTween
+{
+	public enum LoopType
+	{
+		Restart,
+		Yoyo
+	}
+}
