@@ -1,0 +1,30 @@
+// Stand-in for UnityEngine.Debug (Unity engine): writes to the console and raises Application.logMessageReceived.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static bool isDebugBuild { get { return false; } }
+
+		static void __Write(LogType type, string tag, object message, string stack)
+		{
+			var text = message == null ? "Null" : message.ToString();
+			Console.Out.WriteLine("[" + tag + "] " + text);
+			Application.__Raise(text, stack, type);
+		}
+		public static void Log(object message) { __Write(LogType.Log, "Log", message, ""); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { __Write(LogType.Warning, "Warning", message, ""); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { __Write(LogType.Error, "Error", message, Environment.StackTrace); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
+		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+		public static void LogException(Exception exception) { __Write(LogType.Exception, "Exception", exception.GetType().Name + ": " + exception.Message, exception.ToString()); }
+		public static void LogAssertion(object message) { __Write(LogType.Assert, "Error", "Assertion failed: " + message, Environment.StackTrace); }
+		public static void Assert(bool condition) { if (!condition) LogAssertion(""); }
+		public static void Assert(bool condition, object message) { if (!condition) LogAssertion(message); }
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.DisallowMultipleComponent (Unity engine).
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class DisallowMultipleComponent : Attribute
+	{
+	}
+}

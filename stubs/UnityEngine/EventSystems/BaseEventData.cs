@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.EventSystems.BaseEventData (Unity engine).
+namespace UnityEngine.EventSystems
+{
+	public class BaseEventData
+	{
+		public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
+
+		public EventSystem eventSystem { get; private set; }
+		public bool used { get; private set; }
+		public GameObject selectedObject { get; set; }
+		public void Use() { used = true; }
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.LogType (Unity engine).
+namespace UnityEngine
+{
+	public enum LogType
+	{
+		Error, Assert, Warning, Log, Exception
+	}
+}

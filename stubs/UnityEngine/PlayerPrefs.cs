@@ -1,0 +1,59 @@
+// Stand-in for UnityEngine.PlayerPrefs (Unity engine): kept in a JSON file named by STRINGART_PREFS (default playerprefs.json).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		class Store
+		{
+			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
+			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
+			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
+		}
+
+		static Store __store;
+		static string __path;
+
+		static Store __S
+		{
+			get
+			{
+				if (__store != null) return __store;
+				var env = Environment.GetEnvironmentVariable("STRINGART_PREFS");
+				__path = Path.GetFullPath(string.IsNullOrEmpty(env) ? "playerprefs.json" : env);
+				__store = File.Exists(__path) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(__path)) ?? new Store() : new Store();
+				return __store;
+			}
+		}
+
+		public static void Reload() { __store = null; }
+		public static void Save() { var s = __S; File.WriteAllText(__path, JsonSerializer.Serialize(s)); }
+
+		static void __Set<T>(Dictionary<string, T> d, string key, T value)
+		{
+			DeleteKey(key, false);
+			d[key] = value;
+			Save();
+		}
+		static void DeleteKey(string key, bool save)
+		{
+			var s = __S;
+			s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key);
+			if (save) Save();
+		}
+
+		public static void SetInt(string key, int value) { __Set(__S.ints, key, value); }
+		public static void SetFloat(string key, float value) { __Set(__S.floats, key, value); }
+		public static void SetString(string key, string value) { __Set(__S.strings, key, value); }
+		public static int GetInt(string key, int defaultValue = 0) { return __S.ints.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { return __S.floats.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { return __S.strings.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static bool HasKey(string key) { var s = __S; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); }
+		public static void DeleteKey(string key) { DeleteKey(key, true); }
+		public static void DeleteAll() { var s = __S; __store = new Store(); Save(); }
+	}
+}

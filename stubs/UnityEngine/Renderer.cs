@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.Renderer (Unity engine).
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		public bool enabled { get; set; } = true;
+		public Material material { get; set; }
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public int sortingOrder { get; set; }
+		public string sortingLayerName { get; set; } = "Default";
+	}
+}

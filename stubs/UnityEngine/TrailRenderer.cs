@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.TrailRenderer (Unity engine).
+namespace UnityEngine
+{
+	public sealed class TrailRenderer : Renderer
+	{
+		public float time { get; set; } = 5f;
+		public float startWidth { get; set; } = 1f;
+		public float endWidth { get; set; } = 1f;
+
+		public void Clear() { }
+	}
+}
