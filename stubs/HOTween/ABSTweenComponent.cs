@@ -69,7 +69,7 @@ namespace Holoville.HOTween
 				return;
 			}
 			float total = TotalTime;
-			bool end = t >= total;
+			bool end = t >= total - 1e-5f;
 			if (end)
 				t = total;
 			if (t == __elapsed && end == isComplete && (__started || t < __delay))
