@@ -5,12 +5,10 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return false; } }
-
 		static void __Write(LogType type, string tag, object message, string stack)
 		{
 			var text = message == null ? "Null" : message.ToString();
-			Console.Out.WriteLine("[" + tag + "] " + text);
+			Console.Out.WriteLine("[" + tag + "] " + (type == LogType.Exception ? stack : text));
 			Application.__Raise(text, stack, type);
 		}
 		public static void Log(object message) { __Write(LogType.Log, "Log", message, ""); }

@@ -105,7 +105,5 @@ namespace UnityEngine
 			p = Quaternion.Inverse(__lr) * (p - __lp);
 			return new Vector3(__Div(p.x, __ls.x), __Div(p.y, __ls.y), __Div(p.z, __ls.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 	}
 }
