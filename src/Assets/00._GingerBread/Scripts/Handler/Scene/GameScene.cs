@@ -1,0 +1,7 @@
+public static class GameScene
+{
+	public enum GameMode
+	{
+		FirstLaunching = 2,
+	}
+}

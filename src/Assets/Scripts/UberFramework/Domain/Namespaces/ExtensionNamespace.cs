@@ -1,0 +1,6 @@
+namespace PriveLio.Extension
+{
+	public static class ExtensionNamespace
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace PriveLio.GameStructure
+{
+	public static class GameStructureNamespace
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace PriveLio.Geometry
+{
+	public static class GeometryNamespace
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace PriveLio.UI
+{
+	public static class UINamespace
+	{
+	}
+}
