@@ -1,0 +1,68 @@
+// Stand-in for Facebook.Unity.FB (Facebook SDK for Unity): the device's one local Facebook account.
+using System;
+using System.Collections.Generic;
+
+namespace Facebook.Unity
+{
+	public static class FB
+	{
+		internal const string localUserId = "10000000000001";
+		internal const string localUserName = "Local Player";
+		internal const string localUserEmail = "player@localhost";
+
+		internal static string TokenOf(string userId)
+		{
+			return "local-token-" + userId;
+		}
+
+		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
+
+		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+		{
+			AccessToken.CurrentAccessToken = new AccessToken(TokenOf(localUserId), localUserId);
+			if (callback != null)
+				callback(new Result(new Dictionary<string, object> { { "access_token", AccessToken.CurrentAccessToken.TokenString }, { "user_id", localUserId } }, null));
+		}
+
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+		{
+			string[] parts = query.Split('?');
+			Dictionary<string, string> args = new Dictionary<string, string>();
+			if (parts.Length > 1)
+				foreach (string pair in parts[1].Split('&'))
+				{
+					string[] kv = pair.Split('=');
+					args[kv[0]] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1]) : string.Empty;
+				}
+
+			Result result;
+			if (method != HttpMethod.GET)
+				result = new Result(null, "Unsupported method");
+			else if (parts[0] == "me")
+			{
+				Dictionary<string, object> me = new Dictionary<string, object>();
+				string fields;
+				foreach (string field in (args.TryGetValue("fields", out fields) ? fields : "id,name").Split(','))
+					me[field] = field == "id" ? localUserId : field == "name" ? (object)localUserName : field == "email" ? localUserEmail : null;
+				result = me.ContainsValue(null) ? new Result(null, "(#100) Tried accessing nonexisting field") : new Result(me, null);
+			}
+			else if (parts[0] == "me/picture")
+			{
+				string type;
+				int size = args.TryGetValue("type", out type) && type == "large" ? 200 : type == "small" ? 50 : 100;
+				string url = "http://localhost/" + localUserId + "/picture?type=" + (type ?? "normal");
+				result = new Result(new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "height", size }, { "is_silhouette", false }, { "url", url }, { "width", size } } } }, null);
+			}
+			else
+				result = new Result(null, "Unsupported get request");
+
+			if (callback != null)
+				callback(result);
+		}
+
+		public static void LogOut()
+		{
+			AccessToken.CurrentAccessToken = null;
+		}
+	}
+}

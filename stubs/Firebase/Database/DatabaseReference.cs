@@ -1,0 +1,30 @@
+// Stand-in for Firebase.Database.DatabaseReference (Firebase Realtime Database for Unity).
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+
+namespace Firebase.Database
+{
+	public class DatabaseReference : Query
+	{
+		internal DatabaseReference(string[] path) : base(path)
+		{
+		}
+
+		public DatabaseReference Child(string pathString)
+		{
+			return new DatabaseReference(path.Concat(pathString.Split('/', StringSplitOptions.RemoveEmptyEntries)).ToArray());
+		}
+
+		public Task SetRawJsonValueAsync(string jsonValue)
+		{
+			return Task.Run(() =>
+			{
+				JsonNode value = JsonNode.Parse(jsonValue);
+				lock (FirebaseDatabase.sync)
+					FirebaseDatabase.Set(path, value);
+			});
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for Firebase.Database.Query (Firebase Realtime Database for Unity).
+using System.Threading.Tasks;
+
+namespace Firebase.Database
+{
+	public class Query
+	{
+		internal readonly string[] path;
+
+		internal Query(string[] path)
+		{
+			this.path = path;
+		}
+
+		public Task<DataSnapshot> GetValueAsync()
+		{
+			return Task.Run(() =>
+			{
+				lock (FirebaseDatabase.sync)
+					return new DataSnapshot(FirebaseDatabase.Find(path)?.ToJsonString());
+			});
+		}
+	}
+}
