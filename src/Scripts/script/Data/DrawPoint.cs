@@ -1,0 +1,8 @@
+namespace Data
+{
+	public class DrawPoint
+	{
+		public int value;
+		public int[] drawPointArray;
+	}
+}

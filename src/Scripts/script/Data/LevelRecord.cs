@@ -1,0 +1,9 @@
+namespace Data
+{
+	public class LevelRecord
+	{
+		public bool isCleared;
+		public bool isLocked = true;
+		public bool isReceivedGift;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Data
+{
+	public class PackageRecord
+	{
+		public bool isCleared;
+		public bool isLocked = true;
+	}
+}

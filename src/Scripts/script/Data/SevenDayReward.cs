@@ -1,0 +1,7 @@
+namespace Data
+{
+	public class SevenDayReward
+	{
+		public SevenDayRewardItem[] rewardArray;
+	}
+}

@@ -1,0 +1,10 @@
+namespace Data
+{
+	public class SevenDayRewardItem
+	{
+		public string itemKey;
+		public int itemCount;
+		public string pushTitle;
+		public string pushMessage;
+	}
+}

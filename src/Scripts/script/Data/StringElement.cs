@@ -1,0 +1,7 @@
+namespace Data
+{
+	public class StringElement
+	{
+		public string str;
+	}
+}

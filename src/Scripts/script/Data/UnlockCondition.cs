@@ -1,0 +1,8 @@
+namespace Data
+{
+	public class UnlockCondition
+	{
+		public int starCount;
+		public string unlockPackageName;
+	}
+}
