@@ -1,6 +1,6 @@
 using System;
 using PriveLio;
-using PriveLio.Context;
+using static PriveLio.Context;
 using UnityEngine;
 using Debugger = PriveLio.Diagnostics.Debugger;
 

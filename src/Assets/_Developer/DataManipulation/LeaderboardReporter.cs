@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using PriveLio.Context;
+using static PriveLio.Context;
 using Debugger = PriveLio.Diagnostics.Debugger;
 
 public class LeaderboardReporter
