@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UGUIDirector<T> : SingletonMonoBehaviour<T> where T : MonoBehaviour
+{
+}

@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UGUIResourceLinker : SingletonMonoBehaviour<UGUIResourceLinker>
+{
+	public const int LINE_COLOR_COUNT = 5;
+
+	private static readonly Color[] LINE_COLOR_ARRAY =
+	{
+		new Color(0.95f, 0.33f, 0.36f, 1f),
+		new Color(0.98f, 0.67f, 0.2f, 1f),
+		new Color(0.33f, 0.78f, 0.45f, 1f),
+		new Color(0.27f, 0.6f, 0.95f, 1f),
+		new Color(0.66f, 0.42f, 0.9f, 1f),
+	};
+
+	public List<Material> matLineResourceList = new List<Material>();
+
+	private GameObject __objUndoEffect;
+	private GameObject __objHintPointer;
+	private GameObject __objPlaySceneHintPointer;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		PrepareLineMaterials();
+	}
+
+	public void PrepareLineMaterials()
+	{
+		while (matLineResourceList.Count < LINE_COLOR_COUNT)
+		{
+			Material material = new Material(Shader.Find("UI/Default"));
+			material.name = "matLine" + matLineResourceList.Count;
+			matLineResourceList.Add(material);
+		}
+	}
+
+	public static Color GetLineColor(int colorIndex)
+	{
+		return LINE_COLOR_ARRAY[((colorIndex % LINE_COLOR_COUNT) + LINE_COLOR_COUNT) % LINE_COLOR_COUNT];
+	}
+
+	public GameObject GetUndoEffect(Transform parent)
+	{
+		if (__objUndoEffect == null)
+		{
+			__objUndoEffect = CreateBlank("UndoEffect", parent);
+			__objUndoEffect.AddComponent<Animator>();
+		}
+		return Attach(__objUndoEffect, parent);
+	}
+
+	public GameObject GetHintPointer(Transform parent)
+	{
+		if (__objHintPointer == null)
+			__objHintPointer = CreatePointer("HintPointer", parent);
+		return Attach(__objHintPointer, parent);
+	}
+
+	public GameObject GetPlaySceneHintPointer(Transform parent)
+	{
+		if (__objPlaySceneHintPointer == null)
+			__objPlaySceneHintPointer = CreatePointer("PlaySceneHintPointer", parent);
+		return Attach(__objPlaySceneHintPointer, parent);
+	}
+
+	public GameObject CreateDragPointer(Transform parent)
+	{
+		return CreatePointer("DragPointer", parent);
+	}
+
+	private GameObject CreatePointer(string name, Transform parent)
+	{
+		GameObject pointer = CreateBlank(name, parent);
+		pointer.AddComponent<Animator>();
+		CreateBlank("Trail", pointer.transform).AddComponent<TrailRenderer>();
+		return pointer;
+	}
+
+	private GameObject Attach(GameObject obj, Transform parent)
+	{
+		if (obj.transform.parent != parent)
+			obj.transform.SetParent(parent);
+		return obj;
+	}
+
+	private GameObject CreateBlank(string name, Transform parent)
+	{
+		GameObject obj = new GameObject(name);
+		obj.AddComponent<RectTransform>();
+		obj.transform.SetParent(parent);
+		obj.transform.localPosition = Vector3.zero;
+		obj.transform.localScale = Vector3.one;
+		obj.SetActive(false);
+		return obj;
+	}
+}

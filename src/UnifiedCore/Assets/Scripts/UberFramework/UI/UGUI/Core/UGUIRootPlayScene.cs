@@ -1,0 +1,7 @@
+public partial class UGUIRoot
+{
+	public PlaySceneHandler GetPlayScene()
+	{
+		return FindView<PlaySceneHandler>("PlayScene");
+	}
+}

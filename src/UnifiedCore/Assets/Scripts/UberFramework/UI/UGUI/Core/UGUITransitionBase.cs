@@ -1,0 +1,8 @@
+public class UGUITransitionBase
+{
+	public enum TransitionType
+	{
+		NONE = 0,
+		SCALE,
+	}
+}
