@@ -1,0 +1,15 @@
+namespace PriveLio.Promotion
+{
+    public class InterstitialZone
+    {
+        public string name;
+        public string condition;
+
+        public float Interval { get; set; }
+
+        public bool Matches(string zoneName, bool isEnter)
+        {
+            return name == zoneName && (condition == "both" || condition == (isEnter ? "enter" : "leave"));
+        }
+    }
+}
