@@ -142,8 +142,52 @@ public static class CBUtility
 			.OnComplete(() => onComplete()));
 	}
 
+	public static void Gain(string itemKey, int count)
+	{
+		PriveLio.Wallet.Add(itemKey, count);
+		SendLog("Gain", itemKey, count.ToString());
+	}
+
+	public static string GetItemPrice(string iapKey)
+	{
+		PriveLio.ShopItem shopItem = PriveLio.Context.UncleBill != null ? PriveLio.Context.UncleBill.GetShopItemByID(iapKey) : null;
+		return shopItem != null ? shopItem.GetServerPrice() : string.Empty;
+	}
+
+	public static void ProcessBuyItem(PriveLio.ShopItem shopItem, Action<bool> callback)
+	{
+		ProcessBuyPackage(shopItem, shopItem.id, callback);
+	}
+
+	public static void ProcessBuyPackage(PriveLio.ShopItem shopItem, string label, Action<bool> callback)
+	{
+		SendLog("Purchase", shopItem.id, label);
+		PriveLio.Store.StoreService.ProcessPurchase(shopItem, success =>
+		{
+			SendLog("Purchase", success ? "Success" : "Fail", label);
+			if (callback != null)
+				callback(success);
+		});
+	}
+
+	public static bool IsPossibleToShowVideo()
+	{
+		return PriveLio.Context.AdManager != null && PriveLio.Context.AdManager.IsPossibleToShowVideo();
+	}
+
+	public static void ShowVideo(string zone, Action<bool> onClosed)
+	{
+		if (PriveLio.Context.AdManager == null)
+		{
+			if (onClosed != null)
+				onClosed(false);
+			return;
+		}
+		PriveLio.Context.AdManager.ShowVideo(zone, onClosed);
+	}
+
 	public static void SendLog(string category, string action, string label = null)
 	{
-		Debug.Log(string.Format("[SendLog] {0} / {1} / {2}", category, action, label ?? string.Empty));
+		UberDebug.LogChannel("SendLog", string.Format("{0} / {1} / {2}", category, action, label ?? string.Empty));
 	}
 }

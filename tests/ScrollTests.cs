@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class ScrollTests
+{
+    public class RecordingItem : ScrollItem
+    {
+        public static List<int> updated = new List<int>();
+
+        public override void UpdateItemImpl(int index)
+        {
+            updated.Add(index);
+        }
+    }
+
+    InfiniteScroll scroll;
+    ItemControllerLimited limited;
+    RectTransform content;
+
+    public ScrollTests()
+    {
+        Engine.Reset();
+        RecordingItem.updated.Clear();
+        var scrollRect = new GameObject("Scroll", typeof(RectTransform)).AddComponent<SnapScrollRect>();
+        var contentObject = new GameObject("Content", typeof(RectTransform));
+        contentObject.transform.SetParent(scrollRect.transform);
+        limited = contentObject.AddComponent<ItemControllerLimited>();
+        scroll = contentObject.GetComponent<InfiniteScroll>();
+        content = contentObject.GetComponent<RectTransform>();
+        scroll.instantiateItemCount = 6;
+        var item = new GameObject("Item", typeof(RectTransform));
+        item.transform.SetParent(content);
+        item.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 50f);
+        item.AddComponent<RecordingItem>();
+    }
+
+    [Fact]
+    public void LimitedScrollUpdatesExactlyMaxItemsAndSizesItsContent()
+    {
+        limited.max = 3;
+        Assert.Same(scroll, limited.GetComponentInParent<SnapScrollRect>().infiniteScroll);
+        Assert.Same(limited, scroll.limited);
+
+        scroll.Set();
+
+        Assert.Equal(new[] { 0, 1, 2 }, RecordingItem.updated);
+        Assert.Equal(150f, content.sizeDelta.y);
+        Assert.Equal(3, content.GetComponentsInChildren<RecordingItem>().Length);
+
+        content.localPosition = new Vector3(0f, 120f, 0f);
+        Engine.Frame(0.02f);
+        Assert.Equal(new[] { 0, 1, 2 }, RecordingItem.updated);
+        Assert.Single(content.GetComponentsInChildren<RecordingItem>());
+
+        content.localPosition = Vector3.zero;
+        limited.max = 5;
+        RecordingItem.updated.Clear();
+        scroll.Refresh();
+        Engine.Frame(0.02f);
+        Assert.Equal(250f, content.sizeDelta.y);
+        var sorted = RecordingItem.updated.ToArray();
+        System.Array.Sort(sorted);
+        Assert.Equal(new[] { 0, 1, 2, 3, 4 }, sorted);
+        Assert.Equal(5, content.GetComponentsInChildren<RecordingItem>().Length);
+    }
+}
