@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BasicTutorialSceneHandler
+public class BasicTutorialSceneHandler : UGUIScene
 {
 	public const string EXECUTED_KEY = "key.tutorial.basic.executed";
 	public const string LAST_STEP_KEY = "key.tutorial.basic.laststep";
@@ -19,5 +19,24 @@ public class BasicTutorialSceneHandler
 	public static Step LastStep
 	{
 		get { return PlayerPrefsHelper.HasKey(LAST_STEP_KEY) ? (Step)PlayerPrefsHelper.intValue[LAST_STEP_KEY] : Step.Ready; }
+	}
+
+	public UGUIRoot.Parameter enterParameter;
+
+	public override void DoDataExchange()
+	{
+	}
+
+	public override void OnEscape()
+	{
+	}
+
+	public override void OnLeaveView()
+	{
+	}
+
+	public override void OnEnterView(UGUIRoot.Parameter enterParameter)
+	{
+		this.enterParameter = enterParameter;
 	}
 }
