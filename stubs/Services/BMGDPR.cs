@@ -1,4 +1,4 @@
-// Stand-in for BMGDPR (GDPR consent dialog): the player agrees.
+// Stand-in for BMGDPR (GDPR consent dialog): the player agrees, and the platform keeps the consent.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -15,6 +15,7 @@ public static class BMGDPR
 	public static void ShowGDPR(object option, Action<bool> onResult)
 	{
 		Debug.Log("[GDPR] consent dialog shown: agreed");
+		PriveLio.Platform.AgreeGDPR();
 		onResult(true);
 	}
 }
