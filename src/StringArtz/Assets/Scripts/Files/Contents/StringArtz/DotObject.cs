@@ -102,7 +102,7 @@ public class DotObject : RecycledPrefab
             dot = null;
     }
 
-    public static void ClearAll(bool removeAllItems)
+    public static void ClearAll(bool removeAllItems = false)
     {
         PrefabRoot.AbandonAll("DotObject", removeAllItems);
     }
