@@ -4,6 +4,7 @@ using PriveLio.Promotion;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class AdsTests
 {
     AdManager ads;
@@ -46,6 +47,10 @@ public class AdsTests
         Assert.True(ads.BannerInst.IsLoaded && ads.BannerInst.IsVisible);
         Assert.True(ads.InterstitialInst.IsLoaded);
         Assert.True(ads.IsPossibleToShowVideo());
+
+        ads.SetAdsMuted(true);
+        Assert.True(GoogleMobileAds.Api.MobileAds.Muted);
+        Assert.Equal(0f, GoogleMobileAds.Api.MobileAds.Volume);
     }
 
     [Theory]

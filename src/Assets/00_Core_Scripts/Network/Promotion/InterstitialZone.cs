@@ -9,7 +9,7 @@ namespace PriveLio.Promotion
 
         public bool Matches(string zoneName, bool isEnter)
         {
-            return name == zoneName && (condition == "both" || condition == (isEnter ? "enter" : "leave"));
+            return name == zoneName && condition == (isEnter ? "enter" : "leave");
         }
     }
 }
