@@ -1,0 +1,7 @@
+public class PlayScene
+{
+	public enum GameMode
+	{
+		PackageSelectMode
+	}
+}
