@@ -51,12 +51,17 @@ public class LevelSceneHandler : UGUIScene
 		scroll.limited.max = (__package.levelArray.Length + LevelPageHandler.CONTENT_COUNT - 1) / LevelPageHandler.CONTENT_COUNT;
 		if (!scroll.started)
 		{
+			foreach (LevelPageHandler pageHandler in scroll.GetComponentsInChildren<LevelPageHandler>(true))
+			{
+				pageHandler.sceneHandler = this;
+			}
 			scroll.started = true;
 			scroll.Set();
 		}
 
-		foreach (LevelPageHandler pageHandler in scroll.GetComponentsInChildren<LevelPageHandler>(true))
+		foreach (ScrollItem item in scroll.ItemList)
 		{
+			LevelPageHandler pageHandler = (LevelPageHandler)item;
 			pageHandler.sceneHandler = this;
 			if (pageHandler.levelWidgetHandlerList.Count == 0)
 			{
