@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween;
 using UnityEngine.UI;
-using CBUtility = ClientCommon.CBUtility;
 using Data;
 using TMPro;
 

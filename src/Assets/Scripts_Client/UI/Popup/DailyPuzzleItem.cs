@@ -4,7 +4,6 @@ using TMPro;
 using UnityEngine.UI;
 using UnityEngine.Assertions;
 using PriveLio.Diagnostics;
-using CBUtility = ClientCommon.CBUtility;
 using StringBuilder = System.Text.StringBuilder;
 using Data;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CBUtility = ClientCommon.CBUtility;
 
 public class DailyPuzzlePlayMorePopupHandler : UGUIPopup
 {

@@ -1,4 +1,3 @@
-using CBUtility = ClientCommon.CBUtility;
 using UnityEngine;
 using TMPro;
 using System;

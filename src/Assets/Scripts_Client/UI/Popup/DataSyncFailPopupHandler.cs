@@ -1,5 +1,4 @@
 using SeltaVex;
-using CBUtility = ClientCommon.CBUtility;
 
 public class DataSyncFailPopupHandler : UGUIPopup
 {

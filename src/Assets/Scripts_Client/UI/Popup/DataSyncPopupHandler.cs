@@ -1,8 +1,7 @@
 using System;
 using SeltaVex;
-using PriveLio.Context;
+using static PriveLio.Context;
 using UnityEngine;
-using CBUtility = ClientCommon.CBUtility;
 
 public class DataSyncPopupHandler : UGUIPopup
 {
@@ -64,7 +63,7 @@ public class DataSyncPopupHandler : UGUIPopup
             }
         }
 
-        AdManager.SkipInterstitial(50);
+        PriveLio.Context.AdManager.SkipInterstitial(50);
         
         LockImpl(string.Empty);
         UGUIRoot.Instance.ShowIndicatorWithMessage("Loading...", false);

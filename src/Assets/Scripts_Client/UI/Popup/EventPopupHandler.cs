@@ -1,5 +1,4 @@
 using System.Collections;
-using CBUtility = ClientCommon.CBUtility;
 
 using UnityEngine;
 using System.Collections.Generic;
