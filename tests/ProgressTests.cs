@@ -20,7 +20,7 @@ public class ProgressTests : IDisposable
 		DataContainer<Data.Root>.Load();
 		PriveLio.Context.UncleBill = new UncleBillContext();
 		PriveLio.Context.SocialPlatformBase = new SocialPlatformContext();
-		PriveLio.Context.UncleBill.Initialize(new StubBilling(new Dictionary<string, string> { { "cedarpackage", "$4.99" }, { "hint10", "$0.99" } }));
+		PriveLio.Context.UncleBill.Initialize(new StubBilling());
 		StubBilling.pay = false;
 		Application.logMessageReceived += OnLog;
 	}

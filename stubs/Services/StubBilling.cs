@@ -11,12 +11,8 @@ namespace PriveLio.Store
 		public static bool pay;
 
 		static readonly List<string> __owned = new List<string>();
-		readonly Dictionary<string, string> __prices;
-
-		public StubBilling(IDictionary<string, string> prices)
-		{
-			__prices = new Dictionary<string, string>(prices);
-		}
+		static readonly Dictionary<string, string> __prices = new Dictionary<string, string> {
+			{ "hint10", "$0.99" }, { "hint55", "$4.99" }, { "hint110", "$9.99" }, { "starterPackage", "$1.99" }, { "adfree", "$1.99" }, { "cedarpackage", "$4.99" } };
 
 		public void Initialize(Action<string> callback)
 		{

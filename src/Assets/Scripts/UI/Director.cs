@@ -56,7 +56,11 @@ public class Director : UGUIDirector<Director>
 	private void InitializeContext()
 	{
 		PriveLio.Context.BMPlatform = PriveLio.Context.BMPlatform ?? new PlatformContext();
-		PriveLio.Context.UncleBill = PriveLio.Context.UncleBill ?? new UncleBillContext();
+		if (PriveLio.Context.UncleBill == null)
+		{
+			PriveLio.Context.UncleBill = new UncleBillContext();
+			PriveLio.Context.UncleBill.Initialize(new PriveLio.Store.StubBilling());
+		}
 		PriveLio.Context.SocialPlatformBase = PriveLio.Context.SocialPlatformBase ?? new SocialPlatformContext();
 		PriveLio.Context.Flurry = PriveLio.Context.Flurry ?? new FlurryHelper();
 		PriveLio.Context.DWATT = PriveLio.Context.DWATT ?? new DWATTHelper();

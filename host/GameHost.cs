@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using TMPro;
+
+public class GameHost
+{
+	public bool quit { get { return Engine.quitRequested; } }
+	private TextWriter __out;
+
+	public GameHost(TextWriter output)
+	{
+		__out = output;
+	}
+
+	public void Start()
+	{
+		Engine.Reset();
+		Engine.sceneLoader = SceneBuilder.Load;
+		SceneBuilder.Load("Empty");
+		for (int i = 0; i < 1200 && !IsCurrent("MainScene"); i++)
+		{
+			Engine.Frame();
+			Thread.Sleep(1);
+		}
+		Engine.Run(0.5f);
+	}
+
+	public static bool IsCurrent(string sceneName)
+	{
+		var handler = UGUIViewController.currentHandler;
+		return handler != null && handler.name == sceneName;
+	}
+
+	public void Execute(string line)
+	{
+		var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+		{
+			return;
+		}
+		__out.WriteLine("> " + line.Trim());
+		try
+		{
+			Run(words[0], words.Skip(1).ToArray());
+		}
+		catch (Exception e)
+		{
+			var inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+			__out.WriteLine("! " + inner.GetType().Name + ": " + inner.Message);
+		}
+	}
+
+	private void Run(string command, string[] args)
+	{
+		switch (command)
+		{
+			case "wait":
+				Engine.Run(Float(args[0]));
+				break;
+			case "click":
+				Click(args[0], args[1], args.Skip(2).ToArray());
+				Engine.Run(0.1f);
+				break;
+			case "call":
+				Call(args[0], args.Skip(1).ToArray());
+				Engine.Run(0.1f);
+				break;
+			case "pull":
+				Pull(Int(args[0]), Int(args[1]), Int(args[2]), Int(args[3]), Int(args[4]), Int(args[5]));
+				break;
+			case "hold":
+				Hold(Int(args[0]), Int(args[1]), Float(args[2]));
+				break;
+			case "key":
+				Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), args[0]), args[1] == "down");
+				Engine.Frame();
+				break;
+			case "back":
+				SingletonMonoBehaviour<UGUIRoot>.Instance.Escape();
+				Engine.Run(0.1f);
+				break;
+			case "show":
+				Show();
+				break;
+			default:
+				__out.WriteLine("! unknown command " + command);
+				break;
+		}
+	}
+
+	public static GameObject Find(string name)
+	{
+		GameObject inactive = null;
+		foreach (var root in SceneBuilder.roots.Where(r => r != null))
+		{
+			foreach (var tfm in root.GetComponentsInChildren<Transform>(true))
+			{
+				if (tfm.name == name || PathOf(tfm).EndsWith("/" + name))
+				{
+					if (tfm.gameObject.activeInHierarchy)
+					{
+						return tfm.gameObject;
+					}
+					inactive = inactive ?? tfm.gameObject;
+				}
+			}
+		}
+		if (inactive == null)
+		{
+			throw new ArgumentException("no object " + name);
+		}
+		return inactive;
+	}
+
+	private static string PathOf(Transform tfm)
+	{
+		return tfm.parent == null ? "/" + tfm.name : PathOf(tfm.parent) + "/" + tfm.name;
+	}
+
+	private void Click(string objectName, string methodName, string[] args)
+	{
+		foreach (var component in Find(objectName).GetComponents<Component>())
+		{
+			var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+				.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
+			if (method != null)
+			{
+				Print(method.Invoke(component, Convert(method, args)), method);
+				return;
+			}
+		}
+		throw new ArgumentException("no public method " + methodName + " on " + objectName);
+	}
+
+	private void Call(string target, string[] args)
+	{
+		int dot = target.LastIndexOf('.');
+		var type = typeof(UGUIRoot).Assembly.GetTypes().First(t => t.FullName == target.Substring(0, dot) || t.Name == target.Substring(0, dot));
+		var method = type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+			.First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length >= args.Length);
+		Print(method.Invoke(null, Convert(method, args)), method);
+	}
+
+	private void Print(object result, MethodInfo method)
+	{
+		if (method.ReturnType != typeof(void))
+		{
+			__out.WriteLine("= " + (result ?? "null"));
+		}
+	}
+
+	private static object[] Convert(MethodInfo method, string[] args)
+	{
+		return method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
+			: p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
+			: System.Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+	}
+
+	public static PuzzleCtrl Board()
+	{
+		return SceneBuilder.roots.Where(r => r != null)
+			.SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false))
+			.First(c => !(c is MiniCtrl) && c.board.dotArray != null);
+	}
+
+	private static Vector2 ScreenOf(PuzzleCtrl ctrl, int x, int y)
+	{
+		Dot dot = null;
+		ctrl.board.dotArray.ForEach2D(d => { if (d.x == x && d.y == y) dot = d; });
+		return dot.dotObject.cachedScreenSpacePos;
+	}
+
+	private static PointerEventData Pointer(Vector2 position)
+	{
+		return new PointerEventData(EventSystem.current) { position = position };
+	}
+
+	public void Pull(int x1, int y1, int x2, int y2, int x, int y)
+	{
+		var ctrl = Board();
+		var trigger = ctrl.eventTrigger;
+		Vector2 a = ScreenOf(ctrl, x1, y1), b = ScreenOf(ctrl, x2, y2);
+		var along = (b - a).normalized;
+		var grab = (a + b) * 0.5f + new Vector2(-along.y, along.x) * 2f;
+		var drop = ScreenOf(ctrl, x, y).AddY(-Constants.PlayScene.CURSOR_Y_OFFSET);
+		trigger.OnPointerDown(Pointer(grab));
+		Engine.Frame();
+		trigger.OnDrag(Pointer(drop));
+		Engine.Frame();
+		trigger.OnPointerUp(Pointer(drop));
+		Engine.Run(1f);
+	}
+
+	public void Hold(int x, int y, float seconds)
+	{
+		var ctrl = Board();
+		var at = ScreenOf(ctrl, x, y);
+		ctrl.eventTrigger.OnPointerDown(Pointer(at));
+		Engine.Run(seconds);
+		ctrl.eventTrigger.OnPointerUp(Pointer(at));
+		Engine.Run(0.5f);
+	}
+
+	public void Show()
+	{
+		var scene = UGUIViewController.currentHandler;
+		__out.WriteLine("scene: " + (scene != null ? scene.name : "none"));
+		var views = new List<Component>();
+		if (scene != null)
+		{
+			views.Add(scene);
+		}
+		var popups = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<UGUIPopup>(false)).ToList();
+		__out.WriteLine("popups: " + string.Join(", ", popups.Select(p => p.name)));
+		views.AddRange(popups);
+		foreach (var view in views)
+		{
+			foreach (var label in view.GetComponentsInChildren<TextMeshProUGUI>(false).Where(l => !string.IsNullOrEmpty(l.text)))
+			{
+				__out.WriteLine("  " + view.name + "." + label.name + ": " + label.text);
+			}
+		}
+		var ctrl = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false)).FirstOrDefault(c => !(c is MiniCtrl) && c.board.dotArray != null);
+		if (ctrl != null)
+		{
+			__out.WriteLine("board: " + ctrl.board.dotArray.GetLength(1) + "x" + ctrl.board.dotArray.GetLength(0) + " strings " + string.Join(" ", ctrl.board.allLineList.Select(l => "(" + l.dot1 + ")-(" + l.dot2 + ")")));
+		}
+	}
+
+	private static float Float(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	private static int Int(string s)
+	{
+		return int.Parse(s, CultureInfo.InvariantCulture);
+	}
+}
