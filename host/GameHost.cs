@@ -53,7 +53,7 @@ public class GameHost
 		catch (Exception e)
 		{
 			var inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
-			__out.WriteLine("! " + inner.GetType().Name + ": " + inner.Message);
+			__out.WriteLine("! " + inner.GetType().Name + ": " + inner.Message + " " + (inner.StackTrace ?? "").Split('\n')[0].Trim());
 		}
 	}
 
@@ -194,8 +194,17 @@ public class GameHost
 		Engine.Frame();
 		trigger.OnDrag(Pointer(drop));
 		Engine.Frame();
+		var cursor = ctrl.cursor;
+		__out.WriteLine("  drag: " + (cursor.dragStartedLine != null ? "string " + Name(cursor.dragStartedLine) : "no string")
+			+ (cursor.focusedDot != null ? " onto (" + cursor.focusedDot + ")" : "")
+			+ (cursor.objXMark1.activeSelf ? " X1" : "") + (cursor.objXMark2.activeSelf ? " X2" : ""));
 		trigger.OnPointerUp(Pointer(drop));
+		if (cursor.objTweenParent.activeSelf)
+		{
+			__out.WriteLine("  springs back");
+		}
 		Engine.Run(1f);
+		__out.WriteLine("  " + Strings(ctrl));
 	}
 
 	public void Hold(int x, int y, float seconds)
@@ -230,8 +239,20 @@ public class GameHost
 		var ctrl = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false)).FirstOrDefault(c => !(c is MiniCtrl) && c.board.dotArray != null);
 		if (ctrl != null)
 		{
-			__out.WriteLine("board: " + ctrl.board.dotArray.GetLength(1) + "x" + ctrl.board.dotArray.GetLength(0) + " strings " + string.Join(" ", ctrl.board.allLineList.Select(l => "(" + l.dot1 + ")-(" + l.dot2 + ")")));
+			__out.WriteLine("board: " + ctrl.board.dotArray.GetLength(1) + "x" + ctrl.board.dotArray.GetLength(0) + " " + Strings(ctrl));
+			ctrl.board.dotArray.ForEach2D(d => __out.Write("(" + d + ")@" + d.dotObject.cachedScreenSpacePos + " "));
+			__out.WriteLine();
 		}
+	}
+
+	private static string Name(Line line)
+	{
+		return "(" + line.dot1 + ")-(" + line.dot2 + ")";
+	}
+
+	private static string Strings(PuzzleCtrl ctrl)
+	{
+		return "strings " + string.Join(" ", ctrl.board.allLineList.Select(Name));
 	}
 
 	private static float Float(string s)

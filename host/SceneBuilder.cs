@@ -19,7 +19,20 @@ public static class SceneBuilder
 		{ "PuzzleCtrl.rtfmFixedDotGrid", "fixedDotGrid" },
 	};
 	private static readonly Dictionary<string, int> __arrayLength = new Dictionary<string, int> {
+		{ "centerScalerArray", 1 }, { "rtfmCenterArray", 1 },
 		{ "objMusicArray", 2 }, { "objSoundArray", 2 }, { "objNotificationArray", 2 },
+	};
+	private static readonly Dictionary<string, Type[]> __parts = new Dictionary<string, Type[]> {
+		{ "PackageSceneHandler.scroll", new[] { typeof(ItemControllerLimited), typeof(PackageWidgetHandler) } },
+		{ "LevelSceneHandler.scroll", new[] { typeof(ItemControllerLimited), typeof(LevelPageHandler) } },
+		{ "DotObject.objDot", new[] { typeof(Image) } },
+		{ "DotObject.objFixed", new[] { typeof(Image) } },
+		{ "DotObject.objMiniMap", new[] { typeof(Image) } },
+		{ "DotObject.objDotEmpty", new[] { typeof(Image) } },
+	};
+	private static readonly Dictionary<string, Action<object>> __setup = new Dictionary<string, Action<object>> {
+		{ "PuzzleCtrl.grid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+		{ "PuzzleCtrl.fixedDotGrid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
 	};
 	private const int MAX_DEPTH = 4;
 	private static Camera __camera;
@@ -120,6 +133,34 @@ public static class SceneBuilder
 				{
 					field.SetValue(component, made);
 				}
+				Action<object> setup;
+				if (made != null && __setup.TryGetValue(type.Name + "." + field.Name, out setup))
+				{
+					setup(made);
+				}
+				Type[] parts;
+				if (made is Object && __parts.TryGetValue(type.Name + "." + field.Name, out parts))
+				{
+					AddParts(made, parts, depth);
+				}
+			}
+		}
+	}
+
+	private static void AddParts(object made, Type[] parts, int depth)
+	{
+		var go = made as GameObject ?? ((Component)made).gameObject;
+		foreach (var part in parts)
+		{
+			if (typeof(ScrollItem).IsAssignableFrom(part))
+			{
+				var item = Child(part.Name.Replace("Handler", ""), go.transform).AddComponent(part);
+				Wire(item, depth + 1);
+				((InfiniteScroll)made).itemBase = (RectTransform)item.transform;
+			}
+			else
+			{
+				Wire(go.AddComponent(part), depth + 1);
 			}
 		}
 	}
@@ -158,13 +199,17 @@ public static class SceneBuilder
 		{
 			return Child(name, parent);
 		}
-		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsGenericTypeDefinition)
+		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !typeof(UGUIViewController).IsAssignableFrom(type) && !type.IsGenericTypeDefinition)
 		{
 			var go = Child(name, parent);
 			var component = typeof(Transform).IsAssignableFrom(type) ? go.transform : go.AddComponent(type);
 			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.StartsWith("orig"))
 			{
 				go.SetActive(false);
+			}
+			if (component is Renderer renderer)
+			{
+				renderer.material = new Material(Shader.Find("Sprites/Default"));
 			}
 			Wire(component, depth + 1);
 			return component;
