@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using Facebook.Unity;
+using Firebase;
+using Firebase.Auth;
+using Firebase.Database;
+using JsonFx.Json;
+using UnityEngine;
+using Xunit;
+
+public class CloudSaveTests : IDisposable
+{
+	string prefsPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+
+	static RealtimeDB DB { get { return LocalDataCenter.realtimeDB; } }
+	static FacebookAuthWithFirebase Account { get { return LocalDataCenter.facebookAuthWithFirebase; } }
+
+	public CloudSaveTests()
+	{
+		Engine.Reset();
+		Director.dependencyStatus = DependencyStatus.Available;
+		NewDevice(prefsPath);
+		DB.InitializeDatabase();
+		Until(FirebaseDatabase.DefaultInstance.RootReference.SetRawJsonValueAsync("{}"));
+	}
+
+	public void Dispose()
+	{
+		File.Delete(prefsPath);
+		File.Delete(prefsPath + "2");
+	}
+
+	static void NewDevice(string prefs)
+	{
+		Environment.SetEnvironmentVariable("STRINGART_PREFS", prefs);
+		PlayerPrefs.Reload();
+		DataContainer<Data.Root>.Load();
+		FB.LogOut();
+		Account.isLoggedIn = false;
+		Account.willBeSendData = false;
+		DB.localUserData = null;
+	}
+
+	static void Until(Func<bool> done)
+	{
+		for (DateTime end = DateTime.Now.AddSeconds(10); !done(); Thread.Sleep(1))
+		{
+			Assert.True(DateTime.Now < end, "timed out");
+			Engine.Frame();
+		}
+	}
+
+	static void Until(Task task)
+	{
+		Until(() => task.IsCompleted);
+	}
+
+	static void Login()
+	{
+		bool? result = null;
+		Account.LoginFaceBook(success => result = success);
+		Until(() => result != null);
+		Assert.True(result);
+	}
+
+	static RealtimeDB.UserData Remote()
+	{
+		Task<DataSnapshot> task = FirebaseDatabase.DefaultInstance.RootReference.Child("users").Child(Account.LastConnectedFirebaseToken).GetValueAsync();
+		Until(task);
+		return JsonReader.Deserialize<RealtimeDB.UserData>(task.Result.GetRawJsonValue());
+	}
+
+	static RealtimeDB.UserData.PackageData RemotePack(string name)
+	{
+		return Remote().pack.Find(pack => pack.name == name);
+	}
+
+	static Data.Level Level(string package, int index)
+	{
+		return DataContainer<Data.Root>.Data.FindLevel(package, index);
+	}
+
+	static void Clear(string package, int index)
+	{
+		Level(package, index).record.isCleared = true;
+		Level(package, index).SaveContext();
+	}
+
+	[Fact]
+	public void FirstLoginUploadsTheLocalProgressAndMarksTheAccountConnected()
+	{
+		Clear("Oak", 0);
+		Assert.False(Account.Connected);
+
+		Login();
+
+		Assert.True(Account.Connected);
+		Assert.Equal(FirebaseAuth.DefaultInstance.CurrentUser.UserId, Account.LastConnectedFirebaseToken);
+		RealtimeDB.UserData remote = Remote();
+		Assert.Equal(new[] { "Oak", "Spruce", "Cedar" }, remote.pack.ConvertAll(pack => pack.name));
+		Assert.Equal(new[] { 0 }, remote.pack[0].cleared);
+		Assert.Equal("player@localhost", remote.userEmail);
+	}
+
+	[Fact]
+	public void LoginOnAnotherDeviceDownloadsAndMergesTheRemoteProgress()
+	{
+		Clear("Oak", 1);
+		Data.Package cedar = DataContainer<Data.Root>.Data.FindPackage("Cedar");
+		cedar.record.isLocked = false;
+		cedar.SaveContext();
+		Login();
+
+		NewDevice(prefsPath + "2");
+		Assert.False(Level("Oak", 1).record.isCleared);
+		Assert.True(DataContainer<Data.Root>.Data.FindPackage("Cedar").record.isLocked);
+
+		Login();
+
+		Data.Root saved = DataContainer<Data.Root>.Load();
+		Assert.True(saved.FindLevel("Oak", 1).record.isCleared);
+		Assert.True(saved.FindLevel("Oak", 1).record.isReceivedGift);
+		Assert.False(saved.FindPackage("Cedar").record.isLocked);
+	}
+
+	[Fact]
+	public void SendLevelDataAsClearedUpdatesThatPackagesEntry()
+	{
+		Login();
+		Assert.DoesNotContain(0, RemotePack("Cedar").cleared);
+
+		DB.SendLevelDataAsCleared("Cedar", 0, true, true, true, false);
+
+		Until(() => RemotePack("Cedar").cleared.Contains(0));
+		Assert.Equal(new[] { "Oak", "Spruce", "Cedar" }, Remote().pack.ConvertAll(pack => pack.name));
+		Assert.Empty(RemotePack("Spruce").cleared);
+		NewDevice(prefsPath + "2");
+		Login();
+		Assert.True(Level("Cedar", 0).record.isCleared);
+	}
+
+	[Fact]
+	public void SendDataToRemoteWhileLoggedOutOnlyMarksTheDataForTheNextConnect()
+	{
+		Login();
+		Account.isLoggedIn = false;
+		Clear("Spruce", 0);
+
+		DB.SendDataToRemote();
+
+		Assert.True(Account.willBeSendData);
+		Assert.Empty(RemotePack("Spruce").cleared);
+		Account.LoginFacebookAndFirebase();
+		Until(() => !Account.willBeSendData && RemotePack("Spruce").cleared.Contains(0));
+	}
+
+	[Fact]
+	public void LogOutForgetsTheAccountsKeys()
+	{
+		Login();
+		Assert.True(Account.HasToken());
+
+		Account.LogOut();
+
+		Assert.False(Account.Connected);
+		Assert.False(Account.HasToken());
+		Assert.False(PlayerPrefsHelper.HasKey("key.firebase.username"));
+		Assert.False(PlayerPrefsHelper.HasKey("key.firebase.email"));
+		Assert.False(FB.IsLoggedIn);
+		Assert.Null(FirebaseAuth.DefaultInstance.CurrentUser);
+	}
+
+	[Fact]
+	public void LoadingSceneWaitsForTheDependencyCheckThenLoadsPlay()
+	{
+		Director.dependencyStatus = DependencyStatus.UnavailableOther;
+		string loaded = null;
+		Engine.sceneLoader = name => loaded = name;
+		SceneBuilder.Load("Loading");
+
+		Engine.Frame();
+		Assert.Null(loaded);
+		Until(() => loaded != null);
+
+		Assert.Equal("Play", loaded);
+		Assert.Equal(DependencyStatus.Available, Director.dependencyStatus);
+	}
+}
