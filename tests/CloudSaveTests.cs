@@ -130,10 +130,12 @@ public class CloudSaveTests : IDisposable
 	{
 		Login();
 		Assert.DoesNotContain(0, RemotePack("Cedar").cleared);
+		int unsynced = DB.UnSyncedTaskCount;
 
 		DB.SendLevelDataAsCleared("Cedar", 0, true, true, true, false);
 
-		Until(() => RemotePack("Cedar").cleared.Contains(0));
+		Until(() => DB.UnSyncedTaskCount == unsynced);
+		Assert.Equal(new[] { 0 }, RemotePack("Cedar").cleared);
 		Assert.Equal(new[] { "Oak", "Spruce", "Cedar" }, Remote().pack.ConvertAll(pack => pack.name));
 		Assert.Empty(RemotePack("Spruce").cleared);
 		NewDevice(prefsPath + "2");
@@ -147,13 +149,15 @@ public class CloudSaveTests : IDisposable
 		Login();
 		Account.isLoggedIn = false;
 		Clear("Spruce", 0);
+		int unsynced = DB.UnSyncedTaskCount;
 
 		DB.SendDataToRemote();
 
 		Assert.True(Account.willBeSendData);
 		Assert.Empty(RemotePack("Spruce").cleared);
 		Account.LoginFacebookAndFirebase();
-		Until(() => !Account.willBeSendData && RemotePack("Spruce").cleared.Contains(0));
+		Until(() => !Account.willBeSendData && DB.UnSyncedTaskCount == unsynced);
+		Assert.Equal(new[] { 0 }, RemotePack("Spruce").cleared);
 	}
 
 	[Fact]

@@ -21,10 +21,24 @@ namespace Firebase.Database
 		{
 			return Task.Run(() =>
 			{
-				JsonNode value = JsonNode.Parse(jsonValue);
+				JsonNode value = Prune(JsonNode.Parse(jsonValue));
 				lock (FirebaseDatabase.sync)
 					FirebaseDatabase.Set(path, value);
 			});
+		}
+
+		static JsonNode Prune(JsonNode node)
+		{
+			if (node is JsonObject obj)
+			{
+				foreach (var pair in obj.ToList())
+					if (Prune(pair.Value) == null)
+						obj.Remove(pair.Key);
+			}
+			else if (node is JsonArray array)
+				foreach (JsonNode item in array)
+					Prune(item);
+			return node;
 		}
 	}
 }
