@@ -15,6 +15,7 @@ namespace UnityEngine
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
+		static readonly object __lock = new object();
 		static Store __store;
 		static string __path;
 
@@ -31,28 +32,24 @@ namespace UnityEngine
 		}
 
 		public static void Reload() { __store = null; }
-		public static void Save() { var s = __S; File.WriteAllText(__path, JsonSerializer.Serialize(s)); }
+		public static void Save() { lock (__lock) { var s = __S; File.WriteAllText(__path, JsonSerializer.Serialize(s)); } }
 
 		static void __Set<T>(Dictionary<string, T> d, string key, T value)
 		{
-			DeleteKey(key, false);
-			d[key] = value;
-			Save();
+			lock (__lock) { DeleteKey(key, false); d[key] = value; Save(); }
 		}
 		static void DeleteKey(string key, bool save)
 		{
-			var s = __S;
-			s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key);
-			if (save) Save();
+			lock (__lock) { var s = __S; s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key); if (save) Save(); }
 		}
 
 		public static void SetInt(string key, int value) { __Set(__S.ints, key, value); }
 		public static void SetFloat(string key, float value) { __Set(__S.floats, key, value); }
 		public static void SetString(string key, string value) { __Set(__S.strings, key, value); }
-		public static int GetInt(string key, int defaultValue = 0) { return __S.ints.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return __S.floats.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return __S.strings.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static bool HasKey(string key) { var s = __S; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); }
+		public static int GetInt(string key, int defaultValue = 0) { lock (__lock) return __S.ints.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { lock (__lock) return __S.floats.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { lock (__lock) return __S.strings.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static bool HasKey(string key) { lock (__lock) { var s = __S; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); } }
 		public static void DeleteKey(string key) { DeleteKey(key, true); }
 		public static void DeleteAll() { var s = __S; __store = new Store(); Save(); }
 	}
