@@ -341,7 +341,7 @@ namespace UnityEngine
 		static void __Shells(GameObject g, Dictionary<object, object> map)
 		{
 			map[g] = RuntimeHelpers.GetUninitializedObject(typeof(GameObject));
-			foreach (var c in g.__components) map[c] = RuntimeHelpers.GetUninitializedObject(c.GetType());
+			foreach (var c in g.__components) map[c] = __IsEngine(c.GetType()) ? RuntimeHelpers.GetUninitializedObject(c.GetType()) : Activator.CreateInstance(c.GetType(), true);
 			foreach (var t in g.__transform.__children) if (!t.__destroyed && !t.__gameObject.__destroyed) __Shells(t.__gameObject, map);
 		}
 
@@ -355,7 +355,23 @@ namespace UnityEngine
 
 		static void __CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
-			foreach (var f in __FieldsOf(src.GetType())) f.SetValue(dst, __MapValue(f.GetValue(src), map));
+			foreach (var f in __FieldsOf(src.GetType()))
+				if (__IsEngine(f.DeclaringType) || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && __IsSerialized(f.FieldType))
+					f.SetValue(dst, __MapValue(f.GetValue(src), map));
+		}
+
+		static bool __IsEngine(Type type)
+		{
+			var ns = type.Namespace ?? "";
+			return ns.StartsWith("UnityEngine") || ns.StartsWith("TMPro");
+		}
+
+		static bool __IsSerialized(Type type)
+		{
+			if (type.IsArray) return __IsSerialized(type.GetElementType());
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return __IsSerialized(type.GetGenericArguments()[0]);
+			return type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || typeof(UnityEventBase).IsAssignableFrom(type)
+				|| type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type);
 		}
 
 		internal static object __MapValue(object v, Dictionary<object, object> map)
