@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EditCtrl
+{
+	public static void ProcessValidation()
+	{
+		foreach (Data.Package package in DataContainer<Data.Root>.Data.packageArray)
+		{
+			foreach (Data.Level level in package.levelArray)
+			{
+				Board board = new Board();
+				board.LoadLevel(level);
+				Solution solution = new Solution();
+				solution.LoadLevelByBoard(board, level);
+
+				int step = 0;
+				while (step < solution.hintDataList.Count && StepByHint(board, solution.hintDataList[step]))
+					++step;
+
+				if (step < solution.hintDataList.Count)
+					Debug.LogError("EditCtrl.ProcessValidation : " + package.packageName + " level " + level.levelIndex + " (" + level.key + ") hint step " + step + " cannot be played");
+				else if (!solution.IsMatchAnswer(board))
+					Debug.LogError("EditCtrl.ProcessValidation : " + package.packageName + " level " + level.levelIndex + " (" + level.key + ") hint steps do not reach the answer");
+			}
+		}
+	}
+
+	private static bool StepByHint(Board board, Data.HintData hint)
+	{
+		int width = board.width;
+		Line line = board.FindLine(hint.srcDotIndex1 % width, hint.srcDotIndex1 / width, hint.srcDotIndex2 % width, hint.srcDotIndex2 / width);
+		if (line == null)
+			return false;
+
+		List<Line> toRemove, toCreate;
+		CommandData commandData;
+		BehaviourData behaviourData;
+		return board.Step(line, board[hint.dstDotIndex % width, hint.dstDotIndex / width], out toRemove, out toCreate, out commandData, out behaviourData);
+	}
+}
