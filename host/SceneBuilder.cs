@@ -33,7 +33,7 @@ public static class SceneBuilder
 		__canvas = Root("Canvas", typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
 		__canvas.renderMode = RenderMode.ScreenSpaceCamera;
 		__canvas.worldCamera = __camera;
-		switch (sceneName)
+		switch (sceneName.Split(':')[0])
 		{
 			case "Empty":
 				Add(typeof(EmptySceneHandler), "EmptySceneHandler", __canvas.transform);
@@ -43,6 +43,9 @@ public static class SceneBuilder
 				break;
 			case "Play":
 				BuildPlay();
+				break;
+			case "PackageEditScene":
+				BuildPackageEdit(sceneName.Split(':'));
 				break;
 		}
 	}
@@ -69,6 +72,37 @@ public static class SceneBuilder
 		}
 		Add(typeof(Director), "Director", services.transform);
 		services.SetActive(true);
+	}
+
+	private static void BuildPackageEdit(string[] packageNames)
+	{
+		var prefabRoot = Add(typeof(PrefabRoot), "PrefabRoot", Root("Services").transform);
+		foreach (var prefab in new[] { typeof(DotObject), typeof(LineObject) })
+		{
+			Add(prefab, prefab.Name, prefabRoot.transform).gameObject.SetActive(false);
+		}
+		var uguiRoot = Add(typeof(UGUIRoot), "UGUIRoot", __canvas.transform);
+		var view = Child("PackageEditScene", uguiRoot.transform);
+		view.SetActive(false);
+		var handler = view.AddComponent<PackageEditSceneHandler>();
+		handler.topScroll = LevelList(handler, "Top", 1);
+		handler.bottomScroll = LevelList(handler, "Bottom", 2);
+		Wire(handler, 0);
+		UGUIScene.ChangeTo("PackageEditScene", new UGUIRoot.Parameter().Set("srcPackage", packageNames[1]).Set("dstPackage", packageNames[2]));
+	}
+
+	private static InfiniteScroll LevelList(PackageEditSceneHandler handler, string name, int containerType)
+	{
+		var content = Child(name, handler.transform);
+		content.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, containerType == 1 ? 300f : -300f);
+		content.AddComponent<ItemControllerLimited>();
+		var scroll = content.GetComponent<InfiniteScroll>();
+		scroll.direction = InfiniteScroll.Direction.Horizontal;
+		var container = Child("PackageEditContainer", content.transform).AddComponent<PackageEditContainer>();
+		container.containerType = containerType;
+		container.sceneHandler = handler;
+		Wire(container, 1);
+		return scroll;
 	}
 
 	public static Type Game(string typeName)
