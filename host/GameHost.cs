@@ -49,6 +49,7 @@ public class GameHost
 		try
 		{
 			Run(words[0], words.Skip(1).ToArray());
+			NameClones();
 		}
 		catch (Exception e)
 		{
@@ -119,6 +120,20 @@ public class GameHost
 		return inactive;
 	}
 
+	private static void NameClones()
+	{
+		foreach (var tfm in SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Where(t => t.name.EndsWith("(Clone)")).ToList())
+		{
+			var name = tfm.name.Substring(0, tfm.name.Length - 7);
+			int index = 0;
+			while (tfm.parent.Find(name + index) != null)
+			{
+				index++;
+			}
+			tfm.name = name + index;
+		}
+	}
+
 	private static string PathOf(Transform tfm)
 	{
 		return tfm.parent == null ? "/" + tfm.name : PathOf(tfm.parent) + "/" + tfm.name;
@@ -126,7 +141,7 @@ public class GameHost
 
 	private void Click(string objectName, string methodName, string[] args)
 	{
-		foreach (var component in Find(objectName).GetComponents<Component>())
+		foreach (var component in Find(objectName).GetComponentsInChildren<Component>(true))
 		{
 			var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
 				.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
@@ -233,16 +248,45 @@ public class GameHost
 		{
 			foreach (var label in view.GetComponentsInChildren<TextMeshProUGUI>(false).Where(l => !string.IsNullOrEmpty(l.text)))
 			{
-				__out.WriteLine("  " + view.name + "." + label.name + ": " + label.text);
+				__out.WriteLine("  " + view.name + "." + Owner(label.transform, view.transform) + label.name + ": " + label.text.Replace("\n", " "));
+			}
+			var marks = view.GetComponentsInChildren<Transform>(false).Where(t => t.name.StartsWith("obj") && t.GetComponentInParent<RecycledPrefab>() == null && t.GetComponentInParent<Cursor>() == null).Select(t => Owner(t, view.transform) + t.name).ToList();
+			if (marks.Count > 0)
+			{
+				__out.WriteLine("  " + view.name + " shows " + string.Join(" ", marks));
 			}
 		}
 		var ctrl = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false)).FirstOrDefault(c => !(c is MiniCtrl) && c.board.dotArray != null);
 		if (ctrl != null)
 		{
-			__out.WriteLine("board: " + ctrl.board.dotArray.GetLength(1) + "x" + ctrl.board.dotArray.GetLength(0) + " " + Strings(ctrl));
-			ctrl.board.dotArray.ForEach2D(d => __out.Write("(" + d + ")@" + d.dotObject.cachedScreenSpacePos + " "));
-			__out.WriteLine();
+			__out.WriteLine("board: " + ctrl.board.dotArray.GetLength(1) + "x" + ctrl.board.dotArray.GetLength(0) + " scale " + ctrl.transform.localScale.x.ToString("0.##", CultureInfo.InvariantCulture) + " " + Strings(ctrl));
+			var play = ctrl.GetComponentInParent<PlaySceneHandler>();
+			if (play != null && play.objHintParent.activeInHierarchy)
+			{
+				var pointer = play.HintPointer.transform.position;
+				__out.WriteLine("hint pointer: " + Where(ctrl, ctrl.sceneCamera.WorldToScreenPoint(pointer)));
+			}
 		}
+	}
+
+	private static string Owner(Transform tfm, Transform view)
+	{
+		for (var t = tfm.parent; t != view; t = t.parent)
+		{
+			if (char.IsDigit(t.name[t.name.Length - 1]))
+			{
+				return t.name + ".";
+			}
+		}
+		return "";
+	}
+
+	private static string Where(PuzzleCtrl ctrl, Vector2 at)
+	{
+		float limit = Constants.PlayScene.PUZZLE_METER * 0.35f;
+		Dot near = PuzzleCtrl.FindNearestDot(ctrl.board, at, limit);
+		Line middle = ctrl.board.allLineList.FirstOrDefault(l => Vector2.Distance((l.dot1.dotObject.cachedScreenSpacePos + l.dot2.dotObject.cachedScreenSpacePos) * 0.5f, at) < limit);
+		return near != null ? "near dot (" + near + ")" : middle != null ? "near the middle of string " + Name(middle) : "at " + at;
 	}
 
 	private static string Name(Line line)

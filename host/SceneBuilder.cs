@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -17,8 +18,11 @@ public static class SceneBuilder
 	private static readonly Dictionary<string, string> __sameObject = new Dictionary<string, string> {
 		{ "PuzzleCtrl.rtfmGrid", "grid" },
 		{ "PuzzleCtrl.rtfmFixedDotGrid", "fixedDotGrid" },
+		{ "PlaySceneHandler.rtfmBoardBackground", "puzzleCtrl.rtfmBoardBack" },
 	};
+	private static readonly HashSet<string> __none = new HashSet<string> { "MiniCtrl.cursor", "MiniCtrl.eventTrigger" };
 	private static readonly Dictionary<string, int> __arrayLength = new Dictionary<string, int> {
+		{ "objLevelStyleList", 2 }, { "objPackageStyleList", 2 }, { "objTutorialStyleList", 1 },
 		{ "centerScalerArray", 1 }, { "rtfmCenterArray", 1 },
 		{ "objMusicArray", 2 }, { "objSoundArray", 2 }, { "objNotificationArray", 2 },
 	};
@@ -31,7 +35,10 @@ public static class SceneBuilder
 		{ "DotObject.objDotEmpty", new[] { typeof(Image) } },
 	};
 	private static readonly Dictionary<string, Action<object>> __setup = new Dictionary<string, Action<object>> {
+		{ "UGUIRoot.alwaysOnHandler", Stretch },
+		{ "UGUIAlwaysOnHandler.sprStretchedCameraSpace", Stretch },
 		{ "PuzzleCtrl.grid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+		{ "LevelPageHandler.levelWidgetSource", o => ((Component)o).name = "LevelWidget" },
 		{ "PuzzleCtrl.fixedDotGrid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
 	};
 	private const int MAX_DEPTH = 4;
@@ -77,6 +84,7 @@ public static class SceneBuilder
 			Add(prefab, prefab.Name, prefabRoot.transform).gameObject.SetActive(false);
 		}
 		var uguiRoot = Add(typeof(UGUIRoot), "UGUIRoot", __canvas.transform);
+		Stretch(uguiRoot);
 		foreach (var name in sceneNames.Concat(popupNames))
 		{
 			var view = Child(name, uguiRoot.transform);
@@ -155,13 +163,17 @@ public static class SceneBuilder
 					continue;
 				}
 				var value = field.GetValue(component);
-				if (value != null && !(value is Array array && array.Length == 0))
+				if (value != null && !(value is ICollection collection && collection.Count == 0))
 				{
 					continue;
 				}
 				string other;
+				if (__none.Contains(component.GetType().Name + "." + field.Name))
+				{
+					continue;
+				}
 				var made = __sameObject.TryGetValue(type.Name + "." + field.Name, out other)
-					? Same(field.FieldType, type.GetField(other).GetValue(component))
+					? Same(field.FieldType, other.Split('.').Aggregate((object)component, (o, f) => o.GetType().GetField(f).GetValue(o)))
 					: Make(field.FieldType, field.Name, component.transform, depth);
 				if (made != null)
 				{
@@ -197,6 +209,14 @@ public static class SceneBuilder
 				Wire(go.AddComponent(part), depth + 1);
 			}
 		}
+	}
+
+	private static void Stretch(object made)
+	{
+		var rtfm = (RectTransform)((Component)made).transform;
+		rtfm.anchorMin = Vector2.zero;
+		rtfm.anchorMax = Vector2.one;
+		rtfm.sizeDelta = Vector2.zero;
 	}
 
 	private static bool IsGame(Type type)
@@ -248,15 +268,15 @@ public static class SceneBuilder
 			Wire(component, depth + 1);
 			return component;
 		}
-		if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()) && type.GetElementType() != typeof(Sprite))
+		var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+		if (element != null && typeof(Object).IsAssignableFrom(element) && element != typeof(Sprite))
 		{
 			int length;
-			var array = Array.CreateInstance(type.GetElementType(), __arrayLength.TryGetValue(name, out length) ? length : 0);
-			for (int i = 0; i < array.Length; i++)
-			{
-				array.SetValue(Make(type.GetElementType(), name + i, parent, depth), i);
-			}
-			return array;
+			__arrayLength.TryGetValue(name, out length);
+			var items = Enumerable.Range(0, length).Select(i => Make(element, name + i, parent, depth)).ToArray();
+			var array = Array.CreateInstance(element, length);
+			Array.Copy(items, array, length);
+			return type.IsArray ? array : length == 0 ? null : Activator.CreateInstance(type, array);
 		}
 		return null;
 	}
