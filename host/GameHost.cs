@@ -286,7 +286,20 @@ public class GameHost
 		float limit = Constants.PlayScene.PUZZLE_METER * 0.35f;
 		Dot near = PuzzleCtrl.FindNearestDot(ctrl.board, at, limit);
 		Line middle = ctrl.board.allLineList.FirstOrDefault(l => Vector2.Distance((l.dot1.dotObject.cachedScreenSpacePos + l.dot2.dotObject.cachedScreenSpacePos) * 0.5f, at) < limit);
-		return near != null ? "near dot (" + near + ")" : middle != null ? "near the middle of string " + Name(middle) : "at " + at;
+		if (near != null || middle != null)
+		{
+			return near != null ? "near dot (" + near + ")" : "near the middle of string " + Name(middle);
+		}
+		var dots = new List<Dot>();
+		ctrl.board.dotArray.ForEach2D(dots.Add);
+		var way = (from l in ctrl.board.allLineList
+			from d in dots
+			let a = (Vector2)(l.dot1.dotObject.cachedScreenSpacePos + l.dot2.dotObject.cachedScreenSpacePos) * 0.5f
+			let b = (Vector2)d.dotObject.cachedScreenSpacePos
+			let t = Mathf.Clamp01(Vector2.Dot(at - a, b - a) / (b - a).sqrMagnitude)
+			where Vector2.Distance(a + (b - a) * t, at) < 2f
+			select "on the way from the middle of string " + Name(l) + " to dot (" + d + ")").FirstOrDefault();
+		return way ?? "at " + at;
 	}
 
 	private static string Name(Line line)

@@ -34,12 +34,13 @@ public static class SceneBuilder
 		{ "DotObject.objMiniMap", new[] { typeof(Image) } },
 		{ "DotObject.objDotEmpty", new[] { typeof(Image) } },
 	};
-	private static readonly Dictionary<string, Action<object>> __setup = new Dictionary<string, Action<object>> {
-		{ "UGUIRoot.alwaysOnHandler", Stretch },
-		{ "UGUIAlwaysOnHandler.sprStretchedCameraSpace", Stretch },
-		{ "PuzzleCtrl.grid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
-		{ "LevelPageHandler.levelWidgetSource", o => ((Component)o).name = "LevelWidget" },
-		{ "PuzzleCtrl.fixedDotGrid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+	private static readonly Dictionary<string, Action<Component, object>> __setup = new Dictionary<string, Action<Component, object>> {
+		{ "PlaySceneHandler.lblHintCount", (c, o) => ((Component)o).transform.SetParent(((PlaySceneHandler)c).objHintCount.transform, false) },
+		{ "UGUIRoot.alwaysOnHandler", (c, o) => Stretch(o) },
+		{ "UGUIAlwaysOnHandler.sprStretchedCameraSpace", (c, o) => Stretch(o) },
+		{ "PuzzleCtrl.grid", (c, o) => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+		{ "LevelPageHandler.levelWidgetSource", (c, o) => ((Component)o).name = "LevelWidget" },
+		{ "PuzzleCtrl.fixedDotGrid", (c, o) => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
 	};
 	private const int MAX_DEPTH = 4;
 	private static Camera __camera;
@@ -179,10 +180,10 @@ public static class SceneBuilder
 				{
 					field.SetValue(component, made);
 				}
-				Action<object> setup;
+				Action<Component, object> setup;
 				if (made != null && __setup.TryGetValue(type.Name + "." + field.Name, out setup))
 				{
-					setup(made);
+					setup(component, made);
 				}
 				Type[] parts;
 				if (made is Object && __parts.TryGetValue(type.Name + "." + field.Name, out parts))

@@ -74,7 +74,9 @@ public class UGUIResourceLinker : SingletonMonoBehaviour<UGUIResourceLinker>
 	{
 		GameObject pointer = CreateBlank(name, parent);
 		pointer.AddComponent<Animator>();
-		CreateBlank("Trail", pointer.transform).AddComponent<TrailRenderer>();
+		GameObject trail = CreateBlank("Trail", pointer.transform);
+		trail.AddComponent<TrailRenderer>();
+		trail.SetActive(true);
 		return pointer;
 	}
 
