@@ -20,6 +20,7 @@ public static class SceneBuilder
 	};
 	private static readonly Dictionary<string, int> __arrayLength = new Dictionary<string, int> {
 		{ "objMusicArray", 2 }, { "objSoundArray", 2 }, { "objNotificationArray", 2 },
+		{ "tfmItemParentArray", 7 },
 	};
 	private const int MAX_DEPTH = 4;
 	private static Camera __camera;
