@@ -132,7 +132,7 @@ public class GameHost
 				.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
 			if (method != null)
 			{
-				Print(method.Invoke(component, Convert(method, args)), method);
+				Print(method.Invoke(component, Convert(method, args, component)), method);
 				return;
 			}
 		}
@@ -156,9 +156,10 @@ public class GameHost
 		}
 	}
 
-	private static object[] Convert(MethodInfo method, string[] args)
+	private static object[] Convert(MethodInfo method, string[] args, Component owner = null)
 	{
 		return method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
+			: typeof(Component).IsAssignableFrom(p.ParameterType) ? owner.GetComponentsInChildren<Component>().Where(p.ParameterType.IsInstanceOfType).ElementAt(Int(args[i]))
 			: p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
 			: System.Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 	}

@@ -163,7 +163,7 @@ public static class SceneBuilder
 		{
 			var go = Child(name, parent);
 			var component = typeof(Transform).IsAssignableFrom(type) ? go.transform : go.AddComponent(type);
-			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.StartsWith("orig"))
+			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
 			{
 				go.SetActive(false);
 			}
