@@ -29,6 +29,21 @@ public class BasicTutorialSceneHandler : UGUIScene
 
 	public override void OnEscape()
 	{
+		if (UGUIPopup.IsOpen())
+		{
+			return;
+		}
+		ExitPopupHandler.ShowExitPopup("BasicTutorialScene", (string)enterParameter["lastPackageName"] ?? string.Empty, Leave);
+	}
+
+	private void Leave()
+	{
+		if ((string)enterParameter["zone"] == "playscene")
+		{
+			PlaySceneHandler.MoveToPlayScene(0, (string)enterParameter["lastPackageName"], (int)enterParameter["lastLevelIndex"]);
+			return;
+		}
+		UGUIScene.ChangeTo("MainScene");
 	}
 
 	public override void OnLeaveView()
