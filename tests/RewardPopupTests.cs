@@ -1,0 +1,162 @@
+using System;
+using System.IO;
+using System.Linq;
+using PriveLio;
+using UnityEngine;
+using Xunit;
+
+public abstract class HostedPopupTests : IDisposable
+{
+	protected readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+	protected readonly StringWriter output = new StringWriter();
+	protected GameHost host;
+
+	protected HostedPopupTests()
+	{
+		Environment.SetEnvironmentVariable("STRINGART_PREFS", prefs);
+		PlayerPrefs.Reload();
+	}
+
+	public void Dispose()
+	{
+		File.Delete(prefs);
+	}
+
+	protected void Start()
+	{
+		host = new GameHost(output);
+		host.Start();
+	}
+
+	protected void Run(params string[] lines)
+	{
+		foreach (var line in lines)
+		{
+			host.Execute(line);
+		}
+		Assert.DoesNotContain("\n! ", "\n" + output);
+	}
+
+	protected void StartOfDay()
+	{
+		Start();
+		Run("click SevenDayRewardPopup HandleOnClickGetButton", "wait 2", "click EventPopup HandleOnClickOK");
+	}
+
+	protected static T View<T>(string name) where T : Component
+	{
+		return GameHost.Find(name).GetComponent<T>();
+	}
+
+	protected static bool IsOpen(string name)
+	{
+		return GameHost.Find(name).activeInHierarchy;
+	}
+
+	protected static int Hints
+	{
+		get { return Wallet.GetItemCount("hint"); }
+	}
+
+	protected void Clear(params string[] pulls)
+	{
+		Run(pulls.Select(p => "pull " + p).ToArray());
+		Run("wait 5");
+	}
+}
+
+public class RewardPopupTests : HostedPopupTests
+{
+	[Fact]
+	public void SevenDayRewardShowsTheWeekAndGrantsTodayOnce()
+	{
+		var twoDaysAgo = DateTime.Now.AddDays(-2).Ticks.ToString();
+		PlayerPrefsHelper.strValue["PriveLioDailyReward1"] = twoDaysAgo;
+		PlayerPrefsHelper.strValue["PriveLioDailyReward3"] = twoDaysAgo;
+		Start();
+
+		var popup = View<SevenDayRewardPopupHandler>("SevenDayRewardPopup");
+		Assert.True(IsOpen("SevenDayRewardPopup"));
+		Func<int, DayRewardItem> day = i => popup.objItemList[i];
+		Assert.True(day(0).objNotRewarded.activeSelf);
+		Assert.True(day(1).objRewarded.activeSelf && day(2).objRewarded.activeSelf);
+		Assert.True(day(3).objToday.activeSelf && day(3).objHintParent.activeSelf);
+		Assert.All(Enumerable.Range(4, 3), i => Assert.True(day(i).objGift.activeSelf && !day(i).objHintParent.activeSelf));
+		Assert.Equal("Day 4", day(3).lblDay.text);
+		Assert.Equal(2, Hints);
+		Assert.Equal(3, PlayerPrefsHelper.intValue["key.att.push"]);
+		Assert.Equal("Day 5", LocalPush.registered["key.push.sevendayreward"].title);
+
+		Run("click SevenDayRewardPopup HandleOnClickGetButton", "wait 2");
+		Assert.True(IsOpen("EventPopup"));
+
+		Start();
+		Assert.False(IsOpen("SevenDayRewardPopup"));
+		Assert.Equal(2 + 3, Hints);
+	}
+
+	[Fact]
+	public void EventPopupShowsEachEventOnceAndGrantsItsItem()
+	{
+		Start();
+		Run("click SevenDayRewardPopup HandleOnClickGetButton", "wait 2");
+		Assert.True(IsOpen("EventPopup"));
+		Assert.Equal("Welcome!", View<EventPopupHandler>("EventPopup").lblTitle.text);
+		Assert.Equal("Take 3 free hints!", View<EventPopupHandler>("EventPopup").lblMessage.text);
+		Assert.Equal(1 + 3, Hints);
+		Run("click EventPopup HandleOnClickOK");
+		Assert.False(IsOpen("EventPopup"));
+		Assert.False(EventPopupHandler.OpenEventPopup(() => { }));
+	}
+
+	[Fact]
+	public void AnEventAlreadySeenIsNotShownAgain()
+	{
+		PlayerPrefsHelper.intValue["key.eventnoti.welcome"] = 0;
+		Start();
+		Run("click SevenDayRewardPopup HandleOnClickGetButton", "wait 2");
+		Assert.False(IsOpen("EventPopup"));
+		Assert.Equal(1, Hints);
+	}
+
+	[Fact]
+	public void ExitPopupFromTheBackKey()
+	{
+		StartOfDay();
+		Run("back");
+		Assert.True(IsOpen("ExitPopup"));
+		Run("click ExitPopup HandleOnClickStay");
+		Assert.False(IsOpen("ExitPopup"));
+
+		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickTutorial", "wait 1", "back");
+		Assert.True(GameHost.IsCurrent("BasicTutorialScene") && IsOpen("ExitPopup"));
+		Run("click ExitPopup HandleOnClickExit", "wait 1");
+		Assert.True(GameHost.IsCurrent("MainScene"));
+
+		Run("back", "click ExitPopup HandleOnClickExit");
+		Assert.True(host.quit);
+	}
+
+	[Fact]
+	public void HintPopupShowsTheCountItIsHanded()
+	{
+		StartOfDay();
+		UGUIPopup.ShowPopup("HintPopup", new UGUIRoot.Parameter().Set("hintCount", 3));
+		Run("wait 2");
+		var popup = View<HintPopupHandler>("HintPopup");
+		Assert.Equal("You got the 3 Bonus Hint", popup.lblContent.text);
+		Assert.True(popup.objHint.activeSelf && !popup.objGift.activeSelf);
+		Run("click HintPopup HandleOnClickOkButton");
+		Assert.False(IsOpen("HintPopup"));
+	}
+
+	[Fact]
+	public void AVideoAskedForThroughCBUtilityReachesItsCallback()
+	{
+		StartOfDay();
+		bool? rewarded = null;
+		CBUtility.ShowVideo("test", success => rewarded = success);
+		Run("wait 0.5");
+		Assert.True(rewarded);
+	}
+}
