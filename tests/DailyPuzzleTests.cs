@@ -1,0 +1,69 @@
+using System;
+using PriveLio;
+using Xunit;
+
+public class DailyPuzzleTests : HostedPopupTests
+{
+	static readonly string today = DateTime.Now.ToString("yyyy/MM/dd");
+
+	DailyPuzzleItem Item(int difficulty)
+	{
+		return View<DailyPuzzlePopupHandler>("DailyPuzzlePopup").objItemList[difficulty];
+	}
+
+	void OpenDaily()
+	{
+		StartOfDay();
+		Run("click MainScene HandleOnClickDailyPuzzleButton", "wait 1");
+		Assert.True(IsOpen("DailyPuzzlePopup"));
+	}
+
+	[Fact]
+	public void DailyPopupShowsTheFourDifficulties()
+	{
+		PlayerPrefsHelper.strValue["record.level.oak_1"] = "{\"isCleared\":true,\"isLocked\":false}";
+		PlayerPrefsHelper.intValue["dailypuzzle.clearstatus.0." + today] = (int)ClearStatus.available;
+		PlayerPrefsHelper.intValue["dailypuzzle.clearstatus.1." + today] = (int)ClearStatus.replay;
+		OpenDaily();
+
+		Assert.True(Item(0).objCleared.activeSelf && !Item(0).btn.interactable);
+		Assert.True(Item(1).objPlayable.activeSelf);
+		Assert.Equal("1 / 1", Item(1).lblReceivedCount.text);
+		Assert.True(Item(2).objLocked.activeSelf && Item(3).objLocked.activeSelf);
+		Assert.True(Item(3).objBackOrange.activeSelf && !Item(3).objBackRed.activeSelf);
+		Assert.Equal("Hard", Item(2).lblTitle.text);
+
+		Run("click DailyPuzzlePopup HandleOnClickPlayButton 0");
+		Assert.True(IsOpen("DailyPuzzlePopup"));
+
+		Run("click DailyPuzzlePopup HandleOnClickPlayButton 1", "wait 1");
+		Assert.False(IsOpen("DailyPuzzlePopup"));
+		Assert.True(IsOpen("DailyPuzzlePlayMorePopup"));
+		Run("click DailyPuzzlePlayMorePopup HandleOnClickCancelButton", "wait 1");
+		Assert.False(IsOpen("DailyPuzzlePlayMorePopup"));
+		Assert.True(GameHost.IsCurrent("MainScene"));
+	}
+
+	[Fact]
+	public void ALockedDifficultyWithNoVideoLoadedStaysLocked()
+	{
+		OpenDaily();
+		Assert.True(Item(0).objPlayable.activeSelf);
+		Assert.Equal("0 / 1", Item(0).lblReceivedCount.text);
+		Assert.True(Item(1).objLocked.activeSelf);
+
+		Context.AdManager.VideoInst.Destroy();
+		int hints = Hints;
+		Run("click DailyPuzzlePopup HandleOnClickPlayButton 1", "wait 1");
+		var unlock = View<DailyPuzzleUnlockPopupHandler>("DailyPuzzleUnlockPopup");
+		Assert.True(IsOpen("DailyPuzzleUnlockPopup"));
+		Assert.Equal("1", unlock.lblStarCount.text);
+		Assert.False(unlock.btnVideo.interactable);
+
+		Run("click DailyPuzzleUnlockPopup HandleOnClickVideoButton", "wait 1");
+		Assert.False(IsOpen("DailyPuzzleUnlockPopup"));
+		Assert.True(IsOpen("DailyPuzzlePopup"));
+		Assert.True(GameHost.IsCurrent("MainScene"));
+		Assert.Equal(hints, Hints);
+	}
+}
