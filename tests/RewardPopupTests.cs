@@ -9,17 +9,25 @@ public abstract class HostedPopupTests : IDisposable
 {
 	protected readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 	protected readonly StringWriter output = new StringWriter();
+	protected readonly StringWriter log = new StringWriter();
 	protected GameHost host;
 
 	protected HostedPopupTests()
 	{
 		Environment.SetEnvironmentVariable("STRINGART_PREFS", prefs);
 		PlayerPrefs.Reload();
+		Application.logMessageReceived += Log;
 	}
 
 	public void Dispose()
 	{
+		Application.logMessageReceived -= Log;
 		File.Delete(prefs);
+	}
+
+	void Log(string condition, string stackTrace, LogType type)
+	{
+		log.WriteLine((type == LogType.Exception ? "[Exception] " : "") + condition);
 	}
 
 	protected void Start()
@@ -35,6 +43,7 @@ public abstract class HostedPopupTests : IDisposable
 			host.Execute(line);
 		}
 		Assert.DoesNotContain("\n! ", "\n" + output);
+		Assert.DoesNotContain("[Exception]", log.ToString());
 	}
 
 	protected void StartOfDay()
@@ -67,6 +76,92 @@ public abstract class HostedPopupTests : IDisposable
 
 public class RewardPopupTests : HostedPopupTests
 {
+	static readonly string[] oak1 = { "0 3 3 3 0 1", "0 1 3 3 3 1", "0 1 3 1 1 0" };
+
+	void PlayOak(int levelIndex)
+	{
+		Run("call PlaySceneHandler.MoveToPlayScene 0 Oak " + levelIndex, "wait 2");
+		Assert.True(GameHost.IsCurrent("PlayScene"));
+	}
+
+	static void LengthenOak(int count)
+	{
+		var oak = DataContainer<Data.Root>.Data.FindPackage("Oak");
+		var first = oak.levelArray[0];
+		oak.levelArray = Enumerable.Range(0, count).Select(i => new Data.Level {
+			key = "oak_long_" + i, levelIndex = i, width = first.width, height = first.height,
+			startPointArray = first.startPointArray, answerPointArray = first.answerPointArray, hintDataArray = first.hintDataArray,
+			record = new Data.LevelRecord { isLocked = false } }).ToArray();
+	}
+
+	bool ClearUntilReview()
+	{
+		for (int i = 0; i < 20; i++)
+		{
+			Clear(oak1);
+			Assert.True(IsOpen("ClearPopup"));
+			Run("click ClearPopup HandleOnClickReplayButton", "wait 1");
+			if (IsOpen("ReviewPopup"))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	[Fact]
+	public void ReviewPopupAfterLevel30RatesOnTheStorePageOnce()
+	{
+		StartOfDay();
+		LengthenOak(31);
+		PlayOak(29);
+		Assert.True(ClearUntilReview());
+		Run("click ReviewPopup HandleOnClickRateButton");
+		Assert.False(IsOpen("ReviewPopup"));
+		Assert.Contains("open the store page to review", log.ToString());
+		Assert.False(ReviewPopupHandler.IsAvailable);
+	}
+
+	[Fact]
+	public void AReviewAlreadyDoneIsNotAskedAgain()
+	{
+		PlayerPrefsHelper.intValue["key.review.completed"] = 1;
+		StartOfDay();
+		LengthenOak(31);
+		PlayOak(29);
+		Assert.False(ClearUntilReview());
+	}
+
+	[Fact]
+	public void ReviewFeedbackOpensTheShareSheet()
+	{
+		StartOfDay();
+		UGUIPopup.ShowPopup("ReviewPopup");
+		Run("click ReviewPopup HandleOnClickFeedbackButton");
+		Assert.Contains("[Share] open a feedback mail", log.ToString());
+		Assert.False(ReviewPopupHandler.IsAvailable);
+	}
+
+	[Fact]
+	public void PlaySceneAndClearPopupVideosGiveAHint()
+	{
+		StartOfDay();
+		PlayOak(0);
+		int hints = Hints;
+		Run("click PlayScene HandleOnClickVideoButton", "wait 1");
+		Assert.Equal(hints + 1, Hints);
+		Assert.True(IsOpen("HintPopup"));
+		Assert.False(View<PlaySceneHandler>("PlayScene").btnVideo.interactable);
+		Run("click HintPopup HandleOnClickOkButton");
+
+		Clear(oak1);
+		Assert.True(IsOpen("ClearPopup"));
+		hints = Hints;
+		Run("click ClearPopup HandleOnClickRewardButton", "wait 1");
+		Assert.Equal(hints + 1, Hints);
+		Assert.True(IsOpen("HintPopup"));
+	}
+
 	[Fact]
 	public void SevenDayRewardShowsTheWeekAndGrantsTodayOnce()
 	{
