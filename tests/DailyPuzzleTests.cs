@@ -66,4 +66,53 @@ public class DailyPuzzleTests : HostedPopupTests
 		Assert.True(GameHost.IsCurrent("MainScene"));
 		Assert.Equal(hints, Hints);
 	}
+
+	[Fact]
+	public void ALockedDifficultyUnlocksByVideoAndPlaysTheDaysLevel()
+	{
+		OpenDaily();
+		int hints = Hints;
+		Run("click DailyPuzzlePopup HandleOnClickPlayButton 1", "wait 1", "click DailyPuzzleUnlockPopup HandleOnClickVideoButton", "wait 2");
+		Assert.Equal(hints + 1, Hints);
+		Assert.False(IsOpen("DailyPuzzlePopup"));
+		var play = View<PlaySceneHandler>("PlayScene");
+		Assert.True(GameHost.IsCurrent("PlayScene"));
+		Assert.Equal(1, play.gameMode);
+		Assert.Equal(LocalDataCenter.dailyPuzzle.currentLevel.width, GameHost.Board().board.dotArray.GetLength(1));
+
+		Run("back");
+		Assert.True(IsOpen("ExitPopup"));
+		Run("click ExitPopup HandleOnClickExit", "wait 1");
+		Assert.True(GameHost.IsCurrent("MainScene"));
+		Assert.True(IsOpen("DailyPuzzlePopup"));
+	}
+
+	[Fact]
+	public void ClearingTheDailyLevelGivesHintsAndPlayMore()
+	{
+		OpenDaily();
+		int hints = Hints;
+		Run("click DailyPuzzlePopup HandleOnClickPlayButton 0", "wait 2");
+		Solve(LocalDataCenter.dailyPuzzle.currentLevel);
+		Assert.Equal(hints + 1, Hints);
+		var clear = View<DailyPuzzleClearPopupHandler>("DailyPuzzleClearPopup");
+		Assert.True(IsOpen("DailyPuzzleClearPopup"));
+		Assert.Equal("Easy Clear!", clear.lblContent.text);
+		Assert.True(clear.objHint.activeSelf && !clear.objGift.activeSelf);
+
+		Run("click DailyPuzzleClearPopup HandleOnClickRewardButton", "wait 2");
+		Assert.Equal(hints + 2, Hints);
+		Assert.True(IsOpen("HintPopup"));
+		Run("click HintPopup HandleOnClickOkButton", "click DailyPuzzleClearPopup HandleOnClickOKButton", "wait 1");
+		Assert.True(IsOpen("DailyPuzzlePlayMorePopup"));
+
+		Run("click DailyPuzzlePlayMorePopup HandleOnClickOKButton", "wait 2");
+		Assert.Equal(hints + 3, Hints);
+		Assert.True(GameHost.IsCurrent("PlayScene"));
+		Solve(LocalDataCenter.dailyPuzzle.currentLevel);
+		Assert.Equal(hints + 4, Hints);
+		Run("click DailyPuzzleClearPopup HandleOnClickOKButton", "wait 2");
+		Assert.True(GameHost.IsCurrent("MainScene"));
+		Assert.True(Item(0).objCleared.activeSelf);
+	}
 }

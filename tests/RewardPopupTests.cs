@@ -67,16 +67,20 @@ public abstract class HostedPopupTests : IDisposable
 		get { return Wallet.GetItemCount("hint"); }
 	}
 
-	protected void Clear(params string[] pulls)
+	protected void Solve(Data.Level level)
 	{
-		Run(pulls.Select(p => "pull " + p).ToArray());
+		Func<int, string> at = d => d % level.width + " " + d / level.width;
+		Run(level.hintDataArray.Select(h => "pull " + at(h.srcDotIndex1) + " " + at(h.srcDotIndex2) + " " + at(h.dstDotIndex)).ToArray());
 		Run("wait 5");
 	}
 }
 
 public class RewardPopupTests : HostedPopupTests
 {
-	static readonly string[] oak1 = { "0 3 3 3 0 1", "0 1 3 3 3 1", "0 1 3 1 1 0" };
+	static Data.Level Oak(int levelIndex)
+	{
+		return DataContainer<Data.Root>.Data.FindLevel("Oak", levelIndex);
+	}
 
 	void PlayOak(int levelIndex)
 	{
@@ -98,7 +102,7 @@ public class RewardPopupTests : HostedPopupTests
 	{
 		for (int i = 0; i < 20; i++)
 		{
-			Clear(oak1);
+			Solve(Oak(0));
 			Assert.True(IsOpen("ClearPopup"));
 			Run("click ClearPopup HandleOnClickReplayButton", "wait 1");
 			if (IsOpen("ReviewPopup"))
@@ -154,12 +158,23 @@ public class RewardPopupTests : HostedPopupTests
 		Assert.False(View<PlaySceneHandler>("PlayScene").btnVideo.interactable);
 		Run("click HintPopup HandleOnClickOkButton");
 
-		Clear(oak1);
+		Solve(Oak(0));
 		Assert.True(IsOpen("ClearPopup"));
 		hints = Hints;
 		Run("click ClearPopup HandleOnClickRewardButton", "wait 1");
 		Assert.Equal(hints + 1, Hints);
 		Assert.True(IsOpen("HintPopup"));
+	}
+
+	[Fact]
+	public void ExitPopupFromThePlaySceneGoesToTheLevelScene()
+	{
+		StartOfDay();
+		PlayOak(1);
+		Run("back");
+		Assert.True(IsOpen("ExitPopup"));
+		Run("click ExitPopup HandleOnClickExit", "wait 1");
+		Assert.True(GameHost.IsCurrent("LevelScene"));
 	}
 
 	[Fact]
