@@ -19,8 +19,21 @@ public static class SceneBuilder
 		{ "PuzzleCtrl.rtfmFixedDotGrid", "fixedDotGrid" },
 	};
 	private static readonly Dictionary<string, int> __arrayLength = new Dictionary<string, int> {
+		{ "centerScalerArray", 1 }, { "rtfmCenterArray", 1 },
 		{ "objMusicArray", 2 }, { "objSoundArray", 2 }, { "objNotificationArray", 2 },
 		{ "tfmItemParentArray", 7 },
+	};
+	private static readonly Dictionary<string, Type[]> __parts = new Dictionary<string, Type[]> {
+		{ "PackageSceneHandler.scroll", new[] { typeof(ItemControllerLimited), typeof(PackageWidgetHandler) } },
+		{ "LevelSceneHandler.scroll", new[] { typeof(ItemControllerLimited), typeof(LevelPageHandler) } },
+		{ "DotObject.objDot", new[] { typeof(Image) } },
+		{ "DotObject.objFixed", new[] { typeof(Image) } },
+		{ "DotObject.objMiniMap", new[] { typeof(Image) } },
+		{ "DotObject.objDotEmpty", new[] { typeof(Image) } },
+	};
+	private static readonly Dictionary<string, Action<object>> __setup = new Dictionary<string, Action<object>> {
+		{ "PuzzleCtrl.grid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+		{ "PuzzleCtrl.fixedDotGrid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
 	};
 	private const int MAX_DEPTH = 4;
 	private static Camera __camera;
@@ -34,7 +47,7 @@ public static class SceneBuilder
 		__canvas = Root("Canvas", typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
 		__canvas.renderMode = RenderMode.ScreenSpaceCamera;
 		__canvas.worldCamera = __camera;
-		switch (sceneName)
+		switch (sceneName.Split(':')[0])
 		{
 			case "Empty":
 				Add(typeof(EmptySceneHandler), "EmptySceneHandler", __canvas.transform);
@@ -44,6 +57,9 @@ public static class SceneBuilder
 				break;
 			case "Play":
 				BuildPlay();
+				break;
+			case "PackageEditScene":
+				BuildPackageEdit(sceneName.Split(':'));
 				break;
 		}
 	}
@@ -70,6 +86,37 @@ public static class SceneBuilder
 		}
 		Add(typeof(Director), "Director", services.transform);
 		services.SetActive(true);
+	}
+
+	private static void BuildPackageEdit(string[] packageNames)
+	{
+		var prefabRoot = Add(typeof(PrefabRoot), "PrefabRoot", Root("Services").transform);
+		foreach (var prefab in new[] { typeof(DotObject), typeof(LineObject) })
+		{
+			Add(prefab, prefab.Name, prefabRoot.transform).gameObject.SetActive(false);
+		}
+		var uguiRoot = Add(typeof(UGUIRoot), "UGUIRoot", __canvas.transform);
+		var view = Child("PackageEditScene", uguiRoot.transform);
+		view.SetActive(false);
+		var handler = view.AddComponent<PackageEditSceneHandler>();
+		handler.topScroll = LevelList(handler, "Top", 1);
+		handler.bottomScroll = LevelList(handler, "Bottom", 2);
+		Wire(handler, 0);
+		UGUIScene.ChangeTo("PackageEditScene", new UGUIRoot.Parameter().Set("srcPackage", packageNames[1]).Set("dstPackage", packageNames[2]));
+	}
+
+	private static InfiniteScroll LevelList(PackageEditSceneHandler handler, string name, int containerType)
+	{
+		var content = Child(name, handler.transform);
+		content.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, containerType == 1 ? 300f : -300f);
+		content.AddComponent<ItemControllerLimited>();
+		var scroll = content.GetComponent<InfiniteScroll>();
+		scroll.direction = InfiniteScroll.Direction.Horizontal;
+		var container = Child("PackageEditContainer", content.transform).AddComponent<PackageEditContainer>();
+		container.containerType = containerType;
+		container.sceneHandler = handler;
+		Wire(container, 1);
+		return scroll;
 	}
 
 	public static Type Game(string typeName)
@@ -121,6 +168,34 @@ public static class SceneBuilder
 				{
 					field.SetValue(component, made);
 				}
+				Action<object> setup;
+				if (made != null && __setup.TryGetValue(type.Name + "." + field.Name, out setup))
+				{
+					setup(made);
+				}
+				Type[] parts;
+				if (made is Object && __parts.TryGetValue(type.Name + "." + field.Name, out parts))
+				{
+					AddParts(made, parts, depth);
+				}
+			}
+		}
+	}
+
+	private static void AddParts(object made, Type[] parts, int depth)
+	{
+		var go = made as GameObject ?? ((Component)made).gameObject;
+		foreach (var part in parts)
+		{
+			if (typeof(ScrollItem).IsAssignableFrom(part))
+			{
+				var item = Child(part.Name.Replace("Handler", ""), go.transform).AddComponent(part);
+				Wire(item, depth + 1);
+				((InfiniteScroll)made).itemBase = (RectTransform)item.transform;
+			}
+			else
+			{
+				Wire(go.AddComponent(part), depth + 1);
 			}
 		}
 	}
@@ -159,13 +234,17 @@ public static class SceneBuilder
 		{
 			return Child(name, parent);
 		}
-		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsGenericTypeDefinition)
+		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !typeof(UGUIViewController).IsAssignableFrom(type) && !type.IsGenericTypeDefinition)
 		{
 			var go = Child(name, parent);
 			var component = typeof(Transform).IsAssignableFrom(type) ? go.transform : go.AddComponent(type);
 			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
 			{
 				go.SetActive(false);
+			}
+			if (component is Renderer renderer)
+			{
+				renderer.material = new Material(Shader.Find("Sprites/Default"));
 			}
 			Wire(component, depth + 1);
 			return component;
