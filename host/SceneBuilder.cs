@@ -34,6 +34,8 @@ public static class SceneBuilder
 	private static readonly Dictionary<string, Action<object>> __setup = new Dictionary<string, Action<object>> {
 		{ "PuzzleCtrl.grid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
 		{ "PuzzleCtrl.fixedDotGrid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+		{ "DailyPuzzleItem.lblReceivedCount", o => Under(o, "objPlayable") },
+		{ "DayRewardItem.lblHintCount", o => Under(o, "objHintParent") },
 	};
 	private const int MAX_DEPTH = 4;
 	private static Camera __camera;
@@ -117,6 +119,12 @@ public static class SceneBuilder
 		container.sceneHandler = handler;
 		Wire(container, 1);
 		return scroll;
+	}
+
+	private static void Under(object made, string sibling)
+	{
+		var tfm = ((Component)made).transform;
+		tfm.SetParent(tfm.parent.Find(sibling), false);
 	}
 
 	public static Type Game(string typeName)
