@@ -103,7 +103,7 @@ public class RewardPopupTests : HostedPopupTests
 		for (int i = 0; i < 20; i++)
 		{
 			Solve(Oak(0));
-			Assert.True(IsOpen("ClearPopup"));
+			Assert.Equal("level 30 clear!", View<ClearPopupHandler>("ClearPopup").lblContent.text);
 			Run("click ClearPopup HandleOnClickReplayButton", "wait 1");
 			if (IsOpen("ReviewPopup"))
 			{
