@@ -188,8 +188,7 @@ public class RewardPopupTests : HostedPopupTests
 		var popup = View<SevenDayRewardPopupHandler>("SevenDayRewardPopup");
 		Assert.True(IsOpen("SevenDayRewardPopup"));
 		Func<int, DayRewardItem> day = i => popup.objItemList[i];
-		Assert.True(day(0).objNotRewarded.activeSelf);
-		Assert.True(day(1).objRewarded.activeSelf && day(2).objRewarded.activeSelf);
+		Assert.True(day(0).objRewarded.activeSelf && day(1).objNotRewarded.activeSelf && day(2).objRewarded.activeSelf);
 		Assert.True(day(3).objToday.activeSelf && day(3).objHintParent.activeSelf);
 		Assert.All(Enumerable.Range(4, 3), i => Assert.True(day(i).objGift.activeSelf && !day(i).objHintParent.activeSelf));
 		Assert.Equal("Day 4", day(3).lblDay.text);

@@ -18,7 +18,7 @@ namespace PriveLio
 
 		public static bool HasRecivedReward(int day)
 		{
-			return PlayerPrefsHelper.HasKey(string.Format(KEY_FORMAT, day + 1));
+			return PlayerPrefsHelper.HasKey(string.Format(KEY_FORMAT, day));
 		}
 
 		public static bool IsRewardDay()
