@@ -147,7 +147,7 @@ public class GameHost
 				.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
 			if (method != null)
 			{
-				Print(method.Invoke(component, Convert(method, args)), method);
+				Print(method.Invoke(component, Convert(method, args, component)), method);
 				return;
 			}
 		}
@@ -171,9 +171,10 @@ public class GameHost
 		}
 	}
 
-	private static object[] Convert(MethodInfo method, string[] args)
+	private static object[] Convert(MethodInfo method, string[] args, Component owner = null)
 	{
 		return method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
+			: typeof(Component).IsAssignableFrom(p.ParameterType) ? owner.GetComponentsInChildren<Component>().Where(p.ParameterType.IsInstanceOfType).ElementAt(Int(args[i]))
 			: p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
 			: System.Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 	}
@@ -254,6 +255,14 @@ public class GameHost
 			if (marks.Count > 0)
 			{
 				__out.WriteLine("  " + view.name + " shows " + string.Join(" ", marks));
+			}
+		}
+		foreach (var popup in popups)
+		{
+			var marks = popup.GetComponentsInChildren<Transform>(false).Where(t => t.name.StartsWith("obj")).Select(t => t.name).ToList();
+			if (marks.Count > 0)
+			{
+				__out.WriteLine("  " + popup.name + " marks: " + string.Join(" ", marks));
 			}
 		}
 		var ctrl = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false)).FirstOrDefault(c => !(c is MiniCtrl) && c.board.dotArray != null);

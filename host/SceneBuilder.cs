@@ -25,6 +25,7 @@ public static class SceneBuilder
 		{ "objLevelStyleList", 2 }, { "objPackageStyleList", 2 }, { "objTutorialStyleList", 1 },
 		{ "centerScalerArray", 1 }, { "rtfmCenterArray", 1 },
 		{ "objMusicArray", 2 }, { "objSoundArray", 2 }, { "objNotificationArray", 2 },
+		{ "tfmItemParentArray", 7 },
 	};
 	private static readonly Dictionary<string, Type[]> __parts = new Dictionary<string, Type[]> {
 		{ "PackageSceneHandler.scroll", new[] { typeof(ItemControllerLimited), typeof(PackageWidgetHandler) } },
@@ -34,13 +35,15 @@ public static class SceneBuilder
 		{ "DotObject.objMiniMap", new[] { typeof(Image) } },
 		{ "DotObject.objDotEmpty", new[] { typeof(Image) } },
 	};
-	private static readonly Dictionary<string, Action<Component, object>> __setup = new Dictionary<string, Action<Component, object>> {
-		{ "PlaySceneHandler.lblHintCount", (c, o) => ((Component)o).transform.SetParent(((PlaySceneHandler)c).objHintCount.transform, false) },
-		{ "UGUIRoot.alwaysOnHandler", (c, o) => Stretch(o) },
-		{ "UGUIAlwaysOnHandler.sprStretchedCameraSpace", (c, o) => Stretch(o) },
-		{ "PuzzleCtrl.grid", (c, o) => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
-		{ "LevelPageHandler.levelWidgetSource", (c, o) => ((Component)o).name = "LevelWidget" },
-		{ "PuzzleCtrl.fixedDotGrid", (c, o) => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+	private static readonly Dictionary<string, Action<object>> __setup = new Dictionary<string, Action<object>> {
+		{ "PuzzleCtrl.grid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+		{ "PuzzleCtrl.fixedDotGrid", o => ((GridLayoutGroup)o).constraint = GridLayoutGroup.Constraint.FixedColumnCount },
+		{ "DailyPuzzleItem.lblReceivedCount", o => Under(o, "objPlayable") },
+		{ "DayRewardItem.lblHintCount", o => Under(o, "objHintParent") },
+		{ "PlaySceneHandler.lblHintCount", o => Under(o, "objHintCount") },
+		{ "UGUIRoot.alwaysOnHandler", Stretch },
+		{ "UGUIAlwaysOnHandler.sprStretchedCameraSpace", Stretch },
+		{ "LevelPageHandler.levelWidgetSource", o => ((Component)o).name = "LevelWidget" },
 	};
 	private const int MAX_DEPTH = 4;
 	private static Camera __camera;
@@ -127,6 +130,12 @@ public static class SceneBuilder
 		return scroll;
 	}
 
+	private static void Under(object made, string sibling)
+	{
+		var tfm = ((Component)made).transform;
+		tfm.SetParent(tfm.parent.Find(sibling), false);
+	}
+
 	public static Type Game(string typeName)
 	{
 		return typeof(UGUIRoot).Assembly.GetTypes().First(t => t.Name == typeName);
@@ -180,10 +189,10 @@ public static class SceneBuilder
 				{
 					field.SetValue(component, made);
 				}
-				Action<Component, object> setup;
+				Action<object> setup;
 				if (made != null && __setup.TryGetValue(type.Name + "." + field.Name, out setup))
 				{
-					setup(component, made);
+					setup(made);
 				}
 				Type[] parts;
 				if (made is Object && __parts.TryGetValue(type.Name + "." + field.Name, out parts))
@@ -258,7 +267,7 @@ public static class SceneBuilder
 		{
 			var go = Child(name, parent);
 			var component = typeof(Transform).IsAssignableFrom(type) ? go.transform : go.AddComponent(type);
-			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.StartsWith("orig"))
+			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
 			{
 				go.SetActive(false);
 			}
