@@ -257,14 +257,6 @@ public class GameHost
 				__out.WriteLine("  " + view.name + " shows " + string.Join(" ", marks));
 			}
 		}
-		foreach (var popup in popups)
-		{
-			var marks = popup.GetComponentsInChildren<Transform>(false).Where(t => t.name.StartsWith("obj")).Select(t => t.name).ToList();
-			if (marks.Count > 0)
-			{
-				__out.WriteLine("  " + popup.name + " marks: " + string.Join(" ", marks));
-			}
-		}
 		var ctrl = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false)).FirstOrDefault(c => !(c is MiniCtrl) && c.board.dotArray != null);
 		if (ctrl != null)
 		{
