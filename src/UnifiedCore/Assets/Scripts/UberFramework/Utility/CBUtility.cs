@@ -81,7 +81,7 @@ public static class CBUtility
 
 	public static Vector3 RectTransformToScreenSpace(RectTransform rtfm, Camera camera)
 	{
-		return camera.WorldToScreenPoint(rtfm.position);
+		return (Vector2)camera.WorldToScreenPoint(rtfm.position);
 	}
 
 	public static void Popup(this GameObject target, float duration)

@@ -1,0 +1,138 @@
+using System.Linq;
+using PriveLio;
+using UnityEngine;
+using Xunit;
+
+public class PlaySceneTests : HostedPopupTests
+{
+	PuzzleCtrl Board
+	{
+		get { return GameHost.Board(); }
+	}
+
+	PlaySceneHandler Play
+	{
+		get { return View<PlaySceneHandler>("PlayScene"); }
+	}
+
+	string Strings
+	{
+		get { return string.Join(" ", Board.board.allLineList.Select(l => "(" + l.dot1 + ")-(" + l.dot2 + ")").OrderBy(s => s)); }
+	}
+
+	void PlayOak1()
+	{
+		StartOfDay();
+		Run("click MainScene HandleOnClickPackageButton 0", "click PackageWidget0 HandleOnClickPackage", "click LevelWidget0 HandleOnClick");
+		Assert.True(GameHost.IsCurrent("PlayScene"));
+		Assert.Equal("(0,3)-(3,3)", Strings);
+	}
+
+	[Fact]
+	public void StartUpReachesMainScene()
+	{
+		Start();
+		Assert.True(GameHost.IsCurrent("MainScene"));
+		Assert.True(Director.IsAvailableFirebase);
+		Assert.True(IsOpen("SevenDayRewardPopup"));
+	}
+
+	[Fact]
+	public void PullSplitsTheStringAndACrossingPullSpringsBack()
+	{
+		PlayOak1();
+		Run("pull 0 3 3 3 0 1");
+		Assert.Equal("(0,3)-(0,1) (3,3)-(0,1)", Strings);
+		Assert.Single(Board.commandStack);
+		Run("pull 0 3 0 1 2 2");
+		Assert.Contains("X1\n  springs back", output.ToString().Replace("\r", ""));
+		Assert.Equal("(0,3)-(0,1) (3,3)-(0,1)", Strings);
+		Assert.Single(Board.commandStack);
+	}
+
+	[Fact]
+	public void ClearSavesTheRecordAndOpensTheNextLevel()
+	{
+		PlayOak1();
+		Run("pull 0 3 3 3 0 1", "pull 0 1 3 3 3 1", "pull 0 1 3 1 1 0", "wait 5");
+		Assert.True(IsOpen("ClearPopup"));
+		var oak = DataContainer<Data.Root>.Data.FindPackage("Oak");
+		Assert.True(oak.levelArray[0].record.isCleared);
+		Assert.False(oak.levelArray[1].record.isLocked);
+		Run("click ClearPopup HandleOnClickNextButton", "wait 1");
+		Assert.Equal(1, Play.currentLevelIndex);
+		Start();
+		Run("click MainScene HandleOnClickPackageButton 0", "click PackageWidget0 HandleOnClickPackage", "click LevelWidget1 HandleOnClick");
+		Assert.True(GameHost.IsCurrent("PlayScene"));
+		Assert.Equal(5, Board.board.width);
+	}
+
+	[Fact]
+	public void UndoByButtonAndByHoldingTheLastReleasedDot()
+	{
+		PlayOak1();
+		Run("pull 0 3 3 3 0 1", "click PlayScene HandleOnClickUndoButton");
+		Assert.Equal("(0,3)-(3,3)", Strings);
+		Run("pull 0 3 3 3 0 1", "hold 0 1 1");
+		Assert.Equal("(0,3)-(0,1) (3,3)-(0,1)", Strings);
+		GameConfiguration.allowPressDot = true;
+		try
+		{
+			Run("hold 0 1 1");
+		}
+		finally
+		{
+			GameConfiguration.allowPressDot = false;
+		}
+		Assert.Equal("(0,3)-(3,3)", Strings);
+		Assert.Empty(Board.commandStack);
+	}
+
+	[Fact]
+	public void ReplayStartsTheLevelAgain()
+	{
+		PlayOak1();
+		Run("pull 0 3 3 3 1 1", "click PlayScene HandleOnClickReplayButton", "wait 1");
+		Assert.Equal("(0,3)-(3,3)", Strings);
+		Assert.Empty(Board.commandStack);
+		Run("pull 0 3 3 3 0 1");
+		Assert.Equal("(0,3)-(0,1) (3,3)-(0,1)", Strings);
+	}
+
+	[Fact]
+	public void HintShowsTheMoveUndoesBackToThePathAndOpensTheStoreWhenNoneIsLeft()
+	{
+		PlayOak1();
+		int hints = Hints;
+		Run("click PlayScene HandleOnClickHintButton", "wait 1", "show");
+		Assert.Equal(hints - 1, Hints);
+		Assert.Contains("hint pointer: near dot (0,1)", output.ToString());
+		Run("pull 0 3 3 3 1 1", "click PlayScene HandleOnClickHintButton", "wait 2");
+		Assert.Equal("(0,3)-(3,3)", Strings);
+		Assert.Equal(hints - 2, Hints);
+		Run("show");
+		Assert.EndsWith("hint pointer: near dot (0,1)", output.ToString().Trim());
+		while (Hints > 0)
+		{
+			Wallet.Use("hint");
+		}
+		Run("click PlayScene HandleOnClickHintButton");
+		Assert.True(IsOpen("StorePopup"));
+	}
+
+	[Fact]
+	public void ZoomScalesTheBoardAndBack()
+	{
+		PlayOak1();
+		var dot = Board.board[0, 0].dotObject;
+		var before = dot.cachedScreenSpacePos;
+		Run("click PlayScene HandleOnClickZoomInButton", "wait 0.5");
+		Assert.Equal(1.5f, Board.transform.localScale.x, 3);
+		Assert.NotEqual(before, dot.cachedScreenSpacePos);
+		Run("pull 0 3 3 3 0 1");
+		Assert.Equal("(0,3)-(0,1) (3,3)-(0,1)", Strings);
+		Run("click PlayScene HandleOnClickZoomOutButton", "wait 0.5");
+		Assert.Equal(1f, Board.transform.localScale.x, 3);
+		Assert.Equal(before, dot.cachedScreenSpacePos);
+	}
+}
