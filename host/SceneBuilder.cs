@@ -20,6 +20,7 @@ public static class SceneBuilder
 	};
 	private static readonly Dictionary<string, int> __arrayLength = new Dictionary<string, int> {
 		{ "objMusicArray", 2 }, { "objSoundArray", 2 }, { "objNotificationArray", 2 },
+		{ "lblPriceArray", 1 }, { "lblCountArray", 1 }, { "btnPurchaseArray", 1 },
 	};
 	private const int MAX_DEPTH = 4;
 	private static Camera __camera;
@@ -65,7 +66,9 @@ public static class SceneBuilder
 		{
 			var view = Child(name, uguiRoot.transform);
 			view.SetActive(false);
-			Wire(view.AddComponent(Game(name + "Handler")), 0);
+			var handler = view.AddComponent(Game(name + "Handler"));
+			Prepare(handler);
+			Wire(handler, 0);
 		}
 		Add(typeof(Director), "Director", services.transform);
 		services.SetActive(true);
@@ -180,5 +183,36 @@ public static class SceneBuilder
 			return array;
 		}
 		return null;
+	}
+
+	private static void Prepare(Component view)
+	{
+		switch (view)
+		{
+			case AboutUsPopupHandler about:
+				about.scrollRoot = Child("scrollRoot", view.transform).AddComponent<SnapScrollRect>();
+				about.scroll = Scroll(about.scrollRoot.transform, typeof(ClearPuzzleContainer), InfiniteScroll.Direction.Horizontal);
+				about.rtfmContent = about.scroll.RtfmContent;
+				var credits = Child("credits", view.transform).transform;
+				about.objDeveloperArray = Enumerable.Range(0, 3).Select(i => Child("developer", Child("credit" + i, credits).transform)).ToArray();
+				break;
+			case StorePopupHandler store:
+				store.scrollRoot = Child("scrollRoot", view.transform).AddComponent<SnapScrollRect>();
+				Scroll(store.scrollRoot.transform, typeof(StoreItemHandler), InfiniteScroll.Direction.Vertical);
+				break;
+			case PackageSceneHandler packages:
+				packages.scroll = Scroll(view.transform, typeof(PackageWidgetHandler), InfiniteScroll.Direction.Vertical);
+				break;
+		}
+	}
+
+	private static InfiniteScroll Scroll(Transform parent, Type itemType, InfiniteScroll.Direction direction)
+	{
+		var content = Child("content", parent);
+		var scroll = content.AddComponent<InfiniteScroll>();
+		content.AddComponent<ItemControllerLimited>().max = 1;
+		scroll.direction = direction;
+		scroll.itemBase = Add(itemType, itemType.Name, content.transform).GetComponent<RectTransform>();
+		return scroll;
 	}
 }

@@ -341,7 +341,7 @@ namespace UnityEngine
 		static void __Shells(GameObject g, Dictionary<object, object> map)
 		{
 			map[g] = RuntimeHelpers.GetUninitializedObject(typeof(GameObject));
-			foreach (var c in g.__components) map[c] = RuntimeHelpers.GetUninitializedObject(c.GetType());
+			foreach (var c in g.__components) map[c] = c is MonoBehaviour ? Activator.CreateInstance(c.GetType(), true) : RuntimeHelpers.GetUninitializedObject(c.GetType());
 			foreach (var t in g.__transform.__children) if (!t.__destroyed && !t.__gameObject.__destroyed) __Shells(t.__gameObject, map);
 		}
 
@@ -355,7 +355,19 @@ namespace UnityEngine
 
 		static void __CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
-			foreach (var f in __FieldsOf(src.GetType())) f.SetValue(dst, __MapValue(f.GetValue(src), map));
+			foreach (var f in __FieldsOf(src.GetType()))
+			{
+				var v = f.GetValue(src);
+				if (src is MonoBehaviour && !__Serialized(f, v)) continue;
+				f.SetValue(dst, __MapValue(v, map));
+			}
+		}
+
+		static bool __Serialized(FieldInfo f, object v)
+		{
+			var t = v == null ? null : v.GetType();
+			return t == null || (f.DeclaringType.Namespace ?? "").StartsWith("UnityEngine") || v is Object || v is string || v is Array || v is Delegate || v is UnityEventBase || t.IsValueType
+				|| (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || (t.IsSerializable && !(t.Namespace ?? "").StartsWith("System"));
 		}
 
 		internal static object __MapValue(object v, Dictionary<object, object> map)

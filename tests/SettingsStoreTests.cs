@@ -1,0 +1,199 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using PriveLio;
+using PriveLio.Store;
+using UnityEngine;
+using Xunit;
+
+public class SettingsStoreTests : IDisposable
+{
+	readonly string __prefs = Path.Combine(Path.GetTempPath(), "popb-" + Guid.NewGuid().ToString("N") + ".json");
+	readonly StringWriter __out = new StringWriter();
+	GameHost __host;
+
+	public SettingsStoreTests()
+	{
+		Environment.SetEnvironmentVariable("STRINGART_PREFS", __prefs);
+		StubBilling.pay = false;
+		Director.dependencyStatus = Firebase.DependencyStatus.Available;
+		Restart();
+	}
+
+	public void Dispose()
+	{
+		StubBilling.pay = false;
+		File.Delete(__prefs);
+	}
+
+	void Restart()
+	{
+		PlayerPrefs.Reload();
+		__host = new GameHost(__out);
+		__host.Start();
+		while (UGUIPopup.IsOpen())
+		{
+			__host.Execute("back");
+		}
+	}
+
+	void Run(params string[] lines)
+	{
+		foreach (var line in lines)
+		{
+			__host.Execute(line);
+		}
+		Assert.DoesNotContain("! ", __out.ToString());
+	}
+
+	void Settle()
+	{
+		Thread.Sleep(300);
+		Run("wait 1");
+	}
+
+	static T View<T>(string name) where T : Component
+	{
+		return GameHost.Find(name).GetComponent<T>();
+	}
+
+	static bool Shown(string name)
+	{
+		return GameHost.Find(name).activeInHierarchy;
+	}
+
+	static Data.Root Game
+	{
+		get { return DataContainer<Data.Root>.Data; }
+	}
+
+	[Fact]
+	public void SettingsTogglesAreKeptAndApplied()
+	{
+		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickMusic False",
+			"click SettingPopup HandleOnClickSound False", "click SettingPopup HandleOnClickNotification False");
+		var setting = View<SettingPopupHandler>("SettingPopup");
+		Assert.False(BMSoundHelper.EnableBGM);
+		Assert.False(BMSoundHelper.EnableSFX);
+		Assert.False(GoogleMobileAds.Api.MobileAds.Muted);
+		Assert.False(LocalPush.registered.ContainsKey(Director.SEVEN_DAY_REWARD_PUSH_KEY));
+		Assert.True(setting.objMusicArray[1].activeSelf && !setting.objMusicArray[0].activeSelf);
+
+		Restart();
+		Assert.False(Game.gameOption.record.bgm || Game.gameOption.record.sfx || Game.gameOption.record.noti);
+		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickNotification True");
+		setting = View<SettingPopupHandler>("SettingPopup");
+		Assert.True(setting.objSoundArray[1].activeSelf && !setting.objSoundArray[0].activeSelf);
+		Assert.True(setting.objNotificationArray[0].activeSelf);
+		Assert.True(LocalPush.registered.ContainsKey(Director.SEVEN_DAY_REWARD_PUSH_KEY));
+
+		Run("click SettingPopup HandleOnClickAboutUs2");
+		Assert.True(Shown("AboutUsPopup"));
+		Run("back", "click SettingPopup HandleOnClickTutorial", "wait 1");
+		Assert.True(GameHost.IsCurrent("BasicTutorialScene"));
+	}
+
+	[Fact]
+	public void AboutUsDrawsClearedLevelsAsMiniBoards()
+	{
+		var oak = Game.packageArray.First(p => p.packageName == "Oak");
+		oak.levelArray.ToList().ForEach(level => level.record.isCleared = true);
+		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickAboutUs2", "wait 3");
+		var about = View<AboutUsPopupHandler>("AboutUsPopup");
+		Assert.All(about.objDeveloperArray, developer => Assert.True(developer.activeInHierarchy));
+		Assert.Equal(1f, about.canvasGroup.alpha);
+		var boards = about.scroll.ItemList.Where(item => item.gameObject.activeSelf)
+			.Select(item => ((ClearPuzzleContainer)item).clearedPuzzleCtrl.board.dotArray).ToList();
+		Assert.Equal(oak.levelArray.Select(level => level.width * level.height), boards.Select(dots => dots.Length));
+		Run("back");
+		Assert.False(Shown("AboutUsPopup"));
+	}
+
+	[Fact]
+	public void StoreShowsPricesAvailabilityAndGrantsOnlyPaidPurchases()
+	{
+		Run("click MainScene HandleOnClickStoreButton");
+		var rows = View<StorePopupHandler>("StorePopup").scrollRoot.infiniteScroll.ItemList.Cast<StoreItemHandler>().Take(Game.storePopupItemArray.Length).ToList();
+		Assert.Equal("$0.99", rows.First(r => r.popupItem.itemKey == "hint10").lblPriceArray[0].text);
+		Assert.All(rows, row => Assert.True(row.btnPurchaseArray[0].interactable));
+		int hints = Wallet.GetItemCount("hint");
+
+		Run("click StoreItemHandler2 HandleOnClickBuyButton", "wait 0.5");
+		Assert.Equal(hints, Wallet.GetItemCount("hint"));
+		Assert.False(View<StorePopupHandler>("StorePopup").IsLocked);
+
+		StubBilling.pay = true;
+		Run("click StoreItemHandler2 HandleOnClickBuyButton", "wait 0.5");
+		Assert.Equal(hints + 10, Wallet.GetItemCount("hint"));
+		Run("click StoreItemHandler5 HandleOnClickBuyButton", "wait 0.5");
+		Assert.Equal("adfree", rows[5].popupItem.itemKey);
+		Assert.False(rows[5].btnPurchaseArray[0].interactable);
+		Assert.False(rows[0].btnPurchaseArray[0].interactable);
+		Assert.True(rows[2].btnPurchaseArray[0].interactable);
+
+		Run("click StorePopup HandleOnClickRestoreButton", "wait 0.5");
+		Assert.NotNull(Wallet.Get("adfree"));
+		Assert.False(View<StorePopupHandler>("StorePopup").IsLocked);
+
+		Run("click StoreItemHandler1 HandleOnClickBuyButton", "wait 3");
+		Assert.Equal(hints + 11, Wallet.GetItemCount("hint"));
+		Assert.True(Shown("HintPopup"));
+	}
+
+	[Fact]
+	public void StoreRefusedPurchaseGrantsNothing()
+	{
+		Run("click MainScene HandleOnClickStoreButton", "click StoreItemHandler0 HandleOnClickBuyButton", "wait 0.5");
+		Assert.Null(Wallet.Get("adfree"));
+		Assert.Equal(0, Wallet.GetItemCount("starterPackage"));
+		Assert.False(StoreItemHandler.isPurchasing);
+		Assert.True(View<StoreItemHandler>("StoreItemHandler0").btnPurchaseArray[0].interactable);
+	}
+
+	[Fact]
+	public void UnlockPackageStaysLockedUnlessPaid()
+	{
+		var cedar = Game.packageArray.First(p => p.packageName == "Cedar");
+		Run("click MainScene HandleOnClickPackageButton 1", "click PackageWidgetHandler0 HandleOnClickPackage");
+		Assert.Equal("3", View<UnlockPackagePopupHandler>("UnlockPackagePopup").lblStarCount.text);
+		Assert.Equal("$4.99", View<UnlockPackagePopupHandler>("UnlockPackagePopup").lblPrice.text);
+		Run("click UnlockPackagePopup HandleOnClickUnlockButton", "wait 0.5");
+		Assert.True(cedar.record.isLocked);
+		Assert.False(Shown("UnlockPackagePopup"));
+
+		StubBilling.pay = true;
+		Run("click PackageWidgetHandler0 HandleOnClickPackage", "click UnlockPackagePopup HandleOnClickUnlockButton", "wait 0.5");
+		Assert.False(cedar.record.isLocked);
+		Assert.False(View<PackageWidgetHandler>("PackageWidgetHandler0").objLocked.activeSelf);
+	}
+
+	[Fact]
+	public void FacebookLoginAndLogoutThroughDataSyncPopups()
+	{
+		var auth = LocalDataCenter.facebookAuthWithFirebase;
+		Director.dependencyStatus = Firebase.DependencyStatus.UnavailableOther;
+		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickFacebookLoginButton2",
+			"click DataSyncPopup HandleOnClickLoginButton", "wait 1");
+		Assert.True(Shown("DataSyncFailPopup"));
+		Director.dependencyStatus = Firebase.DependencyStatus.Available;
+		Run("click DataSyncFailPopup HandleOnClickRetryButton");
+		Settle();
+		Assert.True(Shown("DataSyncSuccessPopup"));
+		Assert.False(Shown("DataSyncFailPopup"));
+		Assert.True(auth.Connected);
+
+		Run("click DataSyncSuccessPopup HandleOnClickOKButton", "click SettingPopup HandleOnClickFacebookLoginButton2",
+			"click DataSyncPopup HandleOnClickLoginButton");
+		Settle();
+		Run("click DataSyncSuccessPopup HandleOnClickOKButton", "wait 0.5");
+		var setting = View<SettingPopupHandler>("SettingPopup");
+		Assert.True(setting.btnSignOut.gameObject.activeSelf && !setting.btnSignIn.gameObject.activeSelf);
+
+		Run("click SettingPopup HandleOnClickFacebookLogoutButton2", "click DataSyncDisconnectPopup HandleOnClickCloseButton", "wait 0.5");
+		Assert.True(auth.Connected);
+		Run("click SettingPopup HandleOnClickFacebookLogoutButton2", "click DataSyncDisconnectPopup HandleOnClickDisconnectButton", "wait 0.5");
+		Assert.False(auth.Connected);
+		Assert.True(setting.btnSignIn.gameObject.activeSelf && !setting.btnSignOut.gameObject.activeSelf);
+	}
+}
