@@ -62,6 +62,7 @@ public class GameHost
 		switch (command)
 		{
 			case "wait":
+				Thread.Sleep(100);
 				Engine.Run(Float(args[0]));
 				break;
 			case "click":
