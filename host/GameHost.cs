@@ -228,6 +228,11 @@ public class GameHost
 				__out.WriteLine("  " + view.name + "." + label.name + ": " + label.text);
 			}
 		}
+		var minis = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<MiniCtrl>(false)).Where(c => c.board.dotArray != null).ToList();
+		if (minis.Count > 0)
+		{
+			__out.WriteLine("mini boards: " + string.Join(", ", minis.Select(c => c.transform.parent.name + " " + c.board.dotArray.GetLength(1) + "x" + c.board.dotArray.GetLength(0) + " strings " + c.board.allLineList.Count)));
+		}
 		var ctrl = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false)).FirstOrDefault(c => !(c is MiniCtrl) && c.board.dotArray != null);
 		if (ctrl != null)
 		{
