@@ -212,7 +212,7 @@ public static class SceneBuilder
 		var scroll = content.AddComponent<InfiniteScroll>();
 		content.AddComponent<ItemControllerLimited>().max = 1;
 		scroll.direction = direction;
-		scroll.itemBase = Add(itemType, itemType.Name, content.transform).GetComponent<RectTransform>();
+		scroll.itemBase = Add(itemType, itemType.Name.Replace("Handler", ""), content.transform).GetComponent<RectTransform>();
 		return scroll;
 	}
 }

@@ -119,14 +119,14 @@ public class SettingsStoreTests : IDisposable
 		Assert.All(rows, row => Assert.True(row.btnPurchaseArray[0].interactable));
 		int hints = Wallet.GetItemCount("hint");
 
-		Run("click StoreItemHandler2 HandleOnClickBuyButton", "wait 0.5");
+		Run("click StoreItem2 HandleOnClickBuyButton", "wait 0.5");
 		Assert.Equal(hints, Wallet.GetItemCount("hint"));
 		Assert.False(View<StorePopupHandler>("StorePopup").IsLocked);
 
 		StubBilling.pay = true;
-		Run("click StoreItemHandler2 HandleOnClickBuyButton", "wait 0.5");
+		Run("click StoreItem2 HandleOnClickBuyButton", "wait 0.5");
 		Assert.Equal(hints + 10, Wallet.GetItemCount("hint"));
-		Run("click StoreItemHandler5 HandleOnClickBuyButton", "wait 0.5");
+		Run("click StoreItem5 HandleOnClickBuyButton", "wait 0.5");
 		Assert.Equal("adfree", rows[5].popupItem.itemKey);
 		Assert.False(rows[5].btnPurchaseArray[0].interactable);
 		Assert.False(rows[0].btnPurchaseArray[0].interactable);
@@ -136,7 +136,7 @@ public class SettingsStoreTests : IDisposable
 		Assert.NotNull(Wallet.Get("adfree"));
 		Assert.False(View<StorePopupHandler>("StorePopup").IsLocked);
 
-		Run("click StoreItemHandler1 HandleOnClickBuyButton", "wait 3");
+		Run("click StoreItem1 HandleOnClickBuyButton", "wait 3");
 		Assert.Equal(hints + 11, Wallet.GetItemCount("hint"));
 		Assert.True(Shown("HintPopup"));
 	}
@@ -144,18 +144,18 @@ public class SettingsStoreTests : IDisposable
 	[Fact]
 	public void StoreRefusedPurchaseGrantsNothing()
 	{
-		Run("click MainScene HandleOnClickStoreButton", "click StoreItemHandler0 HandleOnClickBuyButton", "wait 0.5");
+		Run("click MainScene HandleOnClickStoreButton", "click StoreItem0 HandleOnClickBuyButton", "wait 0.5");
 		Assert.Null(Wallet.Get("adfree"));
 		Assert.Equal(0, Wallet.GetItemCount("starterPackage"));
 		Assert.False(StoreItemHandler.isPurchasing);
-		Assert.True(View<StoreItemHandler>("StoreItemHandler0").btnPurchaseArray[0].interactable);
+		Assert.True(View<StoreItemHandler>("StoreItem0").btnPurchaseArray[0].interactable);
 	}
 
 	[Fact]
 	public void UnlockPackageStaysLockedUnlessPaid()
 	{
 		var cedar = Game.packageArray.First(p => p.packageName == "Cedar");
-		Run("click MainScene HandleOnClickPackageButton 1", "click PackageWidgetHandler0 HandleOnClickPackage");
+		Run("click MainScene HandleOnClickPackageButton 1", "click PackageWidget0 HandleOnClickPackage");
 		Assert.Equal("3", View<UnlockPackagePopupHandler>("UnlockPackagePopup").lblStarCount.text);
 		Assert.Equal("$4.99", View<UnlockPackagePopupHandler>("UnlockPackagePopup").lblPrice.text);
 		Run("click UnlockPackagePopup HandleOnClickUnlockButton", "wait 0.5");
@@ -163,9 +163,9 @@ public class SettingsStoreTests : IDisposable
 		Assert.False(Shown("UnlockPackagePopup"));
 
 		StubBilling.pay = true;
-		Run("click PackageWidgetHandler0 HandleOnClickPackage", "click UnlockPackagePopup HandleOnClickUnlockButton", "wait 0.5");
+		Run("click PackageWidget0 HandleOnClickPackage", "click UnlockPackagePopup HandleOnClickUnlockButton", "wait 0.5");
 		Assert.False(cedar.record.isLocked);
-		Assert.False(View<PackageWidgetHandler>("PackageWidgetHandler0").objLocked.activeSelf);
+		Assert.False(View<PackageWidgetHandler>("PackageWidget0").objLocked.activeSelf);
 	}
 
 	[Fact]
