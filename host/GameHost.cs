@@ -53,7 +53,7 @@ public class GameHost
 		catch (Exception e)
 		{
 			var inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
-			__out.WriteLine("! " + inner.GetType().Name + ": " + inner.Message);
+			__out.WriteLine("! " + inner.GetType().Name + ": " + inner.Message + " " + (inner.StackTrace ?? "").Split('\n')[0].Trim());
 		}
 	}
 
@@ -133,7 +133,7 @@ public class GameHost
 				.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length);
 			if (method != null)
 			{
-				Print(method.Invoke(component, Convert(method, args)), method);
+				Print(method.Invoke(component, Convert(method, args, component)), method);
 				return;
 			}
 		}
@@ -157,9 +157,10 @@ public class GameHost
 		}
 	}
 
-	private static object[] Convert(MethodInfo method, string[] args)
+	private static object[] Convert(MethodInfo method, string[] args, Component owner = null)
 	{
 		return method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
+			: typeof(Component).IsAssignableFrom(p.ParameterType) ? owner.GetComponentsInChildren<Component>().Where(p.ParameterType.IsInstanceOfType).ElementAt(Int(args[i]))
 			: p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
 			: System.Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 	}
@@ -195,8 +196,17 @@ public class GameHost
 		Engine.Frame();
 		trigger.OnDrag(Pointer(drop));
 		Engine.Frame();
+		var cursor = ctrl.cursor;
+		__out.WriteLine("  drag: " + (cursor.dragStartedLine != null ? "string " + Name(cursor.dragStartedLine) : "no string")
+			+ (cursor.focusedDot != null ? " onto (" + cursor.focusedDot + ")" : "")
+			+ (cursor.objXMark1.activeSelf ? " X1" : "") + (cursor.objXMark2.activeSelf ? " X2" : ""));
 		trigger.OnPointerUp(Pointer(drop));
+		if (cursor.objTweenParent.activeSelf)
+		{
+			__out.WriteLine("  springs back");
+		}
 		Engine.Run(1f);
+		__out.WriteLine("  " + Strings(ctrl));
 	}
 
 	public void Hold(int x, int y, float seconds)
@@ -228,6 +238,14 @@ public class GameHost
 				__out.WriteLine("  " + view.name + "." + label.name + ": " + label.text);
 			}
 		}
+		foreach (var popup in popups)
+		{
+			var marks = popup.GetComponentsInChildren<Transform>(false).Where(t => t.name.StartsWith("obj")).Select(t => t.name).ToList();
+			if (marks.Count > 0)
+			{
+				__out.WriteLine("  " + popup.name + " marks: " + string.Join(" ", marks));
+			}
+		}
 		var minis = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<MiniCtrl>(false)).Where(c => c.board.dotArray != null).ToList();
 		if (minis.Count > 0)
 		{
@@ -236,8 +254,20 @@ public class GameHost
 		var ctrl = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false)).FirstOrDefault(c => !(c is MiniCtrl) && c.board.dotArray != null);
 		if (ctrl != null)
 		{
-			__out.WriteLine("board: " + ctrl.board.dotArray.GetLength(1) + "x" + ctrl.board.dotArray.GetLength(0) + " strings " + string.Join(" ", ctrl.board.allLineList.Select(l => "(" + l.dot1 + ")-(" + l.dot2 + ")")));
+			__out.WriteLine("board: " + ctrl.board.dotArray.GetLength(1) + "x" + ctrl.board.dotArray.GetLength(0) + " " + Strings(ctrl));
+			ctrl.board.dotArray.ForEach2D(d => __out.Write("(" + d + ")@" + d.dotObject.cachedScreenSpacePos + " "));
+			__out.WriteLine();
 		}
+	}
+
+	private static string Name(Line line)
+	{
+		return "(" + line.dot1 + ")-(" + line.dot2 + ")";
+	}
+
+	private static string Strings(PuzzleCtrl ctrl)
+	{
+		return "strings " + string.Join(" ", ctrl.board.allLineList.Select(Name));
 	}
 
 	private static float Float(string s)

@@ -341,7 +341,7 @@ namespace UnityEngine
 		static void __Shells(GameObject g, Dictionary<object, object> map)
 		{
 			map[g] = RuntimeHelpers.GetUninitializedObject(typeof(GameObject));
-			foreach (var c in g.__components) map[c] = c is MonoBehaviour ? Activator.CreateInstance(c.GetType(), true) : RuntimeHelpers.GetUninitializedObject(c.GetType());
+			foreach (var c in g.__components) map[c] = __IsEngine(c.GetType()) ? RuntimeHelpers.GetUninitializedObject(c.GetType()) : Activator.CreateInstance(c.GetType(), true);
 			foreach (var t in g.__transform.__children) if (!t.__destroyed && !t.__gameObject.__destroyed) __Shells(t.__gameObject, map);
 		}
 
@@ -356,18 +356,22 @@ namespace UnityEngine
 		static void __CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
 			foreach (var f in __FieldsOf(src.GetType()))
-			{
-				var v = f.GetValue(src);
-				if (src is MonoBehaviour && !__Serialized(f, v)) continue;
-				f.SetValue(dst, __MapValue(v, map));
-			}
+				if (__IsEngine(f.DeclaringType) || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && __IsSerialized(f.FieldType))
+					f.SetValue(dst, __MapValue(f.GetValue(src), map));
 		}
 
-		static bool __Serialized(FieldInfo f, object v)
+		static bool __IsEngine(Type type)
 		{
-			var t = v == null ? null : v.GetType();
-			return t == null || (f.DeclaringType.Namespace ?? "").StartsWith("UnityEngine") || v is Object || v is string || v is Array || v is Delegate || v is UnityEventBase || t.IsValueType
-				|| (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || (t.IsSerializable && !(t.Namespace ?? "").StartsWith("System"));
+			var ns = type.Namespace ?? "";
+			return ns.StartsWith("UnityEngine") || ns.StartsWith("TMPro");
+		}
+
+		static bool __IsSerialized(Type type)
+		{
+			if (type.IsArray) return __IsSerialized(type.GetElementType());
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return __IsSerialized(type.GetGenericArguments()[0]);
+			return type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || typeof(UnityEventBase).IsAssignableFrom(type)
+				|| type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type);
 		}
 
 		internal static object __MapValue(object v, Dictionary<object, object> map)
