@@ -63,6 +63,7 @@ public class GameHost
 		switch (command)
 		{
 			case "wait":
+				Thread.Sleep(100);
 				Engine.Run(Float(args[0]));
 				break;
 			case "click":
@@ -256,6 +257,11 @@ public class GameHost
 			{
 				__out.WriteLine("  " + view.name + " shows " + string.Join(" ", marks));
 			}
+		}
+		var minis = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<MiniCtrl>(false)).Where(c => c.board.dotArray != null).ToList();
+		if (minis.Count > 0)
+		{
+			__out.WriteLine("mini boards: " + string.Join(", ", minis.Select(c => c.transform.parent.name + " " + c.board.dotArray.GetLength(1) + "x" + c.board.dotArray.GetLength(0) + " strings " + c.board.allLineList.Count)));
 		}
 		var ctrl = SceneBuilder.roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<PuzzleCtrl>(false)).FirstOrDefault(c => !(c is MiniCtrl) && c.board.dotArray != null);
 		if (ctrl != null)

@@ -25,6 +25,7 @@ public static class SceneBuilder
 		{ "objLevelStyleList", 2 }, { "objPackageStyleList", 2 }, { "objTutorialStyleList", 1 },
 		{ "centerScalerArray", 1 }, { "rtfmCenterArray", 1 },
 		{ "objMusicArray", 2 }, { "objSoundArray", 2 }, { "objNotificationArray", 2 },
+		{ "lblPriceArray", 1 }, { "lblCountArray", 1 }, { "btnPurchaseArray", 1 },
 		{ "tfmItemParentArray", 7 },
 	};
 	private static readonly Dictionary<string, Type[]> __parts = new Dictionary<string, Type[]> {
@@ -93,7 +94,9 @@ public static class SceneBuilder
 		{
 			var view = Child(name, uguiRoot.transform);
 			view.SetActive(false);
-			Wire(view.AddComponent(Game(name + "Handler")), 0);
+			var handler = view.AddComponent(Game(name + "Handler"));
+			Prepare(handler);
+			Wire(handler, 0);
 		}
 		Add(typeof(Director), "Director", services.transform);
 		services.SetActive(true);
@@ -289,5 +292,33 @@ public static class SceneBuilder
 			return type.IsArray ? array : length == 0 ? null : Activator.CreateInstance(type, array);
 		}
 		return null;
+	}
+
+	private static void Prepare(Component view)
+	{
+		switch (view)
+		{
+			case AboutUsPopupHandler about:
+				about.scrollRoot = Child("scrollRoot", view.transform).AddComponent<SnapScrollRect>();
+				about.scroll = Scroll(about.scrollRoot.transform, typeof(ClearPuzzleContainer), InfiniteScroll.Direction.Horizontal);
+				about.rtfmContent = about.scroll.RtfmContent;
+				var credits = Child("credits", view.transform).transform;
+				about.objDeveloperArray = Enumerable.Range(0, 3).Select(i => Child("developer", Child("credit" + i, credits).transform)).ToArray();
+				break;
+			case StorePopupHandler store:
+				store.scrollRoot = Child("scrollRoot", view.transform).AddComponent<SnapScrollRect>();
+				Scroll(store.scrollRoot.transform, typeof(StoreItemHandler), InfiniteScroll.Direction.Vertical);
+				break;
+		}
+	}
+
+	private static InfiniteScroll Scroll(Transform parent, Type itemType, InfiniteScroll.Direction direction)
+	{
+		var content = Child("content", parent);
+		var scroll = content.AddComponent<InfiniteScroll>();
+		content.AddComponent<ItemControllerLimited>().max = 1;
+		scroll.direction = direction;
+		scroll.itemBase = Add(itemType, itemType.Name.Replace("Handler", ""), content.transform).GetComponent<RectTransform>();
+		return scroll;
 	}
 }
