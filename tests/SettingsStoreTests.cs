@@ -25,6 +25,9 @@ public class SettingsStoreTests : IDisposable
 	{
 		StubBilling.pay = false;
 		File.Delete(__prefs);
+		PlayerPrefs.Reload();
+		new GameHost(TextWriter.Null).Start();
+		File.Delete(__prefs);
 	}
 
 	void Restart()
@@ -47,10 +50,15 @@ public class SettingsStoreTests : IDisposable
 		Assert.DoesNotContain("! ", __out.ToString());
 	}
 
-	void Settle()
+	void Settle(string popup)
 	{
-		Thread.Sleep(300);
-		Run("wait 1");
+		var shown = GameHost.Find(popup);
+		for (int i = 0; i < 100 && !shown.activeSelf; i++)
+		{
+			Thread.Sleep(50);
+		}
+		Thread.Sleep(50);
+		Run("wait 0.5");
 	}
 
 	static T View<T>(string name) where T : Component
@@ -178,14 +186,14 @@ public class SettingsStoreTests : IDisposable
 		Assert.True(Shown("DataSyncFailPopup"));
 		Director.dependencyStatus = Firebase.DependencyStatus.Available;
 		Run("click DataSyncFailPopup HandleOnClickRetryButton");
-		Settle();
+		Settle("DataSyncSuccessPopup");
 		Assert.True(Shown("DataSyncSuccessPopup"));
 		Assert.False(Shown("DataSyncFailPopup"));
 		Assert.True(auth.Connected);
 
 		Run("click DataSyncSuccessPopup HandleOnClickOKButton", "click SettingPopup HandleOnClickFacebookLoginButton2",
 			"click DataSyncPopup HandleOnClickLoginButton");
-		Settle();
+		Settle("DataSyncSuccessPopup");
 		Run("click DataSyncSuccessPopup HandleOnClickOKButton", "wait 0.5");
 		var setting = View<SettingPopupHandler>("SettingPopup");
 		Assert.True(setting.btnSignOut.gameObject.activeSelf && !setting.btnSignIn.gameObject.activeSelf);
