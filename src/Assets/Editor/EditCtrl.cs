@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class EditCtrl
@@ -15,7 +14,7 @@ public class EditCtrl
 				solution.LoadLevelByBoard(board, level);
 
 				int step = 0;
-				while (step < solution.hintDataList.Count && StepByHint(board, solution.hintDataList[step]))
+				while (step < solution.hintDataList.Count && Solution.StepByHint(board, solution.hintDataList[step]))
 					++step;
 
 				if (step < solution.hintDataList.Count)
@@ -24,18 +23,5 @@ public class EditCtrl
 					Debug.LogError("EditCtrl.ProcessValidation : " + package.packageName + " level " + level.levelIndex + " (" + level.key + ") hint steps do not reach the answer");
 			}
 		}
-	}
-
-	private static bool StepByHint(Board board, Data.HintData hint)
-	{
-		int width = board.width;
-		Line line = board.FindLine(hint.srcDotIndex1 % width, hint.srcDotIndex1 / width, hint.srcDotIndex2 % width, hint.srcDotIndex2 / width);
-		if (line == null)
-			return false;
-
-		List<Line> toRemove, toCreate;
-		CommandData commandData;
-		BehaviourData behaviourData;
-		return board.Step(line, board[hint.dstDotIndex % width, hint.dstDotIndex / width], out toRemove, out toCreate, out commandData, out behaviourData);
 	}
 }

@@ -55,7 +55,7 @@ public class Solution
         return false;
     }
 
-    private static bool StepByHint(Board board, Data.HintData hintData)
+    public static bool StepByHint(Board board, Data.HintData hintData)
     {
         int width = board.width;
         Line line = board.FindLine(hintData.srcDotIndex1 % width, hintData.srcDotIndex1 / width, hintData.srcDotIndex2 % width, hintData.srcDotIndex2 / width);
