@@ -8,18 +8,16 @@ namespace Holoville.HOTween
 	{
 		internal float __delay;
 		internal int __loops = 1;
-		internal LoopType __loopType;
 		internal TweenDelegate.TweenCallback __onUpdate;
 		internal TweenDelegate.TweenCallback __onComplete;
 		internal Sequence __owner;
 		internal bool __started;
 		internal float __elapsed;
+		bool __complete;
 		int __loopIndex;
 
 		public bool destroyed { get; private set; }
-		public bool isPaused { get; internal set; }
-		public bool isComplete { get; private set; }
-		public float elapsed { get { return __elapsed; } }
+		internal bool __paused;
 		public abstract float duration { get; }
 
 		internal float TotalTime
@@ -29,14 +27,9 @@ namespace Holoville.HOTween
 
 		public void Play()
 		{
-			isPaused = false;
+			__paused = false;
 			if (__owner == null && !destroyed)
 				HOTween.Add(this);
-		}
-
-		public void Pause()
-		{
-			isPaused = true;
 		}
 
 		public virtual void Kill()
@@ -72,7 +65,7 @@ namespace Holoville.HOTween
 			bool end = t >= total - 1e-5f;
 			if (end)
 				t = total;
-			if (t == __elapsed && end == isComplete && (__started || t < __delay))
+			if (t == __elapsed && end == __complete && (__started || t < __delay))
 				return;
 			__elapsed = t;
 			if (!__started)
@@ -83,23 +76,16 @@ namespace Holoville.HOTween
 				Startup();
 			}
 			float d = duration, p = Math.Max(0f, t - __delay);
-			int k = d > 0f ? (int)(p / d) : 0;
-			float lt = p - k * d;
-			if (end)
-			{
-				k = Math.Max(1, __loops) - 1;
-				lt = d;
-			}
-			bool yoyo = __loopType == LoopType.Yoyo;
+			int k = end ? Math.Max(1, __loops) - 1 : d > 0f ? (int)(p / d) : 0;
 			if (k != __loopIndex)
-				ApplyAt(yoyo && __loopIndex % 2 == 1 ? 0f : d);
+				ApplyAt(d);
 			__loopIndex = k;
-			ApplyAt(yoyo && k % 2 == 1 ? d - lt : lt);
+			ApplyAt(end ? d : p - k * d);
 			if (__onUpdate != null)
 				__onUpdate();
-			if (end == isComplete)
+			if (end == __complete)
 				return;
-			isComplete = end;
+			__complete = end;
 			if (end)
 			{
 				if (__onComplete != null)

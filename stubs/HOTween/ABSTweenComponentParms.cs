@@ -7,7 +7,6 @@ namespace Holoville.HOTween
 	{
 		internal float __delay;
 		internal int __loops = 1;
-		internal LoopType __loopType;
 		internal TweenDelegate.TweenCallback __onUpdate;
 		internal TweenDelegate.TweenCallback __onComplete;
 
@@ -15,7 +14,6 @@ namespace Holoville.HOTween
 		{
 			c.__delay = __delay;
 			c.__loops = __loops;
-			c.__loopType = __loopType;
 			c.__onUpdate = __onUpdate;
 			c.__onComplete = __onComplete;
 		}

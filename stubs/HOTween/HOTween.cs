@@ -60,7 +60,7 @@ namespace Holoville.HOTween
 		{
 			foreach (var c in __running.ToArray())
 			{
-				if (c.destroyed || c.isPaused)
+				if (c.destroyed || c.__paused)
 					continue;
 				try
 				{

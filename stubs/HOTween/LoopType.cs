@@ -3,7 +3,6 @@ namespace Holoville.HOTween
 {
 	public enum LoopType
 	{
-		Restart,
-		Yoyo
+		Restart
 	}
 }

@@ -16,7 +16,7 @@ namespace Holoville.HOTween
 		public Sequence(SequenceParms p_parms)
 		{
 			p_parms.InitComponent(this);
-			isPaused = true;
+			__paused = true;
 		}
 
 		public override float duration { get { return __duration; } }
@@ -38,11 +38,6 @@ namespace Holoville.HOTween
 		public float Append(IHOTweenComponent p_twMember)
 		{
 			return Insert(__duration, p_twMember);
-		}
-
-		public float AppendInterval(float p_duration)
-		{
-			return __duration += p_duration;
 		}
 
 		public override void Kill()

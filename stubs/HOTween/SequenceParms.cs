@@ -7,19 +7,7 @@ namespace Holoville.HOTween
 	{
 		public SequenceParms Loops(int p_loops)
 		{
-			return Loops(p_loops, __loopType);
-		}
-
-		public SequenceParms Loops(int p_loops, LoopType p_loopType)
-		{
 			__loops = p_loops;
-			__loopType = p_loopType;
-			return this;
-		}
-
-		public SequenceParms OnUpdate(TweenDelegate.TweenCallback p_function)
-		{
-			__onUpdate = p_function;
 			return this;
 		}
 

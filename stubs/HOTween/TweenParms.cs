@@ -6,18 +6,18 @@ namespace Holoville.HOTween
 {
 	public class TweenParms : ABSTweenComponentParms
 	{
-		internal readonly List<(string name, object endValue, bool isRelative)> __props = new List<(string, object, bool)>();
+		internal readonly List<(string name, object endValue)> __props = new List<(string, object)>();
 		internal EaseType __easeType = EaseType.EaseOutQuad;
 
 		public TweenParms Prop(string p_propName, object p_endVal)
 		{
-			return Prop(p_propName, p_endVal, false);
+			__props.Add((p_propName, p_endVal));
+			return this;
 		}
 
 		public TweenParms Prop(string p_propName, object p_endVal, bool p_isRelative)
 		{
-			__props.Add((p_propName, p_endVal, p_isRelative));
-			return this;
+			return Prop(p_propName, p_endVal);
 		}
 
 		public TweenParms Ease(EaseType p_easeType)
@@ -32,15 +32,9 @@ namespace Holoville.HOTween
 			return this;
 		}
 
-		public TweenParms Loops(int p_loops)
-		{
-			return Loops(p_loops, __loopType);
-		}
-
-		public TweenParms Loops(int p_loops, LoopType p_loopType)
+		public TweenParms Loops(int p_loops, LoopType p_loopType = LoopType.Restart)
 		{
 			__loops = p_loops;
-			__loopType = p_loopType;
 			return this;
 		}
 

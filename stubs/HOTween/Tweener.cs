@@ -53,25 +53,18 @@ namespace Holoville.HOTween
 				__members[i] = m;
 				object from = m is PropertyInfo pi ? pi.GetValue(__target) : ((FieldInfo)m).GetValue(__target);
 				object to = prop.endValue is PlugQuaternion plug ? plug.endVal : prop.endValue;
-				bool relative = prop.endValue is PlugQuaternion pq ? pq.isRelative : prop.isRelative;
 				if (from is Quaternion q)
 				{
 					from = q.eulerAngles;
 					to = to is Quaternion tq ? tq.eulerAngles : (Vector3)to;
-					if (relative)
-						to = (Vector3)from + (Vector3)to;
-					else if (!(prop.endValue is PlugQuaternion bp && bp.beyond360))
+					if (!(prop.endValue is PlugQuaternion bp && bp.beyond360))
 					{
 						Vector3 a = (Vector3)from, b = (Vector3)to;
 						to = new Vector3(a.x + Mathf.DeltaAngle(a.x, b.x), a.y + Mathf.DeltaAngle(a.y, b.y), a.z + Mathf.DeltaAngle(a.z, b.z));
 					}
 				}
 				else
-				{
 					to = Convert(to, from);
-					if (relative)
-						to = Add(from, to);
-				}
 				__from[i] = from;
 				__to[i] = to;
 			}
@@ -118,47 +111,14 @@ namespace Holoville.HOTween
 			return v;
 		}
 
-		static object Add(object a, object b)
-		{
-			if (a is float f) return f + (float)b;
-			if (a is int n) return n + (int)b;
-			if (a is Vector2 v2) return v2 + (Vector2)b;
-			if (a is Vector3 v3) return v3 + (Vector3)b;
-			if (a is Color c) return c + (Color)b;
-			return b;
-		}
-
 		static float Ease(EaseType type, float t)
 		{
-			if (type == EaseType.Linear)
-				return t;
-			int family = ((int)type - 1) / 3, mode = ((int)type - 1) % 3;
-			if (mode == 0)
-				return EaseIn(family, t);
-			if (mode == 1)
-				return 1f - EaseIn(family, 1f - t);
-			return t < 0.5f ? EaseIn(family, 2f * t) * 0.5f : 1f - EaseIn(family, 2f - 2f * t) * 0.5f;
-		}
-
-		static float EaseIn(int family, float t)
-		{
-			switch (family)
+			switch (type)
 			{
-				case 0: return 1f - Mathf.Cos(t * Mathf.PI * 0.5f);
-				case 1: return t * t;
-				case 2: return t * t * t;
-				case 3: return t * t * t * t;
-				case 4: return t <= 0f ? 0f : Mathf.Pow(2f, 10f * t - 10f);
-				case 5: return 1f - Mathf.Sqrt(Mathf.Max(0f, 1f - t * t));
-				case 6: return t <= 0f || t >= 1f ? t : -Mathf.Pow(2f, 10f * t - 10f) * Mathf.Sin((10f * t - 10.75f) * Mathf.PI * 2f / 3f);
-				case 7: return 2.70158f * t * t * t - 1.70158f * t * t;
-				default:
-					float x = 1f - t;
-					if (x < 1f / 2.75f) return 1f - 7.5625f * x * x;
-					if (x < 2f / 2.75f) { x -= 1.5f / 2.75f; return 1f - (7.5625f * x * x + 0.75f); }
-					if (x < 2.5f / 2.75f) { x -= 2.25f / 2.75f; return 1f - (7.5625f * x * x + 0.9375f); }
-					x -= 2.625f / 2.75f;
-					return 1f - (7.5625f * x * x + 0.984375f);
+				case EaseType.Linear: return t;
+				case EaseType.EaseOutQuad: return t * (2f - t);
+				case EaseType.EaseInBack: return 2.70158f * t * t * t - 1.70158f * t * t;
+				default: return 1f - Ease(EaseType.EaseInBack, 1f - t);
 			}
 		}
 	}

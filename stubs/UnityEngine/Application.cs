@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static string loadedLevelName { get; internal set; } = "";
 
 		public static string dataPath

@@ -10,8 +10,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return __gameObject; } }
 		public Transform transform { get { return __gameObject.__transform; } }
 		public override string name { get { return __gameObject.name; } set { __gameObject.name = value; } }
-		public string tag { get { return __gameObject.tag; } set { __gameObject.tag = value; } }
-		public bool CompareTag(string tag) { return __gameObject.CompareTag(tag); }
 
 		public T GetComponent<T>() { return __gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return __gameObject.GetComponent(type); }

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static void LogError(object message) { __Write(LogType.Error, "Error", message, Environment.StackTrace); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception exception) { __Write(LogType.Exception, "Exception", exception.GetType().Name + ": " + exception.Message, exception.ToString()); }
 		public static void LogAssertion(object message) { __Write(LogType.Assert, "Error", "Assertion failed: " + message, Environment.StackTrace); }
 		public static void Assert(bool condition) { if (!condition) LogAssertion(""); }

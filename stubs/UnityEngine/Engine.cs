@@ -304,7 +304,7 @@ namespace UnityEngine
 			}
 			for (int pass = 0; pass < 2; pass++)
 				foreach (var b in __behaviours.ToArray())
-					if (b.__live && b is LayoutGroup lg) lg.__Apply();
+					if (b.__live && b is GridLayoutGroup lg) lg.__Apply();
 		}
 
 		internal static Object __Clone(Object original, Transform parent, bool worldPositionStays)

@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal List<Component> __components = new List<Component>();
 		internal Transform __transform;
 		internal bool __activeSelf = true, __asset, __keep;
-		string __tag = "Untagged";
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
@@ -26,8 +25,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return __transform; } }
 		public GameObject gameObject { get { return this; } }
-		public string tag { get { return __tag; } set { __tag = value; } }
-		public bool CompareTag(string tag) { return __tag == tag; }
 		public bool activeSelf { get { return __activeSelf; } }
 		public bool activeInHierarchy
 		{
@@ -49,8 +46,7 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (req != null && GetComponent(req) is null) AddComponent(req);
+				if (GetComponent(r.m_Type0) is null) AddComponent(r.m_Type0);
 			if (typeof(Transform).IsAssignableFrom(componentType))
 			{
 				if (componentType == typeof(RectTransform) && !(__transform is RectTransform)) __transform.__ReplaceBy(new RectTransform());
@@ -90,11 +86,6 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			foreach (var g in Engine.__objects.ToArray()) if (g.name == name && g.activeInHierarchy) return g;
-			return null;
-		}
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (var g in Engine.__objects.ToArray()) if (g.__tag == tag && g.activeInHierarchy) return g;
 			return null;
 		}
 	}

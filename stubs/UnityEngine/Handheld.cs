@@ -3,9 +3,6 @@ namespace UnityEngine
 {
 	public static class Handheld
 	{
-		static bool __indicator;
-
-		public static void StartActivityIndicator() { __indicator = true; }
-		public static void StopActivityIndicator() { __indicator = false; }
+		public static void StartActivityIndicator() { }
 	}
 }

@@ -22,6 +22,5 @@ namespace UnityEngine
 		public Texture mainTexture { get; set; }
 
 		public void SetTextureScale(string name, Vector2 value) { __scales[name] = value; }
-		public Vector2 GetTextureScale(string name) { return __scales.TryGetValue(name, out var v) ? v : Vector2.one; }
 	}
 }

@@ -27,8 +27,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { Engine.__timers.RemoveAll(t => ReferenceEquals(t.owner, this) && t.name != null); }
 		public void CancelInvoke(string methodName) { Engine.__timers.RemoveAll(t => ReferenceEquals(t.owner, this) && t.name == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.__timers.Exists(t => ReferenceEquals(t.owner, this) && t.name == methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

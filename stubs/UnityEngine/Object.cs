@@ -12,7 +12,6 @@ namespace UnityEngine
 		string __name = "";
 
 		public virtual string name { get { return __name; } set { __name = value; } }
-		public int GetInstanceID() { return __id; }
 		internal void __NewId() { __id = ++__nextId; }
 		internal Object __Shallow() { var o = (Object)MemberwiseClone(); o.__NewId(); return o; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }

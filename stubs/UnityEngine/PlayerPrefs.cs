@@ -51,6 +51,5 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { lock (__lock) return __S.strings.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static bool HasKey(string key) { lock (__lock) { var s = __S; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); } }
 		public static void DeleteKey(string key) { DeleteKey(key, true); }
-		public static void DeleteAll() { var s = __S; __store = new Store(); Save(); }
 	}
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
 		internal static double __time, __unscaled, __real;
 
 		public static float time { get { return (float)__time; } }
-		public static float unscaledTime { get { return (float)__unscaled; } }
 		public static float realtimeSinceStartup { get { return (float)__real; } }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }

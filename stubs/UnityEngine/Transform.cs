@@ -62,7 +62,6 @@ namespace UnityEngine
 			return t;
 		}
 		public bool IsChildOf(Transform parent) { for (var t = this; !(t is null); t = t.__parent) if (ReferenceEquals(t, parent)) return true; return false; }
-		public int GetSiblingIndex() { return __parent is null ? 0 : __parent.__children.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			if (__parent is null) return;
@@ -70,14 +69,11 @@ namespace UnityEngine
 			l.Remove(this);
 			l.Insert(Mathf.Clamp(index, 0, l.Count), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 		public IEnumerator GetEnumerator() { return __children.ToArray().GetEnumerator(); }
 
 		public Vector3 localPosition { get { return __lp; } set { __lp = value; } }
 		public Quaternion localRotation { get { return __lr; } set { __lr = value; } }
 		public Vector3 localScale { get { return __ls; } set { __ls = value; } }
-		public Vector3 localEulerAngles { get { return __lr.eulerAngles; } set { __lr = Quaternion.Euler(value); } }
 		public Vector3 position
 		{
 			get { return __parent is null ? __lp : __parent.TransformPoint(__lp); }

@@ -7,14 +7,12 @@ namespace Holoville.HOTween.Plugins
 	{
 		internal readonly Vector3 endVal;
 		internal readonly EaseType easeType;
-		internal readonly bool isRelative;
 		internal bool beyond360;
 
 		public PlugQuaternion(Vector3 p_endVal, EaseType p_easeType, bool p_isRelative)
 		{
 			endVal = p_endVal;
 			easeType = p_easeType;
-			isRelative = p_isRelative;
 		}
 
 		public PlugQuaternion Beyond360()

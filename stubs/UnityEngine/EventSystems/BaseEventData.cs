@@ -7,7 +7,6 @@ namespace UnityEngine.EventSystems
 
 		public EventSystem eventSystem { get; private set; }
 		public bool used { get; private set; }
-		public GameObject selectedObject { get; set; }
 		public void Use() { used = true; }
 	}
 }

@@ -8,16 +8,7 @@ namespace UnityEngine.EventSystems
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
 		public Vector2 position { get; set; }
-		public Vector2 pressPosition { get; set; }
 		public Vector2 delta { get; set; }
-		public int pointerId { get; set; }
 		public InputButton button { get; set; }
-		public int clickCount { get; set; }
-		public float clickTime { get; set; }
-		public bool dragging { get; set; }
-		public bool eligibleForClick { get; set; }
-		public GameObject pointerPress { get; set; }
-		public GameObject pointerDrag { get; set; }
-		public GameObject pointerEnter { get; set; }
 	}
 }

@@ -1,8 +1,0 @@
-// Stand-in for UnityEngine.TextAnchor (Unity engine).
-namespace UnityEngine
-{
-	public enum TextAnchor
-	{
-		UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
-	}
-}

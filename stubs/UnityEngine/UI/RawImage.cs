@@ -1,9 +1,0 @@
-// Stand-in for UnityEngine.UI.RawImage (Unity engine).
-namespace UnityEngine.UI
-{
-	public class RawImage : MaskableGraphic
-	{
-		public Texture texture { get; set; }
-		public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-	}
-}
