@@ -158,9 +158,13 @@ public class GameHost
 	private void Call(string target, string[] args)
 	{
 		int dot = target.LastIndexOf('.');
-		var type = typeof(UGUIRoot).Assembly.GetTypes().First(t => t.FullName == target.Substring(0, dot) || t.Name == target.Substring(0, dot));
-		var method = type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-			.First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length >= args.Length);
+		var type = typeof(UGUIRoot).Assembly.GetTypes().FirstOrDefault(t => t.FullName == target.Substring(0, dot) || t.Name == target.Substring(0, dot));
+		var method = type == null ? null : type.GetMethods(BindingFlags.Static | BindingFlags.Public)
+			.FirstOrDefault(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length >= args.Length);
+		if (method == null)
+		{
+			throw new ArgumentException("no public static method " + target + " taking " + args.Length + " arguments");
+		}
 		Print(method.Invoke(null, Convert(method, args)), method);
 	}
 
@@ -174,7 +178,7 @@ public class GameHost
 
 	private static object[] Convert(MethodInfo method, string[] args, Component owner = null)
 	{
-		return method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
+		return method.GetParameters().Select((p, i) => i >= args.Length ? (p.IsOptional ? p.DefaultValue : null)
 			: typeof(Component).IsAssignableFrom(p.ParameterType) ? owner.GetComponentsInChildren<Component>().Where(p.ParameterType.IsInstanceOfType).ElementAt(Int(args[i]))
 			: p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
 			: System.Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
@@ -199,7 +203,7 @@ public class GameHost
 		return new PointerEventData(EventSystem.current) { position = position };
 	}
 
-	public void Pull(int x1, int y1, int x2, int y2, int x, int y)
+	private void Pull(int x1, int y1, int x2, int y2, int x, int y)
 	{
 		var ctrl = Board();
 		var trigger = ctrl.eventTrigger;
@@ -224,7 +228,7 @@ public class GameHost
 		__out.WriteLine("  " + Strings(ctrl));
 	}
 
-	public void Hold(int x, int y, float seconds)
+	private void Hold(int x, int y, float seconds)
 	{
 		var ctrl = Board();
 		var at = ScreenOf(ctrl, x, y);
@@ -234,7 +238,7 @@ public class GameHost
 		Engine.Run(0.5f);
 	}
 
-	public void Show()
+	private void Show()
 	{
 		var scene = UGUIViewController.currentHandler;
 		__out.WriteLine("scene: " + (scene != null ? scene.name : "none"));

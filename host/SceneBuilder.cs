@@ -10,8 +10,8 @@ using Object = UnityEngine.Object;
 public static class SceneBuilder
 {
 	public static List<GameObject> roots = new List<GameObject>();
-	public static readonly string[] sceneNames = { "MainScene", "PackageScene", "LevelScene", "PlayScene", "BasicTutorialScene" };
-	public static readonly string[] popupNames = {
+	private static readonly string[] sceneNames = { "MainScene", "PackageScene", "LevelScene", "PlayScene", "BasicTutorialScene" };
+	private static readonly string[] popupNames = {
 		"AboutUsPopup", "ClearPopup", "DailyPuzzleClearPopup", "DailyPuzzlePopup", "DailyPuzzlePlayMorePopup", "DailyPuzzleUnlockPopup",
 		"DataSyncDisconnectPopup", "DataSyncFailPopup", "DataSyncPopup", "DataSyncSuccessPopup", "EventPopup", "ExitPopup",
 		"HintPopup", "ReviewPopup", "SettingPopup", "SevenDayRewardPopup", "StorePopup", "UnlockPackagePopup" };
@@ -139,7 +139,7 @@ public static class SceneBuilder
 		tfm.SetParent(tfm.parent.Find(sibling), false);
 	}
 
-	public static Type Game(string typeName)
+	private static Type Game(string typeName)
 	{
 		return typeof(UGUIRoot).Assembly.GetTypes().First(t => t.Name == typeName);
 	}
@@ -165,7 +165,7 @@ public static class SceneBuilder
 		return component;
 	}
 
-	public static void Wire(Component component, int depth)
+	private static void Wire(Component component, int depth)
 	{
 		for (var type = component.GetType(); IsGame(type); type = type.BaseType)
 		{
