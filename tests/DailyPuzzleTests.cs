@@ -2,7 +2,7 @@ using System;
 using PriveLio;
 using Xunit;
 
-public class DailyPuzzleTests : HostedPopupTests
+public class DailyPuzzleTests : HostedTests
 {
 	static readonly string today = DateTime.Now.ToString("yyyy/MM/dd");
 

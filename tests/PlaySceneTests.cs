@@ -3,7 +3,7 @@ using PriveLio;
 using UnityEngine;
 using Xunit;
 
-public class PlaySceneTests : HostedPopupTests
+public class PlaySceneTests : HostedTests
 {
 	PuzzleCtrl Board
 	{

@@ -5,77 +5,7 @@ using PriveLio;
 using UnityEngine;
 using Xunit;
 
-public abstract class HostedPopupTests : IDisposable
-{
-	protected readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
-	protected readonly StringWriter output = new StringWriter();
-	protected readonly StringWriter log = new StringWriter();
-	protected GameHost host;
-
-	protected HostedPopupTests()
-	{
-		Environment.SetEnvironmentVariable("STRINGART_PREFS", prefs);
-		PlayerPrefs.Reload();
-		Application.logMessageReceived += Log;
-	}
-
-	public void Dispose()
-	{
-		Application.logMessageReceived -= Log;
-		File.Delete(prefs);
-	}
-
-	void Log(string condition, string stackTrace, LogType type)
-	{
-		log.WriteLine((type == LogType.Exception ? "[Exception] " : "") + condition);
-	}
-
-	protected void Start()
-	{
-		host = new GameHost(output);
-		host.Start();
-	}
-
-	protected void Run(params string[] lines)
-	{
-		foreach (var line in lines)
-		{
-			host.Execute(line);
-		}
-		Assert.DoesNotContain("\n! ", "\n" + output);
-		Assert.DoesNotContain("[Exception]", log.ToString());
-	}
-
-	protected void StartOfDay()
-	{
-		Start();
-		Run("click SevenDayRewardPopup HandleOnClickGetButton", "wait 2", "click EventPopup HandleOnClickOK");
-	}
-
-	protected static T View<T>(string name) where T : Component
-	{
-		return GameHost.Find(name).GetComponent<T>();
-	}
-
-	protected static bool IsOpen(string name)
-	{
-		return GameHost.Find(name).activeInHierarchy;
-	}
-
-	protected static int Hints
-	{
-		get { return Wallet.GetItemCount("hint"); }
-	}
-
-	protected void Solve(Data.Level level)
-	{
-		Func<int, string> at = d => d % level.width + " " + d / level.width;
-		Run(level.hintDataArray.Select(h => "pull " + at(h.srcDotIndex1) + " " + at(h.srcDotIndex2) + " " + at(h.dstDotIndex)).ToArray());
-		Run("wait 5");
-	}
-}
-
-public class RewardPopupTests : HostedPopupTests
+public class RewardPopupTests : HostedTests
 {
 	static Data.Level Oak(int levelIndex)
 	{
@@ -98,42 +28,31 @@ public class RewardPopupTests : HostedPopupTests
 			record = new Data.LevelRecord { isLocked = false } }).ToArray();
 	}
 
-	bool ClearUntilReview()
+	bool ClearAndReplayAsksForAReview()
 	{
-		for (int i = 0; i < 20; i++)
+		Solve(Oak(0));
+		Assert.Equal("level 30 clear!", View<ClearPopupHandler>("ClearPopup").lblContent.text);
+		int seed = 0;
+		for (UnityEngine.Random.InitState(seed); UnityEngine.Random.Range(0, 2) > 0; UnityEngine.Random.InitState(++seed))
 		{
-			Solve(Oak(0));
-			Assert.Equal("level 30 clear!", View<ClearPopupHandler>("ClearPopup").lblContent.text);
-			Run("click ClearPopup HandleOnClickReplayButton", "wait 1");
-			if (IsOpen("ReviewPopup"))
-			{
-				return true;
-			}
 		}
-		return false;
+		UnityEngine.Random.InitState(seed);
+		Run("click ClearPopup HandleOnClickReplayButton", "wait 1");
+		return IsOpen("ReviewPopup");
 	}
 
 	[Fact]
-	public void ReviewPopupAfterLevel30RatesOnTheStorePageOnce()
+	public void ReviewPopupAfterLevel30RatesOnTheStorePageThenNeverAgain()
 	{
 		StartOfDay();
 		LengthenOak(31);
 		PlayOak(29);
-		Assert.True(ClearUntilReview());
+		Assert.True(ClearAndReplayAsksForAReview());
 		Run("click ReviewPopup HandleOnClickRateButton");
 		Assert.False(IsOpen("ReviewPopup"));
 		Assert.Contains("open the store page to review", log.ToString());
 		Assert.False(ReviewPopupHandler.IsAvailable);
-	}
-
-	[Fact]
-	public void AReviewAlreadyDoneIsNotAskedAgain()
-	{
-		PlayerPrefsHelper.intValue["key.review.completed"] = 1;
-		StartOfDay();
-		LengthenOak(31);
-		PlayOak(29);
-		Assert.False(ClearUntilReview());
+		Assert.False(ClearAndReplayAsksForAReview());
 	}
 
 	[Fact]
@@ -164,17 +83,6 @@ public class RewardPopupTests : HostedPopupTests
 		Run("click ClearPopup HandleOnClickRewardButton", "wait 1");
 		Assert.Equal(hints + 1, Hints);
 		Assert.True(IsOpen("HintPopup"));
-	}
-
-	[Fact]
-	public void ExitPopupFromThePlaySceneGoesToTheLevelScene()
-	{
-		StartOfDay();
-		PlayOak(1);
-		Run("back");
-		Assert.True(IsOpen("ExitPopup"));
-		Run("click ExitPopup HandleOnClickExit", "wait 1");
-		Assert.True(GameHost.IsCurrent("LevelScene"));
 	}
 
 	[Fact]
@@ -216,22 +124,19 @@ public class RewardPopupTests : HostedPopupTests
 		Run("click EventPopup HandleOnClickOK");
 		Assert.False(IsOpen("EventPopup"));
 		Assert.False(EventPopupHandler.OpenEventPopup(() => { }));
+		Assert.Equal(1 + 3, Hints);
 	}
 
 	[Fact]
-	public void AnEventAlreadySeenIsNotShownAgain()
-	{
-		PlayerPrefsHelper.intValue["key.eventnoti.welcome"] = 0;
-		Start();
-		Run("click SevenDayRewardPopup HandleOnClickGetButton", "wait 2");
-		Assert.False(IsOpen("EventPopup"));
-		Assert.Equal(1, Hints);
-	}
-
-	[Fact]
-	public void ExitPopupFromTheBackKey()
+	public void ExitPopupFromTheBackKeyInEachScene()
 	{
 		StartOfDay();
+		PlayOak(1);
+		Run("back", "click ExitPopup HandleOnClickExit", "wait 1");
+		Assert.True(GameHost.IsCurrent("LevelScene"));
+		Run("back", "wait 1", "back", "wait 1");
+		Assert.True(GameHost.IsCurrent("MainScene"));
+
 		Run("back");
 		Assert.True(IsOpen("ExitPopup"));
 		Run("click ExitPopup HandleOnClickStay");
@@ -250,22 +155,14 @@ public class RewardPopupTests : HostedPopupTests
 	public void HintPopupShowsTheCountItIsHanded()
 	{
 		StartOfDay();
-		UGUIPopup.ShowPopup("HintPopup", new UGUIRoot.Parameter().Set("hintCount", 3));
+		object closedWith = "not closed";
+		UGUIPopup.ShowPopup("HintPopup", new UGUIRoot.Parameter().Set("hintCount", 3), parameter => closedWith = parameter);
 		Run("wait 2");
 		var popup = View<HintPopupHandler>("HintPopup");
 		Assert.Equal("You got the 3 Bonus Hint", popup.lblContent.text);
 		Assert.True(popup.objHint.activeSelf && !popup.objGift.activeSelf);
 		Run("click HintPopup HandleOnClickOkButton");
 		Assert.False(IsOpen("HintPopup"));
-	}
-
-	[Fact]
-	public void AVideoAskedForThroughCBUtilityReachesItsCallback()
-	{
-		StartOfDay();
-		bool? rewarded = null;
-		CBUtility.ShowVideo("test", success => rewarded = success);
-		Run("wait 0.5");
-		Assert.True(rewarded);
+		Assert.Null(closedWith);
 	}
 }

@@ -1,55 +1,12 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using PriveLio;
 using PriveLio.Store;
-using UnityEngine;
 using Xunit;
 
-public class SettingsStoreTests : IDisposable
+public class SettingsStoreTests : HostedTests
 {
-	readonly string __prefs = Path.Combine(Path.GetTempPath(), "popb-" + Guid.NewGuid().ToString("N") + ".json");
-	readonly StringWriter __out = new StringWriter();
-	GameHost __host;
-
-	public SettingsStoreTests()
-	{
-		Environment.SetEnvironmentVariable("STRINGART_PREFS", __prefs);
-		StubBilling.pay = false;
-		Director.dependencyStatus = Firebase.DependencyStatus.Available;
-		Restart();
-	}
-
-	public void Dispose()
-	{
-		StubBilling.pay = false;
-		File.Delete(__prefs);
-		PlayerPrefs.Reload();
-		new GameHost(TextWriter.Null).Start();
-		File.Delete(__prefs);
-	}
-
-	void Restart()
-	{
-		PlayerPrefs.Reload();
-		__host = new GameHost(__out);
-		__host.Start();
-		while (UGUIPopup.IsOpen())
-		{
-			__host.Execute("back");
-		}
-	}
-
-	void Run(params string[] lines)
-	{
-		foreach (var line in lines)
-		{
-			__host.Execute(line);
-		}
-		Assert.DoesNotContain("! ", __out.ToString());
-	}
-
 	void Settle(string popup)
 	{
 		var shown = GameHost.Find(popup);
@@ -61,16 +18,6 @@ public class SettingsStoreTests : IDisposable
 		Run("wait 0.5");
 	}
 
-	static T View<T>(string name) where T : Component
-	{
-		return GameHost.Find(name).GetComponent<T>();
-	}
-
-	static bool Shown(string name)
-	{
-		return GameHost.Find(name).activeInHierarchy;
-	}
-
 	static Data.Root Game
 	{
 		get { return DataContainer<Data.Root>.Data; }
@@ -79,6 +26,7 @@ public class SettingsStoreTests : IDisposable
 	[Fact]
 	public void SettingsTogglesAreKeptAndApplied()
 	{
+		StartOfDay();
 		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickMusic False",
 			"click SettingPopup HandleOnClickSound False", "click SettingPopup HandleOnClickNotification False");
 		var setting = View<SettingPopupHandler>("SettingPopup");
@@ -88,7 +36,7 @@ public class SettingsStoreTests : IDisposable
 		Assert.False(LocalPush.registered.ContainsKey(Director.SEVEN_DAY_REWARD_PUSH_KEY));
 		Assert.True(setting.objMusicArray[1].activeSelf && !setting.objMusicArray[0].activeSelf);
 
-		Restart();
+		Start();
 		Assert.False(Game.gameOption.record.bgm || Game.gameOption.record.sfx || Game.gameOption.record.noti);
 		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickNotification True");
 		setting = View<SettingPopupHandler>("SettingPopup");
@@ -97,7 +45,7 @@ public class SettingsStoreTests : IDisposable
 		Assert.True(LocalPush.registered.ContainsKey(Director.SEVEN_DAY_REWARD_PUSH_KEY));
 
 		Run("click SettingPopup HandleOnClickAboutUs2");
-		Assert.True(Shown("AboutUsPopup"));
+		Assert.True(IsOpen("AboutUsPopup"));
 		Run("back", "click SettingPopup HandleOnClickTutorial", "wait 1");
 		Assert.True(GameHost.IsCurrent("BasicTutorialScene"));
 	}
@@ -105,6 +53,7 @@ public class SettingsStoreTests : IDisposable
 	[Fact]
 	public void AboutUsDrawsClearedLevelsAsMiniBoards()
 	{
+		StartOfDay();
 		var oak = Game.packageArray.First(p => p.packageName == "Oak");
 		oak.levelArray.ToList().ForEach(level => level.record.isCleared = true);
 		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickAboutUs2", "wait 3");
@@ -115,12 +64,13 @@ public class SettingsStoreTests : IDisposable
 			.Select(item => ((ClearPuzzleContainer)item).clearedPuzzleCtrl.board.dotArray).ToList();
 		Assert.Equal(oak.levelArray.Select(level => level.width * level.height), boards.Select(dots => dots.Length));
 		Run("back");
-		Assert.False(Shown("AboutUsPopup"));
+		Assert.False(IsOpen("AboutUsPopup"));
 	}
 
 	[Fact]
 	public void StoreShowsPricesAvailabilityAndGrantsOnlyPaidPurchases()
 	{
+		StartOfDay();
 		Run("click MainScene HandleOnClickStoreButton");
 		var rows = View<StorePopupHandler>("StorePopup").scrollRoot.infiniteScroll.ItemList.Cast<StoreItemHandler>().Take(Game.storePopupItemArray.Length).ToList();
 		Assert.Equal("$0.99", rows.First(r => r.popupItem.itemKey == "hint10").lblPriceArray[0].text);
@@ -130,6 +80,8 @@ public class SettingsStoreTests : IDisposable
 		Run("click StoreItem2 HandleOnClickBuyButton", "wait 0.5");
 		Assert.Equal(hints, Wallet.GetItemCount("hint"));
 		Assert.False(View<StorePopupHandler>("StorePopup").IsLocked);
+		Assert.False(StoreItemHandler.isPurchasing);
+		Assert.True(rows[2].btnPurchaseArray[0].interactable);
 
 		StubBilling.pay = true;
 		Run("click StoreItem2 HandleOnClickBuyButton", "wait 0.5");
@@ -146,29 +98,21 @@ public class SettingsStoreTests : IDisposable
 
 		Run("click StoreItem1 HandleOnClickBuyButton", "wait 3");
 		Assert.Equal(hints + 11, Wallet.GetItemCount("hint"));
-		Assert.True(Shown("HintPopup"));
-	}
-
-	[Fact]
-	public void StoreRefusedPurchaseGrantsNothing()
-	{
-		Run("click MainScene HandleOnClickStoreButton", "click StoreItem0 HandleOnClickBuyButton", "wait 0.5");
-		Assert.Null(Wallet.Get("adfree"));
-		Assert.Equal(0, Wallet.GetItemCount("starterPackage"));
-		Assert.False(StoreItemHandler.isPurchasing);
-		Assert.True(View<StoreItemHandler>("StoreItem0").btnPurchaseArray[0].interactable);
+		Assert.True(IsOpen("HintPopup"));
 	}
 
 	[Fact]
 	public void UnlockPackageStaysLockedUnlessPaid()
 	{
+		StartOfDay();
 		var cedar = Game.packageArray.First(p => p.packageName == "Cedar");
 		Run("click MainScene HandleOnClickPackageButton 1", "click PackageWidget0 HandleOnClickPackage");
 		Assert.Equal("3", View<UnlockPackagePopupHandler>("UnlockPackagePopup").lblStarCount.text);
 		Assert.Equal("$4.99", View<UnlockPackagePopupHandler>("UnlockPackagePopup").lblPrice.text);
 		Run("click UnlockPackagePopup HandleOnClickUnlockButton", "wait 0.5");
 		Assert.True(cedar.record.isLocked);
-		Assert.False(Shown("UnlockPackagePopup"));
+		Assert.Null(Wallet.Get("cedarpackage"));
+		Assert.False(IsOpen("UnlockPackagePopup"));
 
 		StubBilling.pay = true;
 		Run("click PackageWidget0 HandleOnClickPackage", "click UnlockPackagePopup HandleOnClickUnlockButton", "wait 0.5");
@@ -179,16 +123,17 @@ public class SettingsStoreTests : IDisposable
 	[Fact]
 	public void FacebookLoginAndLogoutThroughDataSyncPopups()
 	{
+		StartOfDay();
 		var auth = LocalDataCenter.facebookAuthWithFirebase;
 		Director.dependencyStatus = Firebase.DependencyStatus.UnavailableOther;
 		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickFacebookLoginButton2",
 			"click DataSyncPopup HandleOnClickLoginButton", "wait 1");
-		Assert.True(Shown("DataSyncFailPopup"));
+		Assert.True(IsOpen("DataSyncFailPopup"));
 		Director.dependencyStatus = Firebase.DependencyStatus.Available;
 		Run("click DataSyncFailPopup HandleOnClickRetryButton");
 		Settle("DataSyncSuccessPopup");
-		Assert.True(Shown("DataSyncSuccessPopup"));
-		Assert.False(Shown("DataSyncFailPopup"));
+		Assert.True(IsOpen("DataSyncSuccessPopup"));
+		Assert.False(IsOpen("DataSyncFailPopup"));
 		Assert.True(auth.Connected);
 
 		Run("click DataSyncSuccessPopup HandleOnClickOKButton", "click SettingPopup HandleOnClickFacebookLoginButton2",
