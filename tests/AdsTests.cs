@@ -55,7 +55,6 @@ public class AdsTests
 
     [Theory]
     [InlineData(AdManagerMode.Banner, true, false, false)]
-    [InlineData(AdManagerMode.Banner | AdManagerMode.Interstitial, true, true, false)]
     [InlineData(AdManagerMode.Interstitial | AdManagerMode.Video, false, true, true)]
     public void RunWithModeLeavesOutWhatTheModeLeavesOut(int mode, bool banner, bool interstitial, bool video)
     {

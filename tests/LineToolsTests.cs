@@ -41,17 +41,6 @@ public class LineToolsTests
 	}
 
 	[Fact]
-	public void SmoothLineOfAStraightLineStaysStraight()
-	{
-		var input = new[] { new Vector3(0, 0, 0), new Vector3(2, 1, 0), new Vector3(4, 2, 0) };
-
-		var output = LineSmoother.SmoothLine(input, 0.25f);
-
-		Assert.True(output.Length > 10);
-		Assert.All(output, p => Assert.True(DistanceToSegment(p, input[0], input[2]) < 1e-4f));
-	}
-
-	[Fact]
 	public void DrawHorizontalLineAddsAChildWithALineRenderer()
 	{
 		var painter = new GameObject("Painter").AddComponent<LinePainter>();

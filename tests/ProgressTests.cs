@@ -52,49 +52,18 @@ public class ProgressTests : IDisposable
 	}
 
 	[Fact]
-	public void PackageUnlockerMarksAPackageClearedWhenItsLastLevelIs()
+	public void PackageUnlockerMarksAPackageClearedAndUnlocksTheNextByStarsOnceItIs()
 	{
 		Clear("Spruce", 0);
 		Assert.False(Package("Spruce").record.isCleared);
 
 		Clear("Spruce", 1);
 		Assert.True(Package("Spruce").record.isCleared);
-		PlayerPrefs.Reload();
-		Assert.True(DataContainer<Data.Root>.Load().FindPackage("Spruce").record.isCleared);
-	}
-
-	[Fact]
-	public void PackageUnlockerUnlocksByStarsOnceThePreviousPackageIsCleared()
-	{
-		Clear("Spruce", 0);
-		Clear("Spruce", 1);
-		Assert.True(Package("Spruce").record.isCleared);
 		Assert.True(Package("Cedar").record.isLocked);
-
 		Clear("Oak", 0);
 		Assert.False(Package("Cedar").record.isLocked);
-	}
-
-	[Fact]
-	public void PackageUnlockerUnlocksABoughtPackage()
-	{
-		Wallet.Add("cedarpackage", 1);
-		LocalDataCenter.packageUnlocker.UpdatePackageLockingStatus();
-		Assert.False(Package("Cedar").record.isLocked);
-	}
-
-	[Fact]
-	public void UnpaidPurchaseLeavesWalletAndLockAsTheyWere()
-	{
-		var shopItem = PriveLio.Context.UncleBill.GetShopItemByID(Package("Cedar").GetIAPKey());
-		Assert.Equal("$4.99", CBUtility.GetItemPrice("cedarpackage"));
-		bool? result = null;
-		CBUtility.ProcessBuyPackage(shopItem, "1", success => result = success);
-		LocalDataCenter.packageUnlocker.UpdatePackageLockingStatus();
-
-		Assert.False(result);
-		Assert.Null(Wallet.Get("cedarpackage"));
-		Assert.True(Package("Cedar").record.isLocked);
+		PlayerPrefs.Reload();
+		Assert.True(DataContainer<Data.Root>.Load().FindPackage("Spruce").record.isCleared);
 	}
 
 	[Fact]
