@@ -35,6 +35,7 @@ public class PlaySceneTests : HostedTests
 		Assert.True(GameHost.IsCurrent("MainScene"));
 		Assert.True(Director.IsAvailableFirebase);
 		Assert.True(IsOpen("SevenDayRewardPopup"));
+		Assert.Contains("[AppsFlyer] af_d0", log.ToString());
 	}
 
 	[Fact]
@@ -54,8 +55,11 @@ public class PlaySceneTests : HostedTests
 	public void ClearSavesTheRecordAndOpensTheNextLevel()
 	{
 		PlayOak1();
-		Run("pull 0 3 3 3 0 1", "pull 0 1 3 3 3 1", "pull 0 1 3 1 1 0", "wait 5");
+		Run("pull 0 3 3 3 0 1", "pull 0 1 3 3 3 1", "pull 0 1 3 1 1 0");
+		Assert.NotEmpty(Play.tfmClearEffectParent.GetComponentsInChildren<LineShineEffect>());
+		Run("wait 5");
 		Assert.True(IsOpen("ClearPopup"));
+		Assert.Contains("[DWATT] stage_end,Oak_1,clear", log.ToString());
 		var oak = DataContainer<Data.Root>.Data.FindPackage("Oak");
 		Assert.True(oak.levelArray[0].record.isCleared);
 		Assert.False(oak.levelArray[1].record.isLocked);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ScrollTests
@@ -15,17 +16,17 @@ public class ScrollTests
     }
 
     InfiniteScroll scroll;
-    ItemControllerLimited limited;
+    SnapScrollRect scrollRect;
     RectTransform content;
 
-    public ScrollTests()
+    T Build<T>() where T : Component
     {
         Engine.Reset();
         RecordingItem.updated.Clear();
-        var scrollRect = new GameObject("Scroll", typeof(RectTransform)).AddComponent<SnapScrollRect>();
+        scrollRect = new GameObject("Scroll", typeof(RectTransform)).AddComponent<SnapScrollRect>();
         var contentObject = new GameObject("Content", typeof(RectTransform));
         contentObject.transform.SetParent(scrollRect.transform);
-        limited = contentObject.AddComponent<ItemControllerLimited>();
+        var controller = contentObject.AddComponent<T>();
         scroll = contentObject.GetComponent<InfiniteScroll>();
         content = contentObject.GetComponent<RectTransform>();
         scroll.instantiateItemCount = 6;
@@ -33,11 +34,13 @@ public class ScrollTests
         item.transform.SetParent(content);
         item.GetComponent<RectTransform>().sizeDelta = new Vector2(200f, 50f);
         item.AddComponent<RecordingItem>();
+        return controller;
     }
 
     [Fact]
     public void LimitedScrollUpdatesExactlyMaxItemsAndSizesItsContent()
     {
+        var limited = Build<ItemControllerLimited>();
         limited.max = 3;
         Assert.Same(scroll, limited.GetComponentInParent<SnapScrollRect>().infiniteScroll);
         Assert.Same(limited, scroll.limited);
@@ -63,5 +66,18 @@ public class ScrollTests
         System.Array.Sort(sorted);
         Assert.Equal(new[] { 0, 1, 2, 3, 4 }, sorted);
         Assert.Equal(5, content.GetComponentsInChildren<RecordingItem>().Length);
+    }
+
+    [Fact]
+    public void InfiniteScrollUpdatesItemsOnPastTheEnd()
+    {
+        Build<ItemControllerInfinite>();
+        scroll.Set();
+        Assert.Equal(ScrollRect.MovementType.Unrestricted, scrollRect.movementType);
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, RecordingItem.updated);
+
+        content.localPosition = new Vector3(0f, 120f, 0f);
+        Engine.Frame(0.02f);
+        Assert.Equal(new[] { 6, 7 }, RecordingItem.updated.GetRange(6, RecordingItem.updated.Count - 6));
     }
 }
