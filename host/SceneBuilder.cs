@@ -31,9 +31,7 @@ public static class SceneBuilder
 	private static readonly Dictionary<string, Type[]> __parts = new Dictionary<string, Type[]> {
 		{ "PackageSceneHandler.scroll", new[] { typeof(ItemControllerLimited), typeof(PackageWidgetHandler) } },
 		{ "LevelSceneHandler.scroll", new[] { typeof(ItemControllerLimited), typeof(LevelPageHandler) } },
-		{ "DotObject.objDot", new[] { typeof(Image) } },
 		{ "DotObject.objFixed", new[] { typeof(Image) } },
-		{ "DotObject.objMiniMap", new[] { typeof(Image) } },
 		{ "DotObject.objDotEmpty", new[] { typeof(Image) } },
 	};
 	private static readonly Dictionary<string, Action<object>> __setup = new Dictionary<string, Action<object>> {

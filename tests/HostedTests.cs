@@ -75,6 +75,6 @@ public abstract class HostedTests : IDisposable
 	{
 		Func<int, string> at = d => d % level.width + " " + d / level.width;
 		Run(level.hintDataArray.Select(h => "pull " + at(h.srcDotIndex1) + " " + at(h.srcDotIndex2) + " " + at(h.dstDotIndex)).ToArray());
-		Run("wait 5");
+		Run("wait 3");
 	}
 }
