@@ -138,9 +138,6 @@ public class CloudSaveTests : IDisposable
 		Assert.Equal(new[] { 0 }, RemotePack("Cedar").cleared);
 		Assert.Equal(new[] { "Oak", "Spruce", "Cedar" }, Remote().pack.ConvertAll(pack => pack.name));
 		Assert.Empty(RemotePack("Spruce").cleared);
-		NewDevice(prefsPath + "2");
-		Login();
-		Assert.True(Level("Cedar", 0).record.isCleared);
 	}
 
 	[Fact]

@@ -66,6 +66,7 @@ public class PlaySceneTests : HostedTests
 		Run("click ClearPopup HandleOnClickNextButton", "wait 1");
 		Assert.Equal(1, Play.currentLevelIndex);
 		Start();
+		Assert.True(DataContainer<Data.Root>.Data.FindLevel("Oak", 0).record.isCleared);
 		Run("click MainScene HandleOnClickPackageButton 0", "click PackageWidget0 HandleOnClickPackage", "click LevelWidget1 HandleOnClick");
 		Assert.True(GameHost.IsCurrent("PlayScene"));
 		Assert.Equal(5, Board.board.width);

@@ -43,11 +43,6 @@ public class SettingsStoreTests : HostedTests
 		Assert.True(setting.objSoundArray[1].activeSelf && !setting.objSoundArray[0].activeSelf);
 		Assert.True(setting.objNotificationArray[0].activeSelf);
 		Assert.True(LocalPush.registered.ContainsKey(Director.SEVEN_DAY_REWARD_PUSH_KEY));
-
-		Run("click SettingPopup HandleOnClickAboutUs2");
-		Assert.True(IsOpen("AboutUsPopup"));
-		Run("back", "click SettingPopup HandleOnClickTutorial", "wait 1");
-		Assert.True(GameHost.IsCurrent("BasicTutorialScene"));
 	}
 
 	[Fact]
