@@ -2,56 +2,56 @@ using UnityEngine;
 
 public class BasicTutorialSceneHandler : UGUIScene
 {
-	public const string EXECUTED_KEY = "key.tutorial.basic.executed";
-	public const string LAST_STEP_KEY = "key.tutorial.basic.laststep";
+    public const string EXECUTED_KEY = "key.tutorial.basic.executed";
+    public const string LAST_STEP_KEY = "key.tutorial.basic.laststep";
 
-	public enum Step
-	{
-		Unavailable = -1,
-		Ready = 0,
-	}
+    public enum Step
+    {
+        Unavailable = -1,
+        Ready = 0,
+    }
 
-	public static bool IsExecuted
-	{
-		get { return PlayerPrefsHelper.HasKey(EXECUTED_KEY); }
-	}
+    public static bool IsExecuted
+    {
+        get { return PlayerPrefsHelper.HasKey(EXECUTED_KEY); }
+    }
 
-	public static Step LastStep
-	{
-		get { return PlayerPrefsHelper.HasKey(LAST_STEP_KEY) ? (Step)PlayerPrefsHelper.intValue[LAST_STEP_KEY] : Step.Ready; }
-	}
+    public static Step LastStep
+    {
+        get { return PlayerPrefsHelper.HasKey(LAST_STEP_KEY) ? (Step)PlayerPrefsHelper.intValue[LAST_STEP_KEY] : Step.Ready; }
+    }
 
-	public UGUIRoot.Parameter enterParameter;
+    public UGUIRoot.Parameter enterParameter;
 
-	public override void DoDataExchange()
-	{
-	}
+    public override void DoDataExchange()
+    {
+    }
 
-	public override void OnEscape()
-	{
-		if (UGUIPopup.IsOpen())
-		{
-			return;
-		}
-		ExitPopupHandler.ShowExitPopup("BasicTutorialScene", (string)enterParameter["lastPackageName"] ?? string.Empty, Leave);
-	}
+    public override void OnEscape()
+    {
+        if (UGUIPopup.IsOpen())
+        {
+            return;
+        }
+        ExitPopupHandler.ShowExitPopup("BasicTutorialScene", (string)enterParameter["lastPackageName"] ?? string.Empty, Leave);
+    }
 
-	private void Leave()
-	{
-		if ((string)enterParameter["zone"] == "playscene")
-		{
-			PlaySceneHandler.MoveToPlayScene(0, (string)enterParameter["lastPackageName"], (int)enterParameter["lastLevelIndex"]);
-			return;
-		}
-		UGUIScene.ChangeTo("MainScene");
-	}
+    private void Leave()
+    {
+        if ((string)enterParameter["zone"] == "playscene")
+        {
+            PlaySceneHandler.MoveToPlayScene(0, (string)enterParameter["lastPackageName"], (int)enterParameter["lastLevelIndex"]);
+            return;
+        }
+        UGUIScene.ChangeTo("MainScene");
+    }
 
-	public override void OnLeaveView()
-	{
-	}
+    public override void OnLeaveView()
+    {
+    }
 
-	public override void OnEnterView(UGUIRoot.Parameter enterParameter)
-	{
-		this.enterParameter = enterParameter;
-	}
+    public override void OnEnterView(UGUIRoot.Parameter enterParameter)
+    {
+        this.enterParameter = enterParameter;
+    }
 }

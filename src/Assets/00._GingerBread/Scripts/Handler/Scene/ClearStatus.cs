@@ -1,6 +1,6 @@
 public enum ClearStatus
 {
-	claim = 0,
-	replay = 1,
-	available = 2,
+    claim = 0,
+    replay = 1,
+    available = 2,
 }

@@ -1,7 +1,7 @@
 public static class GameScene
 {
-	public enum GameMode
-	{
-		FirstLaunching = 2,
-	}
+    public enum GameMode
+    {
+        FirstLaunching = 2,
+    }
 }

@@ -1,7 +1,0 @@
-public partial class UGUIRoot
-{
-	public PlaySceneHandler GetPlayScene()
-	{
-		return FindView<PlaySceneHandler>("PlayScene");
-	}
-}
