@@ -3,17 +3,14 @@ using System;
 [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 public class Mark : Attribute
 {
-	public enum MarkType
-	{
-		CURSOR_STEP_0,
-		CURSOR_STEP_1,
-		CURSOR_STEP_2,
-	}
+    public enum MarkType
+    {
+        CURSOR_STEP_0,
+        CURSOR_STEP_1,
+        CURSOR_STEP_2,
+    }
 
-	public MarkType markType;
-
-	public Mark(MarkType markType)
-	{
-		this.markType = markType;
-	}
+    public Mark(MarkType markType)
+    {
+    }
 }
