@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UGUIResourceLinker : SingletonMonoBehaviour<UGUIResourceLinker>
 {
-	public const int LINE_COLOR_COUNT = 5;
+	private const int LINE_COLOR_COUNT = 5;
 
 	private static readonly Color[] LINE_COLOR_ARRAY =
 	{
@@ -26,7 +26,7 @@ public class UGUIResourceLinker : SingletonMonoBehaviour<UGUIResourceLinker>
 		PrepareLineMaterials();
 	}
 
-	public void PrepareLineMaterials()
+	private void PrepareLineMaterials()
 	{
 		while (matLineResourceList.Count < LINE_COLOR_COUNT)
 		{

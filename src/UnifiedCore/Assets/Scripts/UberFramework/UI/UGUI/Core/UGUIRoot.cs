@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class UGUIRoot : UGUIBehaviour
+public class UGUIRoot : UGUIBehaviour
 {
 	public static UGUIRoot Instance
 	{
@@ -12,9 +12,7 @@ public partial class UGUIRoot : UGUIBehaviour
 	public Canvas uiCanvas;
 	public GameObject objIndicator;
 
-	public string IndicatorMessage { get; private set; }
 	public bool IsShowingIndicator { get; private set; }
-	public bool IsIndicatorDimmed { get; private set; }
 
 	public UGUIViewController FrontView
 	{
@@ -37,6 +35,11 @@ public partial class UGUIRoot : UGUIBehaviour
 		return null;
 	}
 
+	public PlaySceneHandler GetPlayScene()
+	{
+		return FindView<PlaySceneHandler>("PlayScene");
+	}
+
 	public T GetPopupFromCanvasView<T>() where T : UGUIPopup
 	{
 		foreach (T popup in GetComponentsInChildren<T>(true))
@@ -57,17 +60,13 @@ public partial class UGUIRoot : UGUIBehaviour
 
 	public void ShowIndicatorWithMessage(string message, bool dimmed)
 	{
-		IndicatorMessage = message;
 		IsShowingIndicator = true;
-		IsIndicatorDimmed = dimmed;
 		objIndicator.SetActiveOptimizely(true);
 	}
 
 	public void HideIndicatorWithMessage()
 	{
-		IndicatorMessage = null;
 		IsShowingIndicator = false;
-		IsIndicatorDimmed = false;
 		objIndicator.SetActiveOptimizely(false);
 	}
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public abstract class UGUIViewController : UGUIBehaviour
@@ -9,21 +8,16 @@ public abstract class UGUIViewController : UGUIBehaviour
 	public Canvas sceneMainCanvas;
 	public UGUICenterScaler[] centerScalerArray;
 
-	[NonSerialized]
-	public string lockMessage;
-
 	public bool IsLocked { get; private set; }
 
 	public void LockImpl(string message = null)
 	{
 		IsLocked = true;
-		lockMessage = message;
 	}
 
 	public void UnlockImpl()
 	{
 		IsLocked = false;
-		lockMessage = null;
 	}
 
 	public virtual void OnPreEnterView(UGUIRoot.Parameter enterParameter)
