@@ -31,7 +31,7 @@ public class MainSceneHandler : UGUIScene
 	{
 		UpdateMarks();
 
-		if (enterParameter != null && enterParameter.HasKey("popup") && !string.IsNullOrEmpty((string)enterParameter["popup"]))
+		if (enterParameter.HasKey("popup") && !string.IsNullOrEmpty((string)enterParameter["popup"]))
 		{
 			UGUIPopup.ShowPopup((string)enterParameter["popup"]);
 			return;

@@ -31,7 +31,7 @@ public class PackageSceneHandler : UGUIScene
 
 	public override void OnEnterView(UGUIRoot.Parameter enterParameter)
 	{
-		if (enterParameter != null && enterParameter.HasKey("page"))
+		if (enterParameter.HasKey("page"))
 		{
 			LastSelectedPage = (int)enterParameter["page"];
 		}

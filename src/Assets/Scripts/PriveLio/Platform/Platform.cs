@@ -7,8 +7,6 @@ namespace PriveLio
 	{
 		const string GDPR_KEY = "PriveLio.GDPRAgreed";
 
-		public static string recoverPoint;
-
 		public static bool IsGDPRAgreed { get { return PlayerPrefsHelper.HasKey(GDPR_KEY); } }
 
 		public static bool IsEU()
@@ -38,7 +36,6 @@ namespace PriveLio
 
 		public static void SetRecoverPoint(string point)
 		{
-			recoverPoint = point;
 			Debugger.Log("Platform.SetRecoverPoint: " + point);
 		}
 	}

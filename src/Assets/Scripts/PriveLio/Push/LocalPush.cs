@@ -12,7 +12,6 @@ namespace PriveLio
 		public string title;
 		public string message;
 		public float seconds;
-		public DateTime fireTime;
 
 		public LocalPush(string key, string title, string message, float seconds)
 		{
@@ -30,7 +29,7 @@ namespace PriveLio
 
 		public virtual void Register()
 		{
-			fireTime = DateTime.Now.AddSeconds(seconds);
+			DateTime fireTime = DateTime.Now.AddSeconds(seconds);
 			registered[key] = this;
 			Debugger.Log("[LocalPush] register " + key + " at " + fireTime.ToString("yy-MM-dd HH:mm") + ": " + title + " / " + message);
 		}
