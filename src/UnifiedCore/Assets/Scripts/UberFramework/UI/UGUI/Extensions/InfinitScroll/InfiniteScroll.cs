@@ -87,7 +87,7 @@ public class InfiniteScroll : UIBehaviour
 			onUpdateItem.Invoke(__itemIndexMap[item], item);
 	}
 
-	public float GetItemLength(int index)
+	private float GetItemLength(int index)
 	{
 		ScrollItem item = itemBase != null ? itemBase.GetComponent<ScrollItem>() : null;
 		ItemControllerLimited controller = limited;
@@ -108,7 +108,7 @@ public class InfiniteScroll : UIBehaviour
 		return total;
 	}
 
-	public float GetItemOffset(int index)
+	private float GetItemOffset(int index)
 	{
 		if (index >= 0)
 			return GetTotalLengthWhenSetSize(index);
@@ -119,7 +119,7 @@ public class InfiniteScroll : UIBehaviour
 		return offset;
 	}
 
-	public float ScrollPosition
+	private float ScrollPosition
 	{
 		get
 		{
