@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using PriveLio;
 using UnityEngine;
@@ -5,6 +6,16 @@ using Xunit;
 
 public class PlaySceneTests : HostedTests
 {
+	class ScaleProbe : MonoBehaviour
+	{
+		public float max = 1f;
+
+		void Update()
+		{
+			max = Mathf.Max(max, transform.localScale.x);
+		}
+	}
+
 	PuzzleCtrl Board
 	{
 		get { return GameHost.Board(); }
@@ -39,6 +50,36 @@ public class PlaySceneTests : HostedTests
 	}
 
 	[Fact]
+	public void LoadingAsksGDPRConsentInTheEUAndKeepsIt()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		string loaded = null;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			culture.ClearCachedData();
+			Engine.Reset();
+			Engine.sceneLoader = name => loaded = name;
+			SceneBuilder.Load("Loading");
+			Engine.Frame();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+			culture.ClearCachedData();
+		}
+		for (var end = System.DateTime.Now.AddSeconds(10); loaded == null && System.DateTime.Now < end; System.Threading.Thread.Sleep(1))
+		{
+			Engine.Frame();
+		}
+		Assert.Contains("[GDPR] consent dialog shown", log.ToString());
+		Assert.True(PriveLio.Platform.IsGDPRAgreed);
+		PlayerPrefs.Reload();
+		Assert.True(PriveLio.Platform.IsGDPRAgreed);
+		Assert.Equal("Play", loaded);
+	}
+
+	[Fact]
 	public void PullSplitsTheStringAndACrossingPullSpringsBack()
 	{
 		PlayOak1();
@@ -60,6 +101,7 @@ public class PlaySceneTests : HostedTests
 		Run("wait 5");
 		Assert.True(IsOpen("ClearPopup"));
 		Assert.Contains("[DWATT] stage_end,Oak_1,clear", log.ToString());
+		Assert.DoesNotContain("[AppsFlyer] af_level", log.ToString());
 		var oak = DataContainer<Data.Root>.Data.FindPackage("Oak");
 		Assert.True(oak.levelArray[0].record.isCleared);
 		Assert.False(oak.levelArray[1].record.isLocked);
@@ -109,18 +151,30 @@ public class PlaySceneTests : HostedTests
 	{
 		PlayOak1();
 		int hints = Hints;
+		Assert.Equal(hints.ToString(), Play.lblHintCount.text);
+		Assert.True(Play.objHintCount.activeSelf);
+		Assert.False(Play.objGoToStore.activeSelf);
 		Run("click PlayScene HandleOnClickHintButton", "wait 1", "show");
 		Assert.Equal(hints - 1, Hints);
+		Assert.Equal((hints - 1).ToString(), Play.lblHintCount.text);
 		Assert.Contains("hint pointer: near dot (0,1)", output.ToString());
 		Run("pull 0 3 3 3 1 1", "click PlayScene HandleOnClickHintButton", "wait 2");
 		Assert.Equal("(0,3)-(3,3)", Strings);
 		Assert.Equal(hints - 2, Hints);
 		Run("show");
 		Assert.EndsWith("hint pointer: near dot (0,1)", output.ToString().Trim());
+		var bounce = Play.btnHint.gameObject.AddComponent<ScaleProbe>();
+		Run("pull 0 3 3 3 1 1");
+		Assert.Equal(1f, bounce.max);
+		Run("click PlayScene HandleOnClickUndoButton", "pull 0 3 3 3 1 1");
+		Assert.True(bounce.max > 1.1f);
+		Assert.Equal(Vector3.one, bounce.transform.localScale);
 		while (Hints > 0)
 		{
 			Wallet.Use("hint");
 		}
+		Assert.False(Play.objHintCount.activeSelf);
+		Assert.True(Play.objGoToStore.activeSelf);
 		Run("click PlayScene HandleOnClickHintButton");
 		Assert.True(IsOpen("StorePopup"));
 	}

@@ -80,4 +80,20 @@ public class ScrollTests
         Engine.Frame(0.02f);
         Assert.Equal(new[] { 6, 7 }, RecordingItem.updated.GetRange(6, RecordingItem.updated.Count - 6));
     }
+
+    [Fact]
+    public void LoopScrollMovesItsItemsAroundWithoutUpdatingThemAgain()
+    {
+        Build<ItemControllerLoop>();
+        scroll.Set();
+        Assert.Equal(ScrollRect.MovementType.Unrestricted, scrollRect.movementType);
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, RecordingItem.updated);
+
+        content.localPosition = new Vector3(0f, 120f, 0f);
+        Engine.Frame(0.02f);
+        Assert.Equal(6, RecordingItem.updated.Count);
+        Assert.Equal(new Vector2(0f, -300f), scroll.ItemList[0].RtfmCached.anchoredPosition);
+        Assert.Equal(new Vector2(0f, -350f), scroll.ItemList[1].RtfmCached.anchoredPosition);
+        Assert.Equal(new Vector2(0f, -100f), scroll.ItemList[2].RtfmCached.anchoredPosition);
+    }
 }
