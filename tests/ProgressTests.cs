@@ -218,26 +218,4 @@ public class ProgressTests : IDisposable
 		label.LocalizationText = "general.clear";
 		Assert.Equal("CLEAR!", label.text);
 	}
-
-	[Fact]
-	public void BeginBasicTutorialChangesToTheTutorialSceneWithItsParameters()
-	{
-		UGUIViewController.currentHandler = null;
-		var root = new GameObject("UGUIRoot", typeof(RectTransform)).AddComponent<UGUIRoot>();
-		var go = new GameObject("BasicTutorialScene", typeof(RectTransform));
-		go.transform.SetParent(root.transform);
-		go.SetActive(false);
-		var scene = go.AddComponent<BasicTutorialSceneHandler>();
-
-		Assert.True(TutorialManager.IsLaunchableBasicTutorial());
-		TutorialManager.BeginBasicTutorial("MainScene", "Oak", 1);
-
-		Assert.Same(scene, UGUIViewController.currentHandler);
-		Assert.True(go.activeSelf);
-		Assert.Equal((int)GameScene.GameMode.FirstLaunching, scene.enterParameter["gameMode"]);
-		Assert.Equal("Lesson", scene.enterParameter["package"]);
-		Assert.Equal("MainScene", scene.enterParameter["zone"]);
-		Assert.Equal("Oak", scene.enterParameter["lastPackageName"]);
-		Assert.Equal(1, scene.enterParameter["lastLevelIndex"]);
-	}
 }

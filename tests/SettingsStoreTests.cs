@@ -46,6 +46,24 @@ public class SettingsStoreTests : HostedTests
 	}
 
 	[Fact]
+	public void TutorialPlaysTheLessonThenLeavesToWhereItBegan()
+	{
+		StartOfDay();
+		Assert.True(TutorialManager.IsLaunchableBasicTutorial());
+		Run("click MainScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickTutorial", "wait 1");
+		Solve(Game.FindLevel("Lesson", 0));
+		Assert.False(TutorialManager.IsLaunchableBasicTutorial());
+		Assert.True(View<ClearPopupHandler>("ClearPopup").objTutorialStyleList[0].activeInHierarchy);
+		Run("click ClearPopup HandleOnClickNextButton", "wait 1");
+		Assert.True(GameHost.IsCurrent("MainScene"));
+
+		Run("click MainScene HandleOnClickDailyPuzzleButton", "wait 1", "click DailyPuzzlePopup HandleOnClickPlayButton 0", "wait 2",
+			"click PlayScene HandleOnClickSettingButton", "click SettingPopup HandleOnClickTutorial", "wait 1", "back", "click ExitPopup HandleOnClickExit", "wait 2");
+		Assert.True(GameHost.IsCurrent("PlayScene"));
+		Assert.Equal(LocalDataCenter.dailyPuzzle.currentLevel.width, GameHost.Board().board.width);
+	}
+
+	[Fact]
 	public void AboutUsDrawsClearedLevelsAsMiniBoards()
 	{
 		StartOfDay();

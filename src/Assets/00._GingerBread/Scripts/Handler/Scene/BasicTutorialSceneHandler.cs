@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BasicTutorialSceneHandler : UGUIScene
+public class BasicTutorialSceneHandler : PlaySceneHandler
 {
     public const string EXECUTED_KEY = "key.tutorial.basic.executed";
     public const string LAST_STEP_KEY = "key.tutorial.basic.laststep";
@@ -23,10 +23,6 @@ public class BasicTutorialSceneHandler : UGUIScene
 
     public UGUIRoot.Parameter enterParameter;
 
-    public override void DoDataExchange()
-    {
-    }
-
     public override void OnEscape()
     {
         if (UGUIPopup.IsOpen())
@@ -40,18 +36,31 @@ public class BasicTutorialSceneHandler : UGUIScene
     {
         if ((string)enterParameter["zone"] == "playscene")
         {
-            PlaySceneHandler.MoveToPlayScene(0, (string)enterParameter["lastPackageName"], (int)enterParameter["lastLevelIndex"]);
+            PlaySceneHandler.MoveToPlayScene(1, (string)enterParameter["lastPackageName"], (int)enterParameter["lastLevelIndex"]);
             return;
         }
         UGUIScene.ChangeTo("MainScene");
     }
 
-    public override void OnLeaveView()
-    {
-    }
-
     public override void OnEnterView(UGUIRoot.Parameter enterParameter)
     {
         this.enterParameter = enterParameter;
+        base.OnEnterView(new UGUIRoot.Parameter()
+            .Set("gameMode", (int)PlayScene.GameMode.PackageSelectMode)
+            .Set("package", enterParameter["package"])
+            .Set("level", enterParameter["level"]));
+    }
+
+    public override void HandleOnClearLevel()
+    {
+        puzzleCtrl.ClearCursor();
+        EndStageEvent(true, 1);
+        PlayerPrefsHelper.intValue[EXECUTED_KEY] = 1;
+        LocalDataCenter.funnelAnalytics.LogEvent(FunnelAnalytics.CLEARTUTORIAL_FORMAT);
+        UGUIPopup.ShowPopup("ClearPopup", new UGUIRoot.Parameter()
+            .Set("next", (System.Action)Leave)
+            .Set("levelIndex", currentLevelIndex + 1)
+            .Set("packageName", _currentPackageName)
+            .Set("style", ClearPopupHandler.Style.TUTORIAL));
     }
 }
