@@ -80,17 +80,18 @@ public class EditorToolsTests : IDisposable
 	}
 
 	[Fact]
-	public void ProcessValidationReportsLevelsWhoseHintStepsMissTheAnswer()
+	public void ValidateFailsNamingLevelsWhoseHintStepsMissTheAnswer()
 	{
 		Change("package.txt", ",{\"dstDotIndex\":1,\"srcDotIndex1\":4,\"srcDotIndex2\":7}", "");
 		Change("package.txt", "{\"dstDotIndex\":10,\"srcDotIndex1\":20,\"srcDotIndex2\":12}", "{\"dstDotIndex\":10,\"srcDotIndex1\":20,\"srcDotIndex2\":24}");
 		DataContainer<Data.Root>.Load();
 
-		Assert.True(Validator.ValidateLevels());
+		var e = Assert.Throws<TargetInvocationException>(() => Validator.Validate());
 
 		Assert.Equal(2, errors.Count);
 		Assert.Contains("Oak level 0 (oak_1) hint steps do not reach the answer", errors[0]);
 		Assert.Contains("Cedar level 0 (cedar_1) hint step 2 cannot be played", errors[1]);
+		Assert.EndsWith("Oak level 0 (oak_1) Cedar level 0 (cedar_1)", e.InnerException.Message);
 	}
 
 	[Fact]

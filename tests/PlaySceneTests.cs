@@ -180,7 +180,7 @@ public class PlaySceneTests : HostedTests
 	}
 
 	[Fact]
-	public void ZoomScalesTheBoardAndBack()
+	public void ZoomScalesTheBoardAndBackAndALoadedLevelStartsUnzoomed()
 	{
 		PlayOak1();
 		var dot = Board.board[0, 0].dotObject;
@@ -193,5 +193,10 @@ public class PlaySceneTests : HostedTests
 		Run("click PlayScene HandleOnClickZoomOutButton", "wait 0.5");
 		Assert.Equal(1f, Board.transform.localScale.x, 3);
 		Assert.Equal(before, dot.cachedScreenSpacePos);
+		Run("click PlayScene HandleOnClickZoomInButton", "wait 0.5", "click PlayScene HandleOnClickReplayButton", "wait 1");
+		Assert.Equal(1f, Board.transform.localScale.x, 3);
+		Assert.Equal(1f, Play.tfmMiniCtrlPivot.localScale.x, 3);
+		Assert.True(Play.btnZoomIn.gameObject.activeSelf && !Play.btnZoomOut.gameObject.activeSelf);
+		Assert.Same(Play.tfmEventTriggerScaleDown, Board.eventTrigger.transform.parent);
 	}
 }

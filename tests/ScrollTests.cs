@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,6 +9,12 @@ public class ScrollTests
     public class RecordingItem : ScrollItem
     {
         public static List<int> updated = new List<int>();
+        public static float length;
+
+        public override float GetVirtualLength(int index)
+        {
+            return length;
+        }
 
         public override void UpdateItemImpl(int index)
         {
@@ -23,6 +30,7 @@ public class ScrollTests
     {
         Engine.Reset();
         RecordingItem.updated.Clear();
+        RecordingItem.length = 0f;
         scrollRect = new GameObject("Scroll", typeof(RectTransform)).AddComponent<SnapScrollRect>();
         var contentObject = new GameObject("Content", typeof(RectTransform));
         contentObject.transform.SetParent(scrollRect.transform);
@@ -69,16 +77,22 @@ public class ScrollTests
     }
 
     [Fact]
-    public void InfiniteScrollUpdatesItemsOnPastTheEnd()
+    public void InfiniteScrollUpdatesItemsOnPastTheEndAndBeforeTheStart()
     {
         Build<ItemControllerInfinite>();
+        RecordingItem.length = 40f;
         scroll.Set();
         Assert.Equal(ScrollRect.MovementType.Unrestricted, scrollRect.movementType);
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, RecordingItem.updated);
 
         content.localPosition = new Vector3(0f, 120f, 0f);
         Engine.Frame(0.02f);
-        Assert.Equal(new[] { 6, 7 }, RecordingItem.updated.GetRange(6, RecordingItem.updated.Count - 6));
+        Assert.Equal(new[] { 6, 7, 8 }, RecordingItem.updated.GetRange(6, RecordingItem.updated.Count - 6));
+
+        content.localPosition = new Vector3(0f, -100f, 0f);
+        Engine.Frame(0.02f);
+        Assert.Equal(new[] { -3, -2, -1, 0, 1, 2 }, RecordingItem.updated.GetRange(9, RecordingItem.updated.Count - 9));
+        Assert.Equal(new[] { -80f, -40f, 0f, 40f, 80f, 120f }, scroll.ItemList.Select(i => i.RtfmCached.anchoredPosition.y).OrderBy(y => y));
     }
 
     [Fact]

@@ -22,7 +22,7 @@ namespace Holoville.HOTween
 
 		internal float TotalTime
 		{
-			get { return __loops < 0 ? float.PositiveInfinity : __delay + duration * Math.Max(1, __loops); }
+			get { return __loops < 0 ? float.PositiveInfinity : __delay + Math.Max(0f, duration) * Math.Max(1, __loops); }
 		}
 
 		public void Play()

@@ -4,6 +4,7 @@ public class EditCtrl
 {
 	public static void ProcessValidation()
 	{
+		string bad = "";
 		foreach (Data.Package package in DataContainer<Data.Root>.Data.packageArray)
 		{
 			foreach (Data.Level level in package.levelArray)
@@ -21,7 +22,12 @@ public class EditCtrl
 					Debug.LogError("EditCtrl.ProcessValidation : " + package.packageName + " level " + level.levelIndex + " (" + level.key + ") hint step " + step + " cannot be played");
 				else if (!solution.IsMatchAnswer(board))
 					Debug.LogError("EditCtrl.ProcessValidation : " + package.packageName + " level " + level.levelIndex + " (" + level.key + ") hint steps do not reach the answer");
+				else
+					continue;
+				bad += " " + package.packageName + " level " + level.levelIndex + " (" + level.key + ")";
 			}
 		}
+		if (bad != "")
+			throw new System.Exception("EditCtrl.ProcessValidation : bad levels" + bad);
 	}
 }

@@ -91,7 +91,7 @@ public class InfiniteScroll : UIBehaviour
 	{
 		ScrollItem item = itemBase != null ? itemBase.GetComponent<ScrollItem>() : null;
 		ItemControllerLimited controller = limited;
-		bool inRange = index >= 0 && (controller == null || index < controller.max);
+		bool inRange = controller == null || index >= 0 && index < controller.max;
 		float length = (item != null && inRange) ? item.GetVirtualLength(index) : 0f;
 		if (length > 0f)
 			return length;
