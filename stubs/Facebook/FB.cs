@@ -36,9 +36,7 @@ namespace Facebook.Unity
 				}
 
 			Result result;
-			if (method != HttpMethod.GET)
-				result = new Result(null, "Unsupported method");
-			else if (parts[0] == "me")
+			if (parts[0] == "me")
 			{
 				Dictionary<string, object> me = new Dictionary<string, object>();
 				string fields;
@@ -47,12 +45,7 @@ namespace Facebook.Unity
 				result = me.ContainsValue(null) ? new Result(null, "(#100) Tried accessing nonexisting field") : new Result(me, null);
 			}
 			else if (parts[0] == "me/picture")
-			{
-				string type;
-				int size = args.TryGetValue("type", out type) && type == "large" ? 200 : type == "small" ? 50 : 100;
-				string url = "http://localhost/" + localUserId + "/picture?type=" + (type ?? "normal");
-				result = new Result(new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "height", size }, { "is_silhouette", false }, { "url", url }, { "width", size } } } }, null);
-			}
+				result = new Result(new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "height", 100 }, { "is_silhouette", false }, { "url", "http://localhost/" + localUserId + "/picture?type=normal" }, { "width", 100 } } } }, null);
 			else
 				result = new Result(null, "Unsupported get request");
 

@@ -8,24 +8,10 @@ namespace UnityEngine
 	{
 		List<Keyframe> __keys = new List<Keyframe>();
 
-		public AnimationCurve() { }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
 		public Keyframe[] keys
 		{
 			get { return __keys.ToArray(); }
 			set { __keys = new List<Keyframe>(value); __keys.Sort((a, b) => a.time.CompareTo(b.time)); }
-		}
-		public int length { get { return __keys.Count; } }
-		public Keyframe this[int index] { get { return __keys[index]; } }
-
-		public int AddKey(float time, float value)
-		{
-			int i = 0;
-			while (i < __keys.Count && __keys[i].time < time) i++;
-			if (i < __keys.Count && __keys[i].time == time) return -1;
-			__keys.Insert(i, new Keyframe(time, value));
-			return i;
 		}
 
 		public float Evaluate(float time)

@@ -33,7 +33,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Engine.__RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.__RequestLoadAsync(levelName); }
 		public static void Quit() { Engine.quitRequested = true; Debug.Log("Application.Quit"); }
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 
 		internal static void __Raise(string condition, string stackTrace, LogType type)
 		{

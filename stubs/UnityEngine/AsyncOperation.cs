@@ -6,7 +6,5 @@ namespace UnityEngine
 		internal string __scene;
 
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }

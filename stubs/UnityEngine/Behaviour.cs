@@ -15,6 +15,5 @@ namespace UnityEngine
 				if (this is MonoBehaviour b) Engine.__Refresh(b);
 			}
 		}
-		public bool isActiveAndEnabled { get { return __enabled && __gameObject.activeInHierarchy; } }
 	}
 }

@@ -19,8 +19,5 @@ namespace UnityEngine
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogException(Exception exception) { __Write(LogType.Exception, "Exception", exception.GetType().Name + ": " + exception.Message, exception.ToString()); }
-		public static void LogAssertion(object message) { __Write(LogType.Assert, "Error", "Assertion failed: " + message, Environment.StackTrace); }
-		public static void Assert(bool condition) { if (!condition) LogAssertion(""); }
-		public static void Assert(bool condition, object message) { if (!condition) LogAssertion(message); }
 	}
 }

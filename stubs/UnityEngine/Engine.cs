@@ -11,15 +11,12 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal class Timer { public double at; public Object owner; public string name; public Action act; }
-
 		public static Action<string> sceneLoader;
 		public static bool quitRequested;
 
 		internal static List<GameObject> __objects = new List<GameObject>();
 		internal static List<MonoBehaviour> __behaviours = new List<MonoBehaviour>();
 		internal static List<Coroutine> __coroutines = new List<Coroutine>();
-		internal static List<Timer> __timers = new List<Timer>();
 		static List<GameObject> __detach = new List<GameObject>();
 		static List<AsyncOperation> __asyncLoads = new List<AsyncOperation>();
 		static string __pendingLoad;
@@ -37,10 +34,8 @@ namespace UnityEngine
 				__Flush();
 				foreach (var op in __asyncLoads.ToArray())
 				{
-					if (!op.allowSceneActivation) { op.progress = 0.9f; continue; }
 					__asyncLoads.Remove(op);
 					__LoadScene(op.__scene);
-					op.progress = 1f;
 					op.isDone = true;
 				}
 				for (bool any = true; any;)
@@ -51,8 +46,6 @@ namespace UnityEngine
 				}
 				__Each("Update");
 				__Flush();
-				foreach (var t in __timers.ToArray())
-					if (Time.__time + 1e-5 >= t.at && __timers.Remove(t)) __Guard(t.act);
 				__RunCoroutines(false);
 				__Flush();
 				__Each("LateUpdate");
@@ -75,18 +68,11 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var g in __objects.ToArray()) if (g.__transform.__parent is null) __Destroy(g, true);
-			__objects.Clear(); __behaviours.Clear(); __coroutines.Clear(); __timers.Clear(); __detach.Clear(); __asyncLoads.Clear();
+			__objects.Clear(); __behaviours.Clear(); __coroutines.Clear(); __detach.Clear(); __asyncLoads.Clear();
 			__pendingLoad = null; sceneLoader = null; quitRequested = false;
 			Time.__Reset(); Input.__Reset();
 			Application.loadedLevelName = "";
 			EventSystems.EventSystem.current = null;
-		}
-
-		public static GameObject MakePrefab(GameObject go)
-		{
-			go.__asset = true;
-			__Refresh(go);
-			return go;
 		}
 
 		internal static void __Each(string message)
@@ -187,7 +173,6 @@ namespace UnityEngine
 		{
 			__behaviours.Remove(b);
 			__StopCoroutines(c => ReferenceEquals(c.__owner, b));
-			__timers.RemoveAll(t => ReferenceEquals(t.owner, b));
 		}
 
 		static void __Subtree(GameObject g, List<GameObject> all)
@@ -210,11 +195,6 @@ namespace UnityEngine
 			__detach.Clear();
 		}
 
-		internal static void __After(float seconds, Object owner, string name, Action act)
-		{
-			__timers.Add(new Timer { at = Time.__time + seconds, owner = owner, name = name, act = act });
-		}
-
 		internal static void __RequestLoad(string scene) { if (__inFrame) __pendingLoad = scene; else __LoadScene(scene); }
 		internal static AsyncOperation __RequestLoadAsync(string scene)
 		{
@@ -225,7 +205,7 @@ namespace UnityEngine
 		static void __LoadScene(string scene)
 		{
 			foreach (var g in __objects.ToArray())
-				if (g.__transform.__parent is null && !g.__keep && !g.__asset) __Destroy(g, true);
+				if (g.__transform.__parent is null && !g.__keep) __Destroy(g, true);
 			Application.loadedLevelName = scene;
 			if (sceneLoader != null) sceneLoader(scene);
 		}
@@ -307,14 +287,8 @@ namespace UnityEngine
 					if (b.__live && b is GridLayoutGroup lg) lg.__Apply();
 		}
 
-		internal static Object __Clone(Object original, Transform parent, bool worldPositionStays)
+		internal static Object __Clone(Object original, Transform parent)
 		{
-			if (!(original is GameObject) && !(original is Component))
-			{
-				var s = original.__Shallow();
-				s.name = original.name + "(Clone)";
-				return s;
-			}
 			var src = original as GameObject ?? ((Component)original).__gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			__Shells(src, map);
@@ -324,16 +298,14 @@ namespace UnityEngine
 			{
 				var o = (Object)v;
 				o.__NewId();
-				if (o is GameObject g) { __objects.Add(g); g.__asset = g.__keep = false; }
+				if (o is GameObject g) { __objects.Add(g); g.__keep = false; }
 				if (o is Transform tr) tr.__children.RemoveAll(x => x.__destroyed);
 				if (o is MonoBehaviour b) { b.__awoken = b.__live = b.__started = false; __behaviours.Add(b); }
 			}
 			copy.name = src.name + "(Clone)";
 			var t = copy.__transform;
-			var st = src.__transform;
 			t.__parent = parent;
 			if (!(parent is null)) parent.__children.Add(t);
-			if (parent is null || worldPositionStays) { t.position = st.position; t.rotation = st.rotation; }
 			__Refresh(copy);
 			return (Object)map[original];
 		}

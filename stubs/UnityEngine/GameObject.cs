@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		internal List<Component> __components = new List<Component>();
 		internal Transform __transform;
-		internal bool __activeSelf = true, __asset, __keep;
+		internal bool __activeSelf = true, __keep;
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
@@ -32,7 +32,7 @@ namespace UnityEngine
 			{
 				if (!__activeSelf || __destroyed) return false;
 				var p = __transform.__parent;
-				return p is null ? !__asset : p.__gameObject.activeInHierarchy;
+				return p is null || p.__gameObject.activeInHierarchy;
 			}
 		}
 		public void SetActive(bool value)

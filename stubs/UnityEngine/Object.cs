@@ -13,7 +13,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return __name; } set { __name = value; } }
 		internal void __NewId() { __id = ++__nextId; }
-		internal Object __Shallow() { var o = (Object)MemberwiseClone(); o.__NewId(); return o; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && !this; }
 		public override int GetHashCode() { return __id; }
@@ -22,23 +21,8 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) { bool la = a, lb = b; return la && lb ? ReferenceEquals(a, b) : !la && !lb; }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public static Object Instantiate(Object original) { return Engine.__Clone(original, null, true); }
-		public static Object Instantiate(Object original, Transform parent) { return Engine.__Clone(original, parent, false); }
-		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Engine.__Clone(original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.__Clone(original, null, true); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.__Clone(original, parent, false); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Engine.__Clone(original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			var c = (T)Engine.__Clone(original, null, true);
-			var t = c is GameObject g ? g.transform : (c as Component)?.transform;
-			if (!(t is null)) { t.position = position; t.rotation = rotation; }
-			return c;
-		}
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.__Clone(original, parent); }
 		public static void Destroy(Object obj) { Engine.__Destroy(obj, false); }
-		public static void Destroy(Object obj, float t) { if (t <= 0f) Engine.__Destroy(obj, false); else Engine.__After(t, null, null, () => Engine.__Destroy(obj, false)); }
-		public static void DestroyImmediate(Object obj) { Engine.__Destroy(obj, true); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.__Destroy(obj, true); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			var g = target is GameObject go ? go : (target as Component)?.gameObject;

@@ -5,6 +5,5 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public Material material { get; set; }
-		public int sortingOrder { get; set; }
 	}
 }

@@ -7,9 +7,9 @@ namespace GoogleMobileAds.Api
     {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
+        public event EventHandler<EventArgs> OnAdOpening { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdLeavingApplication { add { } remove { } }
 
         public readonly string adUnitId;
         public readonly AdSize adSize;
@@ -68,21 +68,6 @@ namespace GoogleMobileAds.Api
         public string MediationAdapterClassName()
         {
             return Loaded ? "AdMobAdapter" : null;
-        }
-
-        public void Click()
-        {
-            if (!Visible)
-                return;
-
-            if (OnAdOpening != null)
-                OnAdOpening(this, EventArgs.Empty);
-
-            if (OnAdLeavingApplication != null)
-                OnAdLeavingApplication(this, EventArgs.Empty);
-
-            if (OnAdClosed != null)
-                OnAdClosed(this, EventArgs.Empty);
         }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 
-		public GameObject currentSelectedGameObject { get; private set; }
-
 		protected override void OnEnable() { current = this; }
 		protected override void OnDisable() { if (ReferenceEquals(current, this)) current = null; }
 	}

@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 
 		public void RemoveAllListeners() { __calls.Clear(); }
 		internal void __Add(Delegate d) { if (d != null) __calls.Add(d); }
-		internal void __Remove(Delegate d) { int i = __calls.LastIndexOf(d); if (i >= 0) __calls.RemoveAt(i); }
 		internal Delegate[] __Snapshot() { return __calls.ToArray(); }
 
 		internal UnityEventBase __Copy(Dictionary<object, object> map)

@@ -1,19 +1,7 @@
-// Stand-in for UnityEngine.UI.Button (Unity engine): a click on an active, interactable button invokes onClick.
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-
+// Stand-in for UnityEngine.UI.Button (Unity engine).
 namespace UnityEngine.UI
 {
-	public class Button : Selectable, IPointerClickHandler
+	public class Button : Selectable
 	{
-		public class ButtonClickedEvent : UnityEvent { }
-
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
-			onClick.Invoke();
-		}
 	}
 }

@@ -1,6 +1,0 @@
-namespace PriveLio.Extension
-{
-	public static class ExtensionNamespace
-	{
-	}
-}

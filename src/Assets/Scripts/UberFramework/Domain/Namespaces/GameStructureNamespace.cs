@@ -1,6 +1,0 @@
-namespace PriveLio.GameStructure
-{
-	public static class GameStructureNamespace
-	{
-	}
-}

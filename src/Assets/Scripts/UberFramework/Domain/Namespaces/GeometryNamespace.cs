@@ -1,6 +1,0 @@
-namespace PriveLio.Geometry
-{
-	public static class GeometryNamespace
-	{
-	}
-}

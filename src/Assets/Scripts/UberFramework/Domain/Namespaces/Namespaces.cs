@@ -1,0 +1,4 @@
+namespace PriveLio.Extension { }
+namespace PriveLio.GameStructure { }
+namespace PriveLio.Geometry { }
+namespace PriveLio.UI { }

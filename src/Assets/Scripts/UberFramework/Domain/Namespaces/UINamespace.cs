@@ -1,6 +1,0 @@
-namespace PriveLio.UI
-{
-	public static class UINamespace
-	{
-	}
-}

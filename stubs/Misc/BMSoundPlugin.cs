@@ -1,7 +1,0 @@
-// Stand-in for the BMSound sound plug-in's namespace, present so `using BMSound;` resolves.
-namespace BMSound
-{
-	public class BMSoundPlugin
-	{
-	}
-}
