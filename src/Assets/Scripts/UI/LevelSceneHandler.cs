@@ -62,7 +62,6 @@ public class LevelSceneHandler : UGUIScene
 		foreach (ScrollItem item in scroll.ItemList)
 		{
 			LevelPageHandler pageHandler = (LevelPageHandler)item;
-			pageHandler.sceneHandler = this;
 			if (pageHandler.levelWidgetHandlerList.Count == 0)
 			{
 				pageHandler.Initialize();

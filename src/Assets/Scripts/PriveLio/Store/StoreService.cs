@@ -7,9 +7,6 @@ namespace PriveLio.Store
 	{
 		public static void ProcessPurchase(ShopItem shopItem, Action<bool> callback)
 		{
-			if (IsReady(callback) == false)
-				return;
-
 			Context.UncleBill.billingMethod.Purchase(shopItem.id, shopItem.consumable, (string receipt) =>
 			{
 				bool success = receipt != null;
@@ -23,9 +20,6 @@ namespace PriveLio.Store
 
 		public static void ProcessRestoreAllPurchases(Action<bool> callback)
 		{
-			if (IsReady(callback) == false)
-				return;
-
 			Context.UncleBill.billingMethod.RestoreAllTransactions((string[] productIds) =>
 			{
 				if (productIds == null)
@@ -42,16 +36,6 @@ namespace PriveLio.Store
 				}
 				callback(true);
 			});
-		}
-
-		static bool IsReady(Action<bool> callback)
-		{
-			if (Context.UncleBill != null && Context.UncleBill.billingMethod != null)
-				return true;
-
-			Debugger.LogWarning("StoreService: no billing method");
-			callback(false);
-			return false;
 		}
 
 		static void GiveRewards(ShopItem shopItem)

@@ -150,7 +150,7 @@ public static class CBUtility
 
 	public static string GetItemPrice(string iapKey)
 	{
-		PriveLio.ShopItem shopItem = PriveLio.Context.UncleBill != null ? PriveLio.Context.UncleBill.GetShopItemByID(iapKey) : null;
+		PriveLio.ShopItem shopItem = PriveLio.Context.UncleBill.GetShopItemByID(iapKey);
 		return shopItem != null ? shopItem.GetServerPrice() : string.Empty;
 	}
 

@@ -36,13 +36,6 @@ public class LineObject : RecycledPrefab
 
     public void SetItemInfo(int colorIndex)
     {
-        Color color = UGUIResourceLinker.GetLineColor(colorIndex);
-        RtfmItemArray.SafeArrayForEach(rtfm =>
-        {
-            Image image = rtfm.GetComponent<Image>();
-            if (image != null)
-                image.color = color;
-        });
     }
 
     public void SetSizeDeltaX(float x)

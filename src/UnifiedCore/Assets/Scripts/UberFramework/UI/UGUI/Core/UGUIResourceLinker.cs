@@ -5,15 +5,6 @@ public class UGUIResourceLinker : SingletonMonoBehaviour<UGUIResourceLinker>
 {
 	private const int LINE_COLOR_COUNT = 5;
 
-	private static readonly Color[] LINE_COLOR_ARRAY =
-	{
-		new Color(0.95f, 0.33f, 0.36f, 1f),
-		new Color(0.98f, 0.67f, 0.2f, 1f),
-		new Color(0.33f, 0.78f, 0.45f, 1f),
-		new Color(0.27f, 0.6f, 0.95f, 1f),
-		new Color(0.66f, 0.42f, 0.9f, 1f),
-	};
-
 	public List<Material> matLineResourceList = new List<Material>();
 
 	private GameObject __objUndoEffect;
@@ -34,11 +25,6 @@ public class UGUIResourceLinker : SingletonMonoBehaviour<UGUIResourceLinker>
 			material.name = "matLine" + matLineResourceList.Count;
 			matLineResourceList.Add(material);
 		}
-	}
-
-	public static Color GetLineColor(int colorIndex)
-	{
-		return LINE_COLOR_ARRAY[((colorIndex % LINE_COLOR_COUNT) + LINE_COLOR_COUNT) % LINE_COLOR_COUNT];
 	}
 
 	public GameObject GetUndoEffect(Transform parent)

@@ -18,7 +18,6 @@ public class InfiniteScroll : UIBehaviour
 	}
 
 	public RectTransform itemBase;
-	[Range(1, 99)]
 	public int instantiateItemCount = 9;
 	public Direction direction;
 	public OnItemPositionChange onUpdateItem = new OnItemPositionChange();
