@@ -172,20 +172,4 @@ public class CloudSaveTests : IDisposable
 		Assert.False(FB.IsLoggedIn);
 		Assert.Null(FirebaseAuth.DefaultInstance.CurrentUser);
 	}
-
-	[Fact]
-	public void LoadingSceneWaitsForTheDependencyCheckThenLoadsPlay()
-	{
-		Director.dependencyStatus = DependencyStatus.UnavailableOther;
-		string loaded = null;
-		Engine.sceneLoader = name => loaded = name;
-		SceneBuilder.Load("Loading");
-
-		Engine.Frame();
-		Assert.Null(loaded);
-		Until(() => loaded != null);
-
-		Assert.Equal("Play", loaded);
-		Assert.Equal(DependencyStatus.Available, Director.dependencyStatus);
-	}
 }

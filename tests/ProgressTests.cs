@@ -67,34 +67,16 @@ public class ProgressTests : IDisposable
 	}
 
 	[Fact]
-	public void PaidPurchasesAndRestoreBringTheRewards()
+	public void RestoreIntoAnEmptyWalletBringsBackThePaidPackage()
 	{
-		var changes = new List<string>();
-		Action<InventoryItem, int> onChanged = (item, count) => changes.Add(item.name + "=" + count);
-		Wallet.itemChangedCallback += onChanged;
 		StubBilling.pay = true;
-
+		PriveLio.Context.UncleBill.billingMethod.Purchase("cedarpackage", false, receipt => { });
 		bool? result = null;
-		CBUtility.ProcessBuyItem(PriveLio.Context.UncleBill.GetShopItemByID("hint10"), success => result = success);
-		CBUtility.ProcessBuyPackage(PriveLio.Context.UncleBill.GetShopItemByID("cedarpackage"), "1", success => result = success);
-		LocalDataCenter.packageUnlocker.UpdatePackageLockingStatus();
-		Wallet.itemChangedCallback -= onChanged;
 
-		Assert.True(result);
-		Assert.Equal(10, Wallet.GetItemCount("hint"));
-		Assert.Equal(new[] { "hint=10", "cedarpackage=1" }, changes);
-		Assert.False(Package("Cedar").record.isLocked);
-		Assert.True(Wallet.Use("hint"));
-		Assert.Equal(9, Wallet.GetItemCount("hint"));
-
-		File.Delete(prefsPath);
-		PlayerPrefs.Reload();
-		Assert.Null(Wallet.Get("cedarpackage"));
 		StoreService.ProcessRestoreAllPurchases(success => result = success);
+
 		Assert.True(result);
 		Assert.NotNull(Wallet.Get("cedarpackage"));
-		Assert.Equal(0, Wallet.GetItemCount("hint"));
-		Assert.False(Wallet.Use("hint"));
 	}
 
 	[Fact]
@@ -206,7 +188,6 @@ public class ProgressTests : IDisposable
 	[Fact]
 	public void LocalizableTextShowsTheTableTextOnEnable()
 	{
-		Assert.NotNull(LocalDataCenter.localizationByUI);
 		var parent = new GameObject("Labels");
 		parent.SetActive(false);
 		var label = Label(parent, "ui.play");

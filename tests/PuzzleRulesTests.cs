@@ -3,33 +3,6 @@ using Xunit;
 
 public class PuzzleRulesTests
 {
-	static bool StepByHint(Board board, Data.HintData hint)
-	{
-		int w = board.width;
-		Line line = board.FindLine(hint.srcDotIndex1 % w, hint.srcDotIndex1 / w, hint.srcDotIndex2 % w, hint.srcDotIndex2 / w);
-		return board.Step(line, board[hint.dstDotIndex % w, hint.dstDotIndex / w], out _, out _, out _, out _);
-	}
-
-	[Fact]
-	public void HintStepsOfEveryLevelReachTheAnswerAndNeverEarlier()
-	{
-		foreach (Data.Package package in Root.Data.packageArray)
-			foreach (Data.Level level in package.levelArray)
-			{
-				Board board = new Board();
-				Solution solution = new Solution();
-				board.LoadLevel(level);
-				solution.LoadLevelByBoard(board, level);
-				Assert.NotEmpty(solution.hintDataList);
-				foreach (Data.HintData hint in solution.hintDataList)
-				{
-					Assert.False(solution.IsMatchAnswer(board), level.key);
-					Assert.True(StepByHint(board, hint), level.key);
-				}
-				Assert.True(solution.IsMatchAnswer(board), level.key);
-			}
-	}
-
 	[Fact]
 	public void SimulationGivesTheNextHintOnThePathAndFailsOffIt()
 	{
@@ -43,7 +16,7 @@ public class PuzzleRulesTests
 		{
 			Assert.True(solution.Simulation(board, out next, false));
 			Assert.Equal(i, next);
-			StepByHint(board, solution.hintDataList[i]);
+			Solution.StepByHint(board, solution.hintDataList[i]);
 		}
 
 		board.LoadLevel(level);

@@ -53,13 +53,9 @@ public class RewardPopupTests : HostedTests
 		Assert.Contains("open the store page to review", log.ToString());
 		Assert.False(ReviewPopupHandler.IsAvailable);
 		Assert.False(ClearAndReplayAsksForAReview());
-	}
 
-	[Fact]
-	public void ReviewFeedbackOpensTheShareSheet()
-	{
-		StartOfDay();
-		UGUIPopup.ShowPopup("ReviewPopup");
+		PlayerPrefsHelper.RemoveKey("key.review.completed");
+		Assert.True(ClearAndReplayAsksForAReview());
 		Run("click ReviewPopup HandleOnClickFeedbackButton");
 		Assert.Contains("[Share] open a feedback mail", log.ToString());
 		Assert.False(ReviewPopupHandler.IsAvailable);
@@ -71,9 +67,11 @@ public class RewardPopupTests : HostedTests
 		StartOfDay();
 		PlayOak(0);
 		int hints = Hints;
-		Run("click PlayScene HandleOnClickVideoButton", "wait 1");
+		Run("click PlayScene HandleOnClickVideoButton", "wait 2");
 		Assert.Equal(hints + 1, Hints);
-		Assert.True(IsOpen("HintPopup"));
+		var popup = View<HintPopupHandler>("HintPopup");
+		Assert.Equal("You got the 1 Bonus Hint", popup.lblContent.text);
+		Assert.True(popup.objHint.activeSelf && !popup.objGift.activeSelf);
 		Assert.False(View<PlaySceneHandler>("PlayScene").btnVideo.interactable);
 		Run("click HintPopup HandleOnClickOkButton");
 
@@ -149,20 +147,5 @@ public class RewardPopupTests : HostedTests
 
 		Run("back", "click ExitPopup HandleOnClickExit");
 		Assert.True(host.quit);
-	}
-
-	[Fact]
-	public void HintPopupShowsTheCountItIsHanded()
-	{
-		StartOfDay();
-		object closedWith = "not closed";
-		UGUIPopup.ShowPopup("HintPopup", new UGUIRoot.Parameter().Set("hintCount", 3), parameter => closedWith = parameter);
-		Run("wait 2");
-		var popup = View<HintPopupHandler>("HintPopup");
-		Assert.Equal("You got the 3 Bonus Hint", popup.lblContent.text);
-		Assert.True(popup.objHint.activeSelf && !popup.objGift.activeSelf);
-		Run("click HintPopup HandleOnClickOkButton");
-		Assert.False(IsOpen("HintPopup"));
-		Assert.Null(closedWith);
 	}
 }

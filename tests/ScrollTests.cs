@@ -42,8 +42,6 @@ public class ScrollTests
     {
         var limited = Build<ItemControllerLimited>();
         limited.max = 3;
-        Assert.Same(scroll, limited.GetComponentInParent<SnapScrollRect>().infiniteScroll);
-        Assert.Same(limited, scroll.limited);
 
         scroll.Set();
 

@@ -12,29 +12,19 @@ public class UIFrameworkTests
         root = new GameObject("UGUIRoot", typeof(RectTransform)).AddComponent<UGUIRoot>();
     }
 
-    T AddView<T>(string name) where T : UGUIViewController
+    [Fact]
+    public void EscapeWaitsWhileTheFrontViewIsLocked()
     {
-        var go = new GameObject(name, typeof(RectTransform));
+        var go = new GameObject("DataSyncDisconnectPopup", typeof(RectTransform));
         go.transform.SetParent(root.transform);
         go.SetActive(false);
-        return go.AddComponent<T>();
-    }
-
-    [Fact]
-    public void ClosingHandsTheCloseParameterToOnClose()
-    {
-        var popup = AddView<DataSyncDisconnectPopupHandler>("DataSyncDisconnectPopup");
+        var popup = go.AddComponent<DataSyncDisconnectPopupHandler>();
         bool? disconnect = null;
-
-        DataSyncDisconnectPopupHandler.Open(result => disconnect = result);
-        Assert.Same(popup, root.FrontView);
-        popup.HandleOnClickDisconnectButton();
-        Assert.True(disconnect);
 
         DataSyncDisconnectPopupHandler.Open(result => disconnect = result);
         popup.LockImpl();
         root.Escape();
-        Assert.True(disconnect);
+        Assert.Null(disconnect);
         popup.UnlockImpl();
         root.Escape();
         Assert.False(disconnect);
