@@ -102,7 +102,9 @@ public static class SceneBuilder
 
 	private static void BuildPackageEdit(string[] packageNames)
 	{
-		var prefabRoot = Add(typeof(PrefabRoot), "PrefabRoot", Root("Services").transform);
+		var services = Root("Services").transform;
+		Add(typeof(UGUIResourceLinker), "UGUIResourceLinker", services);
+		var prefabRoot = Add(typeof(PrefabRoot), "PrefabRoot", services);
 		foreach (var prefab in new[] { typeof(DotObject), typeof(LineObject) })
 		{
 			Add(prefab, prefab.Name, prefabRoot.transform).gameObject.SetActive(false);

@@ -36,6 +36,8 @@ public class LineObject : RecycledPrefab
 
     public void SetItemInfo(int colorIndex)
     {
+        Material mat = SingletonMonoBehaviour<UGUIResourceLinker>.Instance.matLineResourceList[colorIndex];
+        RtfmItemArray.SafeArrayForEach(rtfm => rtfm.GetComponent<Image>().material = mat);
     }
 
     public void SetSizeDeltaX(float x)
