@@ -13,6 +13,7 @@ public class GameHost
 {
 	public bool quit { get { return Engine.quitRequested; } }
 	private TextWriter __out;
+	private static readonly PendingTasks __pending = new PendingTasks();
 
 	public GameHost(TextWriter output)
 	{
@@ -21,15 +22,32 @@ public class GameHost
 
 	public void Start()
 	{
+		__pending.thread = Environment.CurrentManagedThreadId;
 		Engine.Reset();
 		Engine.sceneLoader = SceneBuilder.Load;
 		SceneBuilder.Load("Empty");
 		for (int i = 0; i < 1200 && !IsCurrent("MainScene"); i++)
 		{
-			Engine.Frame();
+			Frame();
+		}
+		Frames(0.5f);
+	}
+
+	private static void Frame()
+	{
+		for (var end = DateTime.Now.AddSeconds(10); __pending.any && DateTime.Now < end;)
+		{
 			Thread.Sleep(1);
 		}
-		Engine.Run(0.5f);
+		Engine.Frame();
+	}
+
+	private static void Frames(float seconds)
+	{
+		for (int i = 0; i < Mathf.CeilToInt(seconds * 60f - 0.001f); i++)
+		{
+			Frame();
+		}
 	}
 
 	public static bool IsCurrent(string sceneName)
@@ -63,16 +81,20 @@ public class GameHost
 		switch (command)
 		{
 			case "wait":
-				Thread.Sleep(100);
-				Engine.Run(Float(args[0]));
+				Frames(Float(args[0]));
 				break;
 			case "click":
+				if (!Find(args[0]).activeInHierarchy)
+				{
+					__out.WriteLine("! " + args[0] + " isn't showing");
+					break;
+				}
 				Click(args[0], args[1], args.Skip(2).ToArray());
-				Engine.Run(0.1f);
+				Frames(0.1f);
 				break;
 			case "call":
 				Call(args[0], args.Skip(1).ToArray());
-				Engine.Run(0.1f);
+				Frames(0.1f);
 				break;
 			case "pull":
 				Pull(Int(args[0]), Int(args[1]), Int(args[2]), Int(args[3]), Int(args[4]), Int(args[5]));
@@ -82,11 +104,11 @@ public class GameHost
 				break;
 			case "key":
 				Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), args[0]), args[1] == "down");
-				Engine.Frame();
+				Frame();
 				break;
 			case "back":
 				SingletonMonoBehaviour<UGUIRoot>.Instance.Escape();
-				Engine.Run(0.1f);
+				Frames(0.1f);
 				break;
 			case "show":
 				Show();
@@ -212,9 +234,9 @@ public class GameHost
 		var grab = (a + b) * 0.5f + new Vector2(-along.y, along.x) * 2f;
 		var drop = ScreenOf(ctrl, x, y).AddY(-Constants.PlayScene.CURSOR_Y_OFFSET);
 		trigger.OnPointerDown(Pointer(grab));
-		Engine.Frame();
+		Frame();
 		trigger.OnDrag(Pointer(drop));
-		Engine.Frame();
+		Frame();
 		var cursor = ctrl.cursor;
 		__out.WriteLine("  drag: " + (cursor.dragStartedLine != null ? "string " + Name(cursor.dragStartedLine) : "no string")
 			+ (cursor.focusedDot != null ? " onto (" + cursor.focusedDot + ")" : "")
@@ -224,7 +246,7 @@ public class GameHost
 		{
 			__out.WriteLine("  springs back");
 		}
-		Engine.Run(1f);
+		Frames(1f);
 		__out.WriteLine("  " + Strings(ctrl));
 	}
 
@@ -233,9 +255,9 @@ public class GameHost
 		var ctrl = Board();
 		var at = ScreenOf(ctrl, x, y);
 		ctrl.eventTrigger.OnPointerDown(Pointer(at));
-		Engine.Run(seconds);
+		Frames(seconds);
 		ctrl.eventTrigger.OnPointerUp(Pointer(at));
-		Engine.Run(0.5f);
+		Frames(0.5f);
 	}
 
 	private void Show()

@@ -88,6 +88,7 @@ public static class SceneBuilder
 		}
 		var uguiRoot = Add(typeof(UGUIRoot), "UGUIRoot", __canvas.transform);
 		Stretch(uguiRoot);
+		__arrayLength["objPackageMarkArray"] = DataContainer<Data.Root>.Data.GetPackagePageCount();
 		foreach (var name in sceneNames.Concat(popupNames))
 		{
 			var view = Child(name, uguiRoot.transform);
