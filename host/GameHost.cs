@@ -25,28 +25,20 @@ public class GameHost
 		__pending.thread = Environment.CurrentManagedThreadId;
 		Engine.Reset();
 		Engine.sceneLoader = SceneBuilder.Load;
+		Engine.beforeFrame = WaitForPendingTasks;
 		SceneBuilder.Load("Empty");
 		for (int i = 0; i < 1200 && !IsCurrent("MainScene"); i++)
 		{
-			Frame();
+			Engine.Frame();
 		}
-		Frames(0.5f);
+		Engine.Run(0.5f);
 	}
 
-	private static void Frame()
+	private static void WaitForPendingTasks()
 	{
 		for (var end = DateTime.Now.AddSeconds(10); __pending.any && DateTime.Now < end;)
 		{
 			Thread.Sleep(1);
-		}
-		Engine.Frame();
-	}
-
-	private static void Frames(float seconds)
-	{
-		for (int i = 0; i < Mathf.CeilToInt(seconds * 60f - 0.001f); i++)
-		{
-			Frame();
 		}
 	}
 
@@ -81,7 +73,7 @@ public class GameHost
 		switch (command)
 		{
 			case "wait":
-				Frames(Float(args[0]));
+				Engine.Run(Float(args[0]));
 				break;
 			case "click":
 				if (!Find(args[0]).activeInHierarchy)
@@ -90,11 +82,11 @@ public class GameHost
 					break;
 				}
 				Click(args[0], args[1], args.Skip(2).ToArray());
-				Frames(0.1f);
+				Engine.Run(0.1f);
 				break;
 			case "call":
 				Call(args[0], args.Skip(1).ToArray());
-				Frames(0.1f);
+				Engine.Run(0.1f);
 				break;
 			case "pull":
 				Pull(Int(args[0]), Int(args[1]), Int(args[2]), Int(args[3]), Int(args[4]), Int(args[5]));
@@ -104,11 +96,11 @@ public class GameHost
 				break;
 			case "key":
 				Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), args[0]), args[1] == "down");
-				Frame();
+				Engine.Frame();
 				break;
 			case "back":
 				SingletonMonoBehaviour<UGUIRoot>.Instance.Escape();
-				Frames(0.1f);
+				Engine.Run(0.1f);
 				break;
 			case "show":
 				Show();
@@ -234,9 +226,9 @@ public class GameHost
 		var grab = (a + b) * 0.5f + new Vector2(-along.y, along.x) * 2f;
 		var drop = ScreenOf(ctrl, x, y).AddY(-Constants.PlayScene.CURSOR_Y_OFFSET);
 		trigger.OnPointerDown(Pointer(grab));
-		Frame();
+		Engine.Frame();
 		trigger.OnDrag(Pointer(drop));
-		Frame();
+		Engine.Frame();
 		var cursor = ctrl.cursor;
 		__out.WriteLine("  drag: " + (cursor.dragStartedLine != null ? "string " + Name(cursor.dragStartedLine) : "no string")
 			+ (cursor.focusedDot != null ? " onto (" + cursor.focusedDot + ")" : "")
@@ -246,7 +238,7 @@ public class GameHost
 		{
 			__out.WriteLine("  springs back");
 		}
-		Frames(1f);
+		Engine.Run(1f);
 		__out.WriteLine("  " + Strings(ctrl));
 	}
 
@@ -255,9 +247,9 @@ public class GameHost
 		var ctrl = Board();
 		var at = ScreenOf(ctrl, x, y);
 		ctrl.eventTrigger.OnPointerDown(Pointer(at));
-		Frames(seconds);
+		Engine.Run(seconds);
 		ctrl.eventTrigger.OnPointerUp(Pointer(at));
-		Frames(0.5f);
+		Engine.Run(0.5f);
 	}
 
 	private void Show()

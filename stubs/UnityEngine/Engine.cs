@@ -12,6 +12,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public static Action<string> sceneLoader;
+		public static Action beforeFrame;
 		public static bool quitRequested;
 
 		internal static List<GameObject> __objects = new List<GameObject>();
@@ -27,6 +28,7 @@ namespace UnityEngine
 
 		public static void Frame(float deltaTime = 1f / 60f)
 		{
+			if (beforeFrame != null) beforeFrame();
 			__inFrame = true;
 			try
 			{
@@ -69,7 +71,7 @@ namespace UnityEngine
 		{
 			foreach (var g in __objects.ToArray()) if (g.__transform.__parent is null) __Destroy(g, true);
 			__objects.Clear(); __behaviours.Clear(); __coroutines.Clear(); __detach.Clear(); __asyncLoads.Clear();
-			__pendingLoad = null; sceneLoader = null; quitRequested = false;
+			__pendingLoad = null; sceneLoader = null; beforeFrame = null; quitRequested = false;
 			Time.__Reset(); Input.__Reset();
 			Application.loadedLevelName = "";
 			EventSystems.EventSystem.current = null;
