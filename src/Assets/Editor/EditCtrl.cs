@@ -18,13 +18,13 @@ public class EditCtrl
 				while (step < solution.hintDataList.Count && Solution.StepByHint(board, solution.hintDataList[step]))
 					++step;
 
-				if (step < solution.hintDataList.Count)
-					Debug.LogError("EditCtrl.ProcessValidation : " + package.packageName + " level " + level.levelIndex + " (" + level.key + ") hint step " + step + " cannot be played");
-				else if (!solution.IsMatchAnswer(board))
-					Debug.LogError("EditCtrl.ProcessValidation : " + package.packageName + " level " + level.levelIndex + " (" + level.key + ") hint steps do not reach the answer");
-				else
+				string fault = step < solution.hintDataList.Count ? "hint step " + step + " cannot be played"
+					: !solution.IsMatchAnswer(board) ? "hint steps do not reach the answer" : null;
+				if (fault == null)
 					continue;
-				bad += " " + package.packageName + " level " + level.levelIndex + " (" + level.key + ")";
+				string name = package.packageName + " level " + level.levelIndex + " (" + level.key + ")";
+				Debug.LogError("EditCtrl.ProcessValidation : " + name + " " + fault);
+				bad += " " + name;
 			}
 		}
 		if (bad != "")
