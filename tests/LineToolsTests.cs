@@ -66,6 +66,9 @@ public class LineToolsTests
 		Assert.Equal(new Vector3(0, 0, -1), second.localPosition);
 		Assert.Equal(0.4f, second.GetComponent<LineRenderer>().startWidth);
 		Assert.Equal("Mobile/Diffuse", second.GetComponent<LineRenderer>().material.shader.name);
+		painter.DrawHorizontalLine(src, dst, 0.2f);
+		painter.DrawHorizontalLine(src, dst, 0.2f);
+		Assert.Equal("Mobile/Unlit (Supports Lightmap)", painter.transform.GetChild(3).GetComponent<LineRenderer>().material.shader.name);
 	}
 
 	[Fact]

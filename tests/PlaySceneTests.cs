@@ -47,6 +47,11 @@ public class PlaySceneTests : HostedTests
 		Assert.True(Director.IsAvailableFirebase);
 		Assert.True(IsOpen("SevenDayRewardPopup"));
 		Assert.Contains("[AppsFlyer] af_d0", log.ToString());
+		Assert.Contains("firebasedependencytry", log.ToString());
+		log.GetStringBuilder().Clear();
+		Start();
+		Assert.True(GameHost.IsCurrent("MainScene"));
+		Assert.DoesNotContain("firebasedependencytry", log.ToString());
 	}
 
 	[Fact]
@@ -183,6 +188,7 @@ public class PlaySceneTests : HostedTests
 	public void ZoomScalesTheBoardAndBackAndALoadedLevelStartsUnzoomed()
 	{
 		PlayOak1();
+		Assert.Equal(new Vector2(440f, 410f), Board.rtfmBoardBack.sizeDelta);
 		var dot = Board.board[0, 0].dotObject;
 		var before = dot.cachedScreenSpacePos;
 		Run("click PlayScene HandleOnClickZoomInButton", "wait 0.5");

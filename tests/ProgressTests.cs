@@ -67,6 +67,16 @@ public class ProgressTests : IDisposable
 	}
 
 	[Fact]
+	public void PackageUnlockerUnlocksByThePreviousPackageAloneWhenNoStarsAreAsked()
+	{
+		Package("Cedar").unlockCondition.starCount = 0;
+		Clear("Spruce", 0);
+		Assert.True(Package("Cedar").record.isLocked);
+		Clear("Spruce", 1);
+		Assert.False(Package("Cedar").record.isLocked);
+	}
+
+	[Fact]
 	public void RestoreIntoAnEmptyWalletBringsBackThePaidPackage()
 	{
 		StubBilling.pay = true;

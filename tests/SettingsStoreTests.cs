@@ -32,7 +32,7 @@ public class SettingsStoreTests : HostedTests
 		var setting = View<SettingPopupHandler>("SettingPopup");
 		Assert.False(BMSoundHelper.EnableBGM);
 		Assert.False(BMSoundHelper.EnableSFX);
-		Assert.False(GoogleMobileAds.Api.MobileAds.Muted);
+		Assert.True(GoogleMobileAds.Api.MobileAds.Muted);
 		Assert.False(LocalPush.registered.ContainsKey(Director.SEVEN_DAY_REWARD_PUSH_KEY));
 		Assert.True(setting.objMusicArray[1].activeSelf && !setting.objMusicArray[0].activeSelf);
 

@@ -159,6 +159,9 @@ public class PuzzleCtrl : MonoBehaviour
             case 5:
                 width = 550;
                 break;
+            case 4:
+                width = 440;
+                break;
             case 3:
                 width = 330;
                 break;

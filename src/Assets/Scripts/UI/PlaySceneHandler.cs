@@ -583,7 +583,7 @@ public class PlaySceneHandler : UGUIScene
 
 	public void HandleOnClickZoomOutButton()
 	{
-		__zoomIn = true;
+		__zoomIn = false;
 		CBUtility.SetActiveOptimizely(btnZoomIn.gameObject, true);
 		CBUtility.SetActiveOptimizely(btnZoomOut.gameObject, false);
 		
@@ -933,7 +933,7 @@ public class PlaySceneHandler : UGUIScene
 			++packageIndex;
 
 			// 클리어 팩이 대륙의 연결이 아닌 경우, 다음 팩 0번째 레벨을 완료
-			bool isThisPackageEndOfContinent = packageIndex >= packArray.Length - 1;
+			bool isThisPackageEndOfContinent = packageIndex >= packArray.Length;
 			if (!wasCleared && !isThisPackageEndOfContinent)
 			{
 				Package _nextPackage = packArray[packageIndex];

@@ -58,7 +58,8 @@ public class AchievementReporter {
 
 		PriveLio.SocialInfoReporter.ReportProgress (progress, SocialPlatformBase.GetSocialKey (appleAchievementKey), (bool success) =>
 		                                             {
-			PlayerPrefsHelper.floatValue [dataKey] = progress;
+			if (success)
+				PlayerPrefsHelper.floatValue [dataKey] = progress;
 		});
 	}
 
@@ -119,7 +120,8 @@ public class AchievementReporter {
 
 		PriveLio.SocialInfoReporter.ReportProgress (progress, SocialPlatformBase.GetSocialKey (appleAchievementKey), (bool success) =>
 		                                             {
-			PlayerPrefsHelper.floatValue [dataKey] = progress;
+			if (success)
+				PlayerPrefsHelper.floatValue [dataKey] = progress;
 		});
 	}
 

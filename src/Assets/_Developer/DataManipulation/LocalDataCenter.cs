@@ -79,6 +79,7 @@ public static class LocalDataCenter
 				isExist = false;
 				packageName = "empty";
 				levelIndex = 0;
+				Save ();
 				return;
 			}
 

@@ -44,7 +44,7 @@ public class PackageUnlocker
 				return;
 			}
 
-			bool star = pack.unlockCondition.starCount > 0 && totalStarCount >= pack.unlockCondition.starCount;
+			bool star = totalStarCount >= pack.unlockCondition.starCount;
 			bool prev = true;
 			
 			if (string.IsNullOrEmpty(pack.unlockCondition.unlockPackageName) == false)

@@ -373,7 +373,7 @@ public class Cursor : CachedMonoBehaviour {
 
         float c = d1x * d2y - d2x * d1y;
 
-        if (Mathf.Abs(a - b) < 0.0001f) {
+        if (Mathf.Abs(a) + Mathf.Abs(b) < 0.0001f) {
             a += 0.1f;
         }
 

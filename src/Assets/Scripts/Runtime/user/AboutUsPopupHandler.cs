@@ -106,7 +106,7 @@ public class AboutUsPopupHandler : UGUIPopup
 
         var seq = new Sequence(new SequenceParms().Loops(-1));
         seq.Append(HOTween.To(sprStudioL, 0.2f, "color", new Color(sprStudioL.color.r, sprStudioL.color.g, sprStudioL.color.b, 1)));
-        seq.Append(HOTween.To(sprStudioL, 0.2f, "color", new Color(sprStudioL.color.r, sprStudioL.color.g, sprStudioL.color.b, 1)));
+        seq.Append(HOTween.To(sprStudioL, 0.2f, "color", new Color(sprStudioL.color.r, sprStudioL.color.g, sprStudioL.color.b, 0)));
         seq.Play();
         executedSequenceQueue.Enqueue(seq);
         yield return new WaitForSeconds(0.5f);

@@ -82,7 +82,7 @@ public class SettingPopupHandler : UGUIPopup
 
         Set();
 
-        PriveLio.Context.AdManager.SetAdsMuted(DataContainer<Root>.Data.gameOption.record.bgm);
+        PriveLio.Context.AdManager.SetAdsMuted(!DataContainer<Root>.Data.gameOption.record.bgm);
 
         if (isOn)
         {

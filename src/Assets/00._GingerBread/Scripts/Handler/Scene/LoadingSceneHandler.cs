@@ -107,6 +107,8 @@ public class LoadingSceneHandler : MonoBehaviour
                 {
                     UberDebug.LogChannelInDebug("stringartevent,firebasedependencyresult," + fixElapsedTimeInSeconds.ToString() + "," + Director.dependencyStatus.ToString());
                 }
+
+                IsFirstLaunch = false;
             }            
         }
 
@@ -122,7 +124,7 @@ public class LoadingSceneHandler : MonoBehaviour
 
             if (firebaseException != null)
             {
-                errorCode = ((Firebase.Messaging.Error)firebaseException.ErrorCode).ToString();
+                errorCode = firebaseException.ErrorCode.ToString();
 
                 DWATTLight.logEvent("stringartevent", "firebaseexception", "errorcode", errorCode);
             }

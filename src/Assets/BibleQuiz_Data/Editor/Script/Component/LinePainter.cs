@@ -44,7 +44,7 @@ public class LinePainter : MonoBehaviour
     {
         string shaderName = string.Empty;
 
-        switch (__index)
+        switch (__index % 3)
         {
             case 0:
                 shaderName = "Mobile/Unlit (Supports Lightmap)";
