@@ -37,6 +37,7 @@ namespace PriveLio.Promotion
 
         public AdMobBannerImpl(bool bannerOnBottom, string adMobId)
         {
+            networkInConfig = "admob";
             this.onBottom = bannerOnBottom;
             this.adMobId = adMobId;
         }
@@ -226,6 +227,7 @@ namespace PriveLio.Promotion
 
         private void OnAdFailedToLoad(object sender, GoogleMobileAds.Api.AdFailedToLoadEventArgs args)
         {
+            status = AdMobBannerImpl.Status.None;
             Platform.SafeCallback(admanagerCallback.OnAdLoad, false);
 
             Debugger.Log("AdMobBannerImpl] Banner.LResult : " + args.Message);
