@@ -20,6 +20,7 @@ public class CloudSaveTests : IDisposable
 	public CloudSaveTests()
 	{
 		Engine.Reset();
+		MainThreadKeeper.Attach();
 		Director.dependencyStatus = DependencyStatus.Available;
 		NewDevice(prefsPath);
 		DB.InitializeDatabase();
@@ -28,6 +29,7 @@ public class CloudSaveTests : IDisposable
 
 	public void Dispose()
 	{
+		FirebaseDatabase.denied = false;
 		File.Delete(prefsPath);
 		File.Delete(prefsPath + "2");
 	}
@@ -57,12 +59,14 @@ public class CloudSaveTests : IDisposable
 		Until(() => task.IsCompleted);
 	}
 
-	static void Login()
+	static void Login(bool succeeds = true)
 	{
 		bool? result = null;
-		Account.LoginFaceBook(success => result = success);
+		int thread = 0;
+		Account.LoginFaceBook(success => { result = success; thread = Environment.CurrentManagedThreadId; });
 		Until(() => result != null);
-		Assert.True(result);
+		Assert.Equal(succeeds, result);
+		Assert.Equal(Environment.CurrentManagedThreadId, thread);
 	}
 
 	static RealtimeDB.UserData Remote()
@@ -128,6 +132,7 @@ public class CloudSaveTests : IDisposable
 	[Fact]
 	public void SendLevelDataAsClearedUpdatesThatPackagesEntry()
 	{
+		DataContainer<Data.Root>.Data.FindPackage("Oak").listedOnPackageScene = false;
 		Login();
 		Assert.DoesNotContain(0, RemotePack("Cedar").cleared);
 		int unsynced = DB.UnSyncedTaskCount;
@@ -136,8 +141,36 @@ public class CloudSaveTests : IDisposable
 
 		Until(() => DB.UnSyncedTaskCount == unsynced);
 		Assert.Equal(new[] { 0 }, RemotePack("Cedar").cleared);
-		Assert.Equal(new[] { "Oak", "Spruce", "Cedar" }, Remote().pack.ConvertAll(pack => pack.name));
+		Assert.Equal(new[] { "Spruce", "Cedar" }, Remote().pack.ConvertAll(pack => pack.name));
 		Assert.Empty(RemotePack("Spruce").cleared);
+	}
+
+	[Fact]
+	public void AnExpiredTokenOrADeniedDatabaseFailsTheLoginAndTheUpload()
+	{
+		Account.Token = "expired";
+		Login(false);
+
+		FirebaseDatabase.denied = true;
+		Account.LogOut();
+		Login(false);
+
+		bool? result = null;
+		DB.SendDataToRemote(success => result = success);
+		Until(() => result != null);
+		Assert.False(result);
+	}
+
+	[Fact]
+	public void ReconnectAndLoginWithoutTheEmailPermissionStillConnect()
+	{
+		FB.LogInWithReadPermissions(new[] { "public_profile" });
+		Account.Token = AccessToken.CurrentAccessToken.TokenString;
+
+		Account.LoginFacebookAndFirebase();
+		Until(() => Account.isLoggedIn);
+		PlayerPrefsHelper.RemoveKey("key.email.facebook");
+		Login();
 	}
 
 	[Fact]
@@ -169,6 +202,8 @@ public class CloudSaveTests : IDisposable
 		Assert.False(Account.HasToken());
 		Assert.False(PlayerPrefsHelper.HasKey("key.firebase.username"));
 		Assert.False(PlayerPrefsHelper.HasKey("key.firebase.email"));
+		Assert.Equal(string.Empty, Account.Email);
+		Assert.Equal(string.Empty, Account.Picture);
 		Assert.False(FB.IsLoggedIn);
 		Assert.Null(FirebaseAuth.DefaultInstance.CurrentUser);
 	}

@@ -1,6 +1,7 @@
-// Stand-in for Facebook.Unity.FB (Facebook SDK for Unity): the device's one local Facebook account.
+// Stand-in for Facebook.Unity.FB (Facebook SDK for Unity): the device's one local Facebook account, whose email the graph gives only when the login asked for it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Facebook.Unity
 {
@@ -9,6 +10,7 @@ namespace Facebook.Unity
 		internal const string localUserId = "10000000000001";
 		internal const string localUserName = "Local Player";
 		internal const string localUserEmail = "player@localhost";
+		static bool __emailGranted = true;
 
 		internal static string TokenOf(string userId)
 		{
@@ -20,6 +22,7 @@ namespace Facebook.Unity
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
 		{
 			AccessToken.CurrentAccessToken = new AccessToken(TokenOf(localUserId), localUserId);
+			__emailGranted = permissions == null || permissions.Contains("email");
 			if (callback != null)
 				callback(new Result(new Dictionary<string, object> { { "access_token", AccessToken.CurrentAccessToken.TokenString }, { "user_id", localUserId } }, null));
 		}
@@ -42,6 +45,8 @@ namespace Facebook.Unity
 				string fields;
 				foreach (string field in (args.TryGetValue("fields", out fields) ? fields : "id,name").Split(','))
 					me[field] = field == "id" ? localUserId : field == "name" ? (object)localUserName : field == "email" ? localUserEmail : null;
+				if (!__emailGranted)
+					me.Remove("email");
 				result = me.ContainsValue(null) ? new Result(null, "(#100) Tried accessing nonexisting field") : new Result(me, null);
 			}
 			else if (parts[0] == "me/picture")

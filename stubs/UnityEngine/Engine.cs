@@ -14,6 +14,7 @@ namespace UnityEngine
 		public static Action<string> sceneLoader;
 		public static Action beforeFrame;
 		public static bool quitRequested;
+		internal static int __mainThread;
 
 		internal static List<GameObject> __objects = new List<GameObject>();
 		internal static List<MonoBehaviour> __behaviours = new List<MonoBehaviour>();
@@ -69,6 +70,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			__mainThread = Environment.CurrentManagedThreadId;
 			foreach (var g in __objects.ToArray()) if (g.__transform.__parent is null) __Destroy(g, true);
 			__objects.Clear(); __behaviours.Clear(); __coroutines.Clear(); __detach.Clear(); __asyncLoads.Clear();
 			__pendingLoad = null; sceneLoader = null; beforeFrame = null; quitRequested = false;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GameObject (Unity engine).
+// Stand-in for UnityEngine.GameObject (Unity engine): as in Unity, none is made off the main thread (the one that called Engine.Reset).
 using System;
 using System.Collections.Generic;
 
@@ -15,6 +15,8 @@ namespace UnityEngine
 		public GameObject(string name) : this(name, Type.EmptyTypes) { }
 		public GameObject(string name, params Type[] components)
 		{
+			if (Environment.CurrentManagedThreadId != Engine.__mainThread)
+				throw new InvalidOperationException("GameObject can only be created on the main thread.");
 			this.name = name;
 			__transform = new Transform();
 			__transform.__gameObject = this;

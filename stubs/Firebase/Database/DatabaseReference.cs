@@ -21,6 +21,8 @@ namespace Firebase.Database
 		{
 			return Task.Run(() =>
 			{
+				if (FirebaseDatabase.denied)
+					throw new FirebaseException(-3, "Permission denied");
 				JsonNode value = Prune(JsonNode.Parse(jsonValue));
 				lock (FirebaseDatabase.sync)
 					FirebaseDatabase.Set(path, value);

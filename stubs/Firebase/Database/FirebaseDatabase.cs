@@ -1,4 +1,4 @@
-// Stand-in for Firebase.Database.FirebaseDatabase (Firebase Realtime Database for Unity): one JSON tree kept in memory for the process.
+// Stand-in for Firebase.Database.FirebaseDatabase (Firebase Realtime Database for Unity): one JSON tree kept in memory for the process; reads and writes fail while a test sets denied.
 using System.Text.Json.Nodes;
 
 namespace Firebase.Database
@@ -8,6 +8,7 @@ namespace Firebase.Database
 		static FirebaseDatabase __defaultInstance;
 		static JsonObject __root = new JsonObject();
 		internal static readonly object sync = new object();
+		public static bool denied;
 
 		public static FirebaseDatabase DefaultInstance { get { return __defaultInstance ?? (__defaultInstance = new FirebaseDatabase()); } }
 

@@ -16,6 +16,8 @@ namespace Firebase.Database
 		{
 			return Task.Run(() =>
 			{
+				if (FirebaseDatabase.denied)
+					throw new FirebaseException(-3, "Permission denied");
 				lock (FirebaseDatabase.sync)
 					return new DataSnapshot(FirebaseDatabase.Find(path)?.ToJsonString());
 			});

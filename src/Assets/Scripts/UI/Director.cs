@@ -16,6 +16,7 @@ public class Director : UGUIDirector<Director>
 
 	private void Start()
 	{
+		MainThreadKeeper.Attach();
 		InitializeContext();
 
 		Data.Root root = DataContainer<Data.Root>.Data;

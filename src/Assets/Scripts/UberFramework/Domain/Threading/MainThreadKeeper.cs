@@ -17,7 +17,7 @@ public static class MainThreadKeeper
 		}
 	}
 
-	static void Attach()
+	public static void Attach()
 	{
 		var go = new GameObject("MainThreadKeeper");
 		UnityEngine.Object.DontDestroyOnLoad(go);

@@ -100,9 +100,9 @@ public class FacebookAuthWithFirebase
                     HttpMethod.GET,
                     delegate (IGraphResult meResponse)
                     {
-                        IDictionary dic = meResponse.ResultDictionary as IDictionary;
+                        IDictionary dic = meResponse.ResultDictionary as IDictionary ?? new Hashtable();
                         Debug.Log("getemail : " + dic["email"]);
-                        Email = dic["email"].ToString();
+                        Email = dic["email"] as string;
 
                         FirebaseLoginWithFB(token, email, picture, callback);
                     }
@@ -140,9 +140,9 @@ public class FacebookAuthWithFirebase
                 HttpMethod.GET,
                 delegate (IGraphResult meResponse)
                 {
-                    IDictionary dic = meResponse.ResultDictionary as IDictionary;
+                    IDictionary dic = meResponse.ResultDictionary as IDictionary ?? new Hashtable();
                     Debug.Log("getemail : " + dic["email"]);
-                    Email = dic["email"].ToString();
+                    Email = dic["email"] as string;
 
                     FirebaseLoginWithFB(token, email, picture, null, true);
                 }
@@ -181,7 +181,7 @@ public class FacebookAuthWithFirebase
                                 HttpMethod.GET,
                                 delegate (IGraphResult meResponse2)
                                 {
-                                    IDictionary dic = meResponse2.ResultDictionary as IDictionary;
+                                    IDictionary dic = meResponse2.ResultDictionary as IDictionary ?? new Hashtable();
                                     Debug.Log("getemail : " + dic["email"]);
                                     Email = dic["email"] as string;
 
@@ -238,7 +238,7 @@ public class FacebookAuthWithFirebase
         }
 
         Debug.Log("[FIREBASE] SignInWithCredentialAsync");
-        LocalDataCenter.realtimeDB.auth.SignInWithCredentialAsync(credential).ContinueWith(task =>
+        LocalDataCenter.realtimeDB.auth.SignInWithCredentialAsync(credential).ContinueWith(task => MainThreadKeeper.AddQueue(() =>
         {
             if (task.IsCanceled)
             {
@@ -311,13 +311,17 @@ public class FacebookAuthWithFirebase
                 if (callback != null)
                     callback(false);
             }
-        });
+        }));
     }
 
     public void LogOut()
     {
         if (PlayerPrefsHelper.HasKey("key.token.facebook") == true)
             PlayerPrefsHelper.RemoveKey("key.token.facebook");
+        if (PlayerPrefsHelper.HasKey("key.email.facebook") == true)
+            PlayerPrefsHelper.RemoveKey("key.email.facebook");
+        if (PlayerPrefsHelper.HasKey("key.picture.facebook") == true)
+            PlayerPrefsHelper.RemoveKey("key.picture.facebook");
 
         string usernameKey = "key.firebase.username";
         string emailKey = "key.firebase.email";
@@ -331,6 +335,7 @@ public class FacebookAuthWithFirebase
 
         if (PlayerPrefsHelper.HasKey("key.firebase.authid") == true)
             PlayerPrefsHelper.RemoveKey("key.firebase.authid");
+        isLoggedIn = false;
 
         if (Director.IsAvailableFirebase == false)
             return;

@@ -161,7 +161,7 @@ public class RealtimeDB
 
         PlayerPrefsHelper.strValue["key.firebase.username"] = completedDisplayName;
         PlayerPrefsHelper.strValue["key.firebase.email"] = email;
-        PlayerPrefsHelper.strValue["key.firebase.photourl"] = photoUrl;
+        PlayerPrefsHelper.strValue["key.firebase.photourl"] = encodedPhotoUrl;
 
         UserData data = new UserData(completedDisplayName, email, encodedPhotoUrl, DateTime.Now.ToString("yyyyMMddHHmmss"));
 
@@ -169,10 +169,10 @@ public class RealtimeDB
 
         Log("userid : " + userId);
 
-        reference.Child("users").Child(currentUserId).GetValueAsync().ContinueWith(taskToFindUser =>
+        reference.Child("users").Child(currentUserId).GetValueAsync().ContinueWith(taskToFindUser => MainThreadKeeper.AddQueue(() =>
         {
             Log("taskToFindUser");
-            if (taskToFindUser.IsCompleted == false)
+            if (taskToFindUser.IsCompleted == false || taskToFindUser.IsFaulted || taskToFindUser.IsCanceled)
             {
                 Log("is not completed");
 
@@ -181,6 +181,7 @@ public class RealtimeDB
 
                 return;
             }
+            UnSyncedTaskCount--;
 
             if (taskToFindUser.Result == null)
             {
@@ -208,7 +209,7 @@ public class RealtimeDB
             UserData remoteUserData = JsonReader.Deserialize<UserData>(userDataBody);
 
             SyncDataFromRemoteData(currentUserId, remoteUserData, callback);
-        }
+        })
         );
     }
 
@@ -363,16 +364,16 @@ public class RealtimeDB
         string id = LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken;
 
         Log("Process - SendDataToRemote");
-        int packIndex = Array.FindIndex<Data.Package>(DataContainer<Data.Root>.Data.packageArray, (Data.Package item) => { return item.packageName.Equals(packageName); });
+        int packIndex = localUserData.pack.FindIndex((UserData.PackageData item) => { return item.name.Equals(packageName); });
 
         UserData.PackageData syncedPackageData = SyncWithPackageData(packIndex, levelIndex, cleared, unlocked, received, unlockStatusOfNextLevel);
         string responseData = JsonWriter.Serialize(syncedPackageData);
 
         UnSyncedTaskCount++;
 
-        reference.Child("users").Child(id).Child("pack").Child(packIndex.ToString()).SetRawJsonValueAsync(responseData).ContinueWith(task =>
+        reference.Child("users").Child(id).Child("pack").Child(packIndex.ToString()).SetRawJsonValueAsync(responseData).ContinueWith(task => MainThreadKeeper.AddQueue(() =>
         {
-            if (task.IsCompleted == true)
+            if (task.IsCompleted == true && task.IsFaulted == false && task.IsCanceled == false)
             {
                 UnSyncedTaskCount--;
 
@@ -382,7 +383,7 @@ public class RealtimeDB
             {
                 Log("Process - task is failed");
             }
-        });
+        }));
     }
 
 
@@ -398,9 +399,9 @@ public class RealtimeDB
 
         Log("Process - SendDataToRemote");
 
-        reference.Child("users").Child(id).SetRawJsonValueAsync(userDataJson).ContinueWith(task =>
+        reference.Child("users").Child(id).SetRawJsonValueAsync(userDataJson).ContinueWith(task => MainThreadKeeper.AddQueue(() =>
         {
-            if (task.IsCompleted == true)
+            if (task.IsCompleted == true && task.IsFaulted == false && task.IsCanceled == false)
             {
                 UnSyncedTaskCount--;
                 Log("Process - task is completed");
@@ -419,7 +420,7 @@ public class RealtimeDB
                 if (callback != null)
                     callback(false);
             }
-        });
+        }));
     }
 
     public int UnSyncedTaskCount
