@@ -124,7 +124,8 @@ public static class CBUtility
 	public static Tweener ShakeRot(this GameObject target, float duration, float angle)
 	{
 		Transform tfm = target.transform;
-		return Drive(duration, t => tfm.localRotation = Quaternion.Euler(0f, 0f, angle * (1f - t) * Sin(t * PI * 8f)), () => tfm.localRotation = Quaternion.identity);
+		Quaternion origin = tfm.localRotation;
+		return Drive(duration, t => tfm.localRotation = origin * Quaternion.Euler(0f, 0f, angle * (1f - t) * Sin(t * PI * 8f)), () => tfm.localRotation = origin);
 	}
 
 	private static float Sin(float f)
