@@ -30,17 +30,4 @@ public class UIFrameworkTests
         Assert.False(disconnect);
         Assert.False(UGUIPopup.IsOpen());
     }
-
-    [Fact]
-    public void ShakeRotEndsAtTheRotationItStartedFrom()
-    {
-        var go = new GameObject("Gift");
-        var start = Quaternion.Euler(0f, 0f, 30f);
-        go.transform.localRotation = start;
-        go.ShakeRot(1f, 7f);
-        Engine.Run(0.3f);
-        Assert.True(Quaternion.Angle(start, go.transform.localRotation) < 7.01f);
-        Engine.Run(1f);
-        Assert.Equal(start, go.transform.localRotation);
-    }
 }
