@@ -19,7 +19,7 @@ namespace UnityEngine
 		static Store __store;
 		static string __path;
 
-		static Store __S
+		static Store __Loaded
 		{
 			get
 			{
@@ -32,7 +32,7 @@ namespace UnityEngine
 		}
 
 		public static void Reload() { __store = null; }
-		public static void Save() { lock (__lock) { var s = __S; File.WriteAllText(__path, JsonSerializer.Serialize(s)); } }
+		public static void Save() { lock (__lock) { var s = __Loaded; File.WriteAllText(__path, JsonSerializer.Serialize(s)); } }
 
 		static void __Set<T>(Dictionary<string, T> d, string key, T value)
 		{
@@ -40,16 +40,16 @@ namespace UnityEngine
 		}
 		static void DeleteKey(string key, bool save)
 		{
-			lock (__lock) { var s = __S; s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key); if (save) Save(); }
+			lock (__lock) { var s = __Loaded; s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key); if (save) Save(); }
 		}
 
-		public static void SetInt(string key, int value) { __Set(__S.ints, key, value); }
-		public static void SetFloat(string key, float value) { __Set(__S.floats, key, value); }
-		public static void SetString(string key, string value) { __Set(__S.strings, key, value); }
-		public static int GetInt(string key, int defaultValue = 0) { lock (__lock) return __S.ints.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { lock (__lock) return __S.floats.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { lock (__lock) return __S.strings.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static bool HasKey(string key) { lock (__lock) { var s = __S; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); } }
+		public static void SetInt(string key, int value) { __Set(__Loaded.ints, key, value); }
+		public static void SetFloat(string key, float value) { __Set(__Loaded.floats, key, value); }
+		public static void SetString(string key, string value) { __Set(__Loaded.strings, key, value); }
+		public static int GetInt(string key, int defaultValue = 0) { lock (__lock) return __Loaded.ints.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { lock (__lock) return __Loaded.floats.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { lock (__lock) return __Loaded.strings.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static bool HasKey(string key) { lock (__lock) { var s = __Loaded; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); } }
 		public static void DeleteKey(string key) { DeleteKey(key, true); }
 	}
 }
