@@ -3,9 +3,9 @@ namespace UnityEngine
 {
 	public sealed class RectTransform : Transform
 	{
-		Vector2 __size = new Vector2(100f, 100f), __pivot = new Vector2(0.5f, 0.5f), __min = new Vector2(0.5f, 0.5f), __max = new Vector2(0.5f, 0.5f);
+		Vector2 __sizeDelta = new Vector2(100f, 100f), __pivot = new Vector2(0.5f, 0.5f), __min = new Vector2(0.5f, 0.5f), __max = new Vector2(0.5f, 0.5f);
 
-		public Vector2 sizeDelta { get { return __size; } set { __size = value; } }
+		public Vector2 sizeDelta { get { return __sizeDelta; } set { __sizeDelta = value; } }
 		public Vector2 pivot { get { return __pivot; } set { __pivot = value; } }
 		public Vector2 anchorMin { get { return __min; } set { __min = value; } }
 		public Vector2 anchorMax { get { return __max; } set { __max = value; } }
@@ -13,8 +13,8 @@ namespace UnityEngine
 		Vector2 __Size()
 		{
 			var p = __parent as RectTransform;
-			if (p is null || __min == __max) return __size;
-			return __size + Vector2.Scale(p.rect.size, __max - __min);
+			if (p is null || __min == __max) return __sizeDelta;
+			return __sizeDelta + Vector2.Scale(p.rect.size, __max - __min);
 		}
 		Vector2 __AnchorRef()
 		{
