@@ -8,10 +8,10 @@ public class Line
     public Dot dot1;
     public Dot dot2;
 
-    public Line(Dot param1, Dot param2, Board board)
+    public Line(Dot firstDot, Dot secondDot, Board board)
     {
-        dot1 = param1;
-        dot2 = param2;
+        dot1 = firstDot;
+        dot2 = secondDot;
     }
 
     public bool SlopeIsOne
@@ -263,35 +263,35 @@ public class Line
             return resultList;
         }
 
-        int param1, param2, param3, index;
+        int sharedCoord, maxCoord, minCoord, index;
         Dot rightDot, leftDot;
 
         if (dot1.x == dot2.x)
         {
-            param1 = dot1.x;
+            sharedCoord = dot1.x;
             if (dot1.y > dot2.y)
             {
                 rightDot = dot1;
-                param2 = dot1.y;
+                maxCoord = dot1.y;
 
                 leftDot = dot2;
-                param3 = dot2.y;
+                minCoord = dot2.y;
             }
             else
             {
                 rightDot = dot2;
-                param2 = dot2.y;
+                maxCoord = dot2.y;
 
                 leftDot = dot1;
-                param3 = dot1.y;
+                minCoord = dot1.y;
             }
 
             if (includeBound)
                 resultList.Add(leftDot);
 
-            for (index = param3 + 1; index < param2; index++)
+            for (index = minCoord + 1; index < maxCoord; index++)
             {
-                resultList.Add(board[param1, index]);
+                resultList.Add(board[sharedCoord, index]);
             }
 
             if (includeBound)
@@ -300,33 +300,33 @@ public class Line
             return resultList;
         }
 
-        param1 = dot1.y;
+        sharedCoord = dot1.y;
 
         Dot startDot;
         Dot endDot;
         if (dot1.x < dot2.x)
         {
             startDot = dot1;
-            param3 = dot1.x;
+            minCoord = dot1.x;
 
             endDot = dot2;
-            param2 = dot2.x;
+            maxCoord = dot2.x;
         }
         else
         {
             startDot = dot2;
-            param3 = dot2.x;
+            minCoord = dot2.x;
 
             endDot = dot1;
-            param2 = dot1.x;
+            maxCoord = dot1.x;
         }
 
         if (includeBound)
             resultList.Add(startDot);
 
-        for (index = param3 + 1; index < param2; index++)
+        for (index = minCoord + 1; index < maxCoord; index++)
         {
-            resultList.Add(board[index, param1]);
+            resultList.Add(board[index, sharedCoord]);
         }
 
         if (includeBound)
