@@ -14,7 +14,7 @@ public class LevelSceneHandler : UGUIScene
 		UGUIScene.ChangeTo("LevelScene", new UGUIRoot.Parameter().Set("package", packageName));
 	}
 
-	public int GetPackageCount()
+	public int GetLevelCount()
 	{
 		return __package.levelArray.Length;
 	}

@@ -45,7 +45,7 @@ public class LevelPageHandler : ScrollItem
 	private void UpdatePage(int page)
 	{
 
-		int packageCount = sceneHandler.GetPackageCount();
+		int levelCount = sceneHandler.GetLevelCount();
 		List<Level> levelList = sceneHandler.GetLevelPage(page);
 
 		int i = 0;
@@ -59,7 +59,7 @@ public class LevelPageHandler : ScrollItem
 
 			CBUtility.SetActiveOptimizely(widget.ObjCached, true);
 			Level level = levelList[i];
-			widget.SetLevel(level, (level.levelIndex == packageCount - 1));
+			widget.SetLevel(level, (level.levelIndex == levelCount - 1));
 			++i;
 		});
 	}
