@@ -636,16 +636,13 @@ public class PuzzleCtrl : MonoBehaviour
     {
         var pos1 = new Vector2(dot1.x, dot1.y);
         var pos2 = new Vector2(dot2.x, dot2.y);
-        var dist = CalcDistanceForCursor(pos1, pos2);
-        return dist;
+        return CalcDistanceForCursor(pos1, pos2);
     }
 
     public static float CalcDistanceForCursor(Dot dot, Vector2 point)
     {
         var pos1 = new Vector2(dot.x, dot.y);
-        var pos2 = point;
-        var dist = CalcDistanceForCursor(pos1, pos2);
-        return dist;
+        return CalcDistanceForCursor(pos1, point);
     }
 
     public static float CalcDistanceForCursor(Line line, Vector2 point)
@@ -670,8 +667,7 @@ public class PuzzleCtrl : MonoBehaviour
         }
 
         float tpqrt = -1.0f * (pos3.x - pos1.x) * (pos2.y - pos1.y) + (pos3.y - pos1.y) * (pos2.x - pos1.x);
-        var dist3 = Mathf.Abs(tpqrt / dist12);
-        return dist3;
+        return Mathf.Abs(tpqrt / dist12);
     }
 
     public static Dot FindNearestDot(Board board, Vector3 pos, float limitDist = 100f)

@@ -29,8 +29,7 @@ public class DotObject : RecycledPrefab
 
         DotObject item = PrefabRoot.GetItem("DotObject", alias, tfmParent) as DotObject;
 
-        var gameObject = item.lblCount.gameObject;
-        gameObject.SetActiveOptimizely(showVisibly);
+        item.lblCount.gameObject.SetActiveOptimizely(showVisibly);
         item.allowSearchCursorTarget = true;
         item.TfmCached.localScale = Vector3.one;
         return item;

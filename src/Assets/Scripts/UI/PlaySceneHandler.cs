@@ -137,7 +137,6 @@ public class PlaySceneHandler : UGUIScene
 	{
 		if (UGUIViewController.currentHandler != null && UGUIViewController.currentHandler.ObjCached.name.Equals("PlayScene"))
 		{
-			PlaySceneHandler playSceneHandler = SingletonMonoBehaviour<UGUIRoot>.Instance.GetPlayScene();
 			return;
 		}
 		UGUIScene.ChangeTo("PlayScene", new UGUIRoot.Parameter()
@@ -765,8 +764,7 @@ public class PlaySceneHandler : UGUIScene
 	/// </summary>
 	private bool UseHint()
 	{
-		bool succeededUsingHint = Wallet.Use("hint");
-		return succeededUsingHint;
+		return Wallet.Use("hint");
 	}
 
 	public virtual void HideHint()
@@ -1043,9 +1041,7 @@ public class PlaySceneHandler : UGUIScene
 			BMSoundHelper.Play("11_nextlevel");
 			this.LeaveLevel(true, true);
 			
-			Data.Package currentPackage = DataContainer<Root>.Data.FindPackage(this._currentPackageName);
 			Data.Level nextLevel = DataContainer<Root>.Data.FindLevel(this._currentPackageName, this.currentLevelIndex);
-			int levelIndex = nextLevel.levelIndex;
 			this.LoadLevel(nextLevel);
 		};
 
@@ -1074,8 +1070,7 @@ public class PlaySceneHandler : UGUIScene
 
 	private void HandleOnCloseClearPopup(UGUIRoot.Parameter parameter)
 	{
-		bool isTransparent = false;
-		SetBackgroundTransparent(isTransparent);
+		SetBackgroundTransparent(false);
 	}
 	
 	private void SetBackgroundTransparent(bool isTransparent)
