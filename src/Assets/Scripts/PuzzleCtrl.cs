@@ -655,19 +655,19 @@ public class PuzzleCtrl : MonoBehaviour
         var eps = 0.0001f;
         if (Mathf.Abs(dist12) < eps) return CalcDistanceForCursor(pos1, pos3);
 
-        float usqr = (pos3.x - pos1.x) * (pos2.x - pos1.x) + (pos3.y - pos1.y) * (pos2.y - pos1.y);
-        usqr /= dist12;
-        if (usqr < 0)
+        float projection = (pos3.x - pos1.x) * (pos2.x - pos1.x) + (pos3.y - pos1.y) * (pos2.y - pos1.y);
+        projection /= dist12;
+        if (projection < 0)
         {
             return float.MaxValue;
         }
-        else if (usqr > dist12)
+        else if (projection > dist12)
         {
             return float.MaxValue;
         }
 
-        float tpqrt = -1.0f * (pos3.x - pos1.x) * (pos2.y - pos1.y) + (pos3.y - pos1.y) * (pos2.x - pos1.x);
-        return Mathf.Abs(tpqrt / dist12);
+        float cross = -1.0f * (pos3.x - pos1.x) * (pos2.y - pos1.y) + (pos3.y - pos1.y) * (pos2.x - pos1.x);
+        return Mathf.Abs(cross / dist12);
     }
 
     public static Dot FindNearestDot(Board board, Vector3 pos, float limitDist = 100f)
