@@ -934,11 +934,11 @@ public class PlaySceneHandler : UGUIScene
 			bool isThisPackageEndOfContinent = packageIndex >= packArray.Length;
 			if (!wasCleared && !isThisPackageEndOfContinent)
 			{
-				Package _nextPackage = packArray[packageIndex];
-				Data.Level nextLevel = _nextPackage.levelArray[0];
-				if (!_nextPackage.record.isLocked)
+				Package nextPackage = packArray[packageIndex];
+				Data.Level nextLevel = nextPackage.levelArray[0];
+				if (!nextPackage.record.isLocked)
 				{
-					LocalDataCenter.nextPlayLevel.SetNextLevel(true, _nextPackage, nextLevel);
+					LocalDataCenter.nextPlayLevel.SetNextLevel(true, nextPackage, nextLevel);
 				}
 			}
 		}
