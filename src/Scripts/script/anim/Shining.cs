@@ -18,10 +18,10 @@ public class Shining : MonoBehaviour {
         transform.rotation = Quaternion.Euler(0, 0, 0);
 
         float endvalue = isClockwise ? -360 : 360;
-        var pp = new TweenParms().Prop("localRotation", new PlugQuaternion(new Vector3(0, 0, endvalue), EaseType.Linear, false).Beyond360())
+        var parms = new TweenParms().Prop("localRotation", new PlugQuaternion(new Vector3(0, 0, endvalue), EaseType.Linear, false).Beyond360())
             .Loops(-1, LoopType.Restart);
 
-        tweener = HOTween.To(transform, duration, pp);
+        tweener = HOTween.To(transform, duration, parms);
     }
 
     void OnDisable() {
