@@ -291,10 +291,10 @@ public class PuzzleCtrl : MonoBehaviour
             lineObj.SetItemInfo(currentColorIndex);
             SetLineObjectShape(lineObj);
 
-            float width = (line.dot2.dotObject.rtfmDot.position.x + line.dot1.dotObject.rtfmDot.position.x);
-            float height = (line.dot2.dotObject.rtfmDot.position.y + line.dot1.dotObject.rtfmDot.position.y);
+            float sumX = (line.dot2.dotObject.rtfmDot.position.x + line.dot1.dotObject.rtfmDot.position.x);
+            float sumY = (line.dot2.dotObject.rtfmDot.position.y + line.dot1.dotObject.rtfmDot.position.y);
 
-            Vector3 destination = new Vector3(width * 0.5f, height * 0.5f, 0);
+            Vector3 destination = new Vector3(sumX * 0.5f, sumY * 0.5f, 0);
             lineObj.TfmCached.position = destination;
 
             line.lineObject = lineObj;
