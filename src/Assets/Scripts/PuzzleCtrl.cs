@@ -291,10 +291,10 @@ public class PuzzleCtrl : MonoBehaviour
             lineObj.SetItemInfo(currentColorIndex);
             SetLineObjectShape(lineObj);
 
-            float width = (line.dot2.dotObject.rtfmDot.position.x + line.dot1.dotObject.rtfmDot.position.x);
-            float height = (line.dot2.dotObject.rtfmDot.position.y + line.dot1.dotObject.rtfmDot.position.y);
+            float sumX = (line.dot2.dotObject.rtfmDot.position.x + line.dot1.dotObject.rtfmDot.position.x);
+            float sumY = (line.dot2.dotObject.rtfmDot.position.y + line.dot1.dotObject.rtfmDot.position.y);
 
-            Vector3 destination = new Vector3(width * 0.5f, height * 0.5f, 0);
+            Vector3 destination = new Vector3(sumX * 0.5f, sumY * 0.5f, 0);
             lineObj.TfmCached.position = destination;
 
             line.lineObject = lineObj;
@@ -636,16 +636,13 @@ public class PuzzleCtrl : MonoBehaviour
     {
         var pos1 = new Vector2(dot1.x, dot1.y);
         var pos2 = new Vector2(dot2.x, dot2.y);
-        var dist = CalcDistanceForCursor(pos1, pos2);
-        return dist;
+        return CalcDistanceForCursor(pos1, pos2);
     }
 
     public static float CalcDistanceForCursor(Dot dot, Vector2 point)
     {
         var pos1 = new Vector2(dot.x, dot.y);
-        var pos2 = point;
-        var dist = CalcDistanceForCursor(pos1, pos2);
-        return dist;
+        return CalcDistanceForCursor(pos1, point);
     }
 
     public static float CalcDistanceForCursor(Line line, Vector2 point)
@@ -658,20 +655,19 @@ public class PuzzleCtrl : MonoBehaviour
         var eps = 0.0001f;
         if (Mathf.Abs(dist12) < eps) return CalcDistanceForCursor(pos1, pos3);
 
-        float usqr = (pos3.x - pos1.x) * (pos2.x - pos1.x) + (pos3.y - pos1.y) * (pos2.y - pos1.y);
-        usqr /= dist12;
-        if (usqr < 0)
+        float projection = (pos3.x - pos1.x) * (pos2.x - pos1.x) + (pos3.y - pos1.y) * (pos2.y - pos1.y);
+        projection /= dist12;
+        if (projection < 0)
         {
             return float.MaxValue;
         }
-        else if (usqr > dist12)
+        else if (projection > dist12)
         {
             return float.MaxValue;
         }
 
-        float tpqrt = -1.0f * (pos3.x - pos1.x) * (pos2.y - pos1.y) + (pos3.y - pos1.y) * (pos2.x - pos1.x);
-        var dist3 = Mathf.Abs(tpqrt / dist12);
-        return dist3;
+        float cross = -1.0f * (pos3.x - pos1.x) * (pos2.y - pos1.y) + (pos3.y - pos1.y) * (pos2.x - pos1.x);
+        return Mathf.Abs(cross / dist12);
     }
 
     public static Dot FindNearestDot(Board board, Vector3 pos, float limitDist = 100f)

@@ -137,7 +137,6 @@ public class PlaySceneHandler : UGUIScene
 	{
 		if (UGUIViewController.currentHandler != null && UGUIViewController.currentHandler.ObjCached.name.Equals("PlayScene"))
 		{
-			PlaySceneHandler playSceneHandler = SingletonMonoBehaviour<UGUIRoot>.Instance.GetPlayScene();
 			return;
 		}
 		UGUIScene.ChangeTo("PlayScene", new UGUIRoot.Parameter()
@@ -765,8 +764,7 @@ public class PlaySceneHandler : UGUIScene
 	/// </summary>
 	private bool UseHint()
 	{
-		bool succeededUsingHint = Wallet.Use("hint");
-		return succeededUsingHint;
+		return Wallet.Use("hint");
 	}
 
 	public virtual void HideHint()
@@ -936,11 +934,11 @@ public class PlaySceneHandler : UGUIScene
 			bool isThisPackageEndOfContinent = packageIndex >= packArray.Length;
 			if (!wasCleared && !isThisPackageEndOfContinent)
 			{
-				Package _nextPackage = packArray[packageIndex];
-				Data.Level nextLevel = _nextPackage.levelArray[0];
-				if (!_nextPackage.record.isLocked)
+				Package nextPackage = packArray[packageIndex];
+				Data.Level nextLevel = nextPackage.levelArray[0];
+				if (!nextPackage.record.isLocked)
 				{
-					LocalDataCenter.nextPlayLevel.SetNextLevel(true, _nextPackage, nextLevel);
+					LocalDataCenter.nextPlayLevel.SetNextLevel(true, nextPackage, nextLevel);
 				}
 			}
 		}
@@ -1043,9 +1041,7 @@ public class PlaySceneHandler : UGUIScene
 			BMSoundHelper.Play("11_nextlevel");
 			this.LeaveLevel(true, true);
 			
-			Data.Package currentPackage = DataContainer<Root>.Data.FindPackage(this._currentPackageName);
 			Data.Level nextLevel = DataContainer<Root>.Data.FindLevel(this._currentPackageName, this.currentLevelIndex);
-			int levelIndex = nextLevel.levelIndex;
 			this.LoadLevel(nextLevel);
 		};
 
@@ -1074,8 +1070,7 @@ public class PlaySceneHandler : UGUIScene
 
 	private void HandleOnCloseClearPopup(UGUIRoot.Parameter parameter)
 	{
-		bool isTransparent = false;
-		SetBackgroundTransparent(isTransparent);
+		SetBackgroundTransparent(false);
 	}
 	
 	private void SetBackgroundTransparent(bool isTransparent)
