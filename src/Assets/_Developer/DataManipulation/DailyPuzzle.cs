@@ -91,14 +91,13 @@ public class DailyPuzzle
 	{
 		const int TOTAL_DAY = 366;
 		const int HALF_DAY = 183;
-		int dif = difficulty;
 
-		System.Random rand = new System.Random (dif);
+		System.Random rand = new System.Random (difficulty);
 		List<int> arr = new List<int> ();
 		for (int i = 0; i < TOTAL_DAY; ++i)
 			arr.Add (i);
 
-		arr = ShuppleList (rand, arr);
+		arr = ShuffleList (rand, arr);
 		int index = DateTime.Today.DayOfYear - 1;
 		if (retry)
 			index = (index + HALF_DAY) % TOTAL_DAY;
@@ -106,15 +105,15 @@ public class DailyPuzzle
 		return arr [index];
 	}
 
-	List<T> ShuppleList<T>(System.Random random, List<T> suppleTarget)
+	List<T> ShuffleList<T>(System.Random random, List<T> shuffleTarget)
 	{
 		var result = new List<T>();
 
-		while (suppleTarget.Count > 0)
+		while (shuffleTarget.Count > 0)
 		{
-			int index = random.Next(0, suppleTarget.Count);
-			result.Add (suppleTarget [index]);
-			suppleTarget.RemoveAt (index);
+			int index = random.Next(0, shuffleTarget.Count);
+			result.Add (shuffleTarget [index]);
+			shuffleTarget.RemoveAt (index);
 		}
 
 		return result;
