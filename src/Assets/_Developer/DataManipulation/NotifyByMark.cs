@@ -59,7 +59,7 @@ public class NotifyByMark
 	public bool ExistsNewLevels(int page)
 	{
 		bool result = false;
-		int sink_pageCount = 0;
+		int packageCountOnPage = 0;
 		for (int i = 0; i < DataContainer<Data.Root>.Data.packageArray.Length; ++i)
 		{
 			var pack = DataContainer<Data.Root>.Data.packageArray[i];
@@ -70,7 +70,7 @@ public class NotifyByMark
 			if (pack.page != page)
 				continue;
 
-			sink_pageCount++;
+			packageCountOnPage++;
 
 			bool possible = IsPossibleToShowNewMark (pack.packageName, MakePackageKey (pack.packageName));
 
@@ -81,7 +81,7 @@ public class NotifyByMark
 		}
 
 		//[2017-07-28] 페이지 별 팩 개수와 마지막으로 저장된 개수가 다르면 본 기록을 지운다.
-		string key = string.Format (NEW_MARK_MAINSCENE_PACK_FORMAT, page, sink_pageCount);
+		string key = string.Format (NEW_MARK_MAINSCENE_PACK_FORMAT, page, packageCountOnPage);
 		if (PlayerPrefsHelper.HasKey (key))
 			return false;
 		
@@ -90,7 +90,7 @@ public class NotifyByMark
 
 	public void MarkPackageButtonAsClicked(int page)
 	{
-		int sink_pageCount = 0;
+		int packageCountOnPage = 0;
 
 		for (int i = 0; i < DataContainer<Data.Root>.Data.packageArray.Length; ++i)
 		{
@@ -102,10 +102,10 @@ public class NotifyByMark
 			if (pack.page != page)
 				continue;
 
-			sink_pageCount++;
+			packageCountOnPage++;
 		}
 
-		var key = string.Format (NEW_MARK_MAINSCENE_PACK_FORMAT, page, sink_pageCount);
+		var key = string.Format (NEW_MARK_MAINSCENE_PACK_FORMAT, page, packageCountOnPage);
 		PlayerPrefsHelper.intValue [key] = 1;
 	}
 }
