@@ -31,12 +31,11 @@ public class AFLogSender
                 return;
         }
 
-        string eventName = dayEventStr;
         Dictionary<string, string> values = new Dictionary<string, string>();
 
         values.Add(dayEventStr, "1");
 
-        AppsFlyer.trackRichEvent(eventName, values);
+        AppsFlyer.trackRichEvent(dayEventStr, values);
     }
 
     public static void SendClearEvent(string packageName, int levelIndex)
@@ -64,12 +63,11 @@ public class AFLogSender
                             UberDebug.LogChannel("apssflyer log", "clear level oak.30 : " + clearEventStr);
                         }
 
-                        string eventName = clearEventStr;
                         Dictionary<string, string> values = new Dictionary<string, string>();
 
                         values.Add(clearEventStr, "1");
 
-                        AppsFlyer.trackRichEvent(eventName, values);
+                        AppsFlyer.trackRichEvent(clearEventStr, values);
                         break;
                     default:
                         break;
