@@ -10,9 +10,7 @@ public class DailyPuzzlePlayMorePopupHandler : UGUIPopup
     
     public static void OpenDailyPuzzlePlayMorePopup(UGUIRoot.UGUIParamDelegate onClose = null)
     {
-        var name = "DailyPuzzlePlayMorePopup";
-        var callback = onClose;
-        UGUIPopup.ShowPopup(name, null, callback);
+        UGUIPopup.ShowPopup("DailyPuzzlePlayMorePopup", null, onClose);
     }
 
     private UGUIRoot.Parameter CreateParam(bool confirm)
