@@ -31,7 +31,7 @@ public static class LocalDataCenter
 			DailyReward.isRepeatDailyReward = false;
 			DailyReward.isProgressive = false;
 			DailyReward.timeType = DailyReward.TIME_TYPE.HOUR_24;
-			DailyReward.limit = 7;
+			DailyReward.limit = SevenDayRewardPopupHandler.REWARD_DAY_COUNT;
 		}
 		public bool Visit(out int today)
 		{
@@ -55,7 +55,7 @@ public static class LocalDataCenter
 		{
 			int next = -1;
 
-			for (int i = 7; i >= 1; i--) {
+			for (int i = SevenDayRewardPopupHandler.REWARD_DAY_COUNT; i >= 1; i--) {
 				string key = "PriveLioDailyReward" + i;
 				if (PlayerPrefsHelper.HasKey (key)) {
 					next = i + 1;
