@@ -91,16 +91,16 @@ public static class LocalDataCenter
 
 		public void Save()
 		{
-			string INTVALUE_KEY_PLAY = "key.nextplaylevel";
-			PlayerPrefsHelper.strValue [INTVALUE_KEY_PLAY] = string.Format ("{0}#{1}#{2}",isExist, packageName, levelIndex);
+			string STRVALUE_KEY_PLAY = "key.nextplaylevel";
+			PlayerPrefsHelper.strValue [STRVALUE_KEY_PLAY] = string.Format ("{0}#{1}#{2}",isExist, packageName, levelIndex);
 		}
 		public LocalDataCenter.NextPlayLevel Load()
 		{
-			string INTVALUE_KEY_PLAY = "key.nextplaylevel";
-			if (PlayerPrefsHelper.HasKey (INTVALUE_KEY_PLAY) == false)
+			string STRVALUE_KEY_PLAY = "key.nextplaylevel";
+			if (PlayerPrefsHelper.HasKey (STRVALUE_KEY_PLAY) == false)
 				return null;
 
-			string valueFetch = PlayerPrefsHelper.strValue [INTVALUE_KEY_PLAY];
+			string valueFetch = PlayerPrefsHelper.strValue [STRVALUE_KEY_PLAY];
 			string[] tokens = valueFetch.Split ('#');
 			if (bool.TryParse(tokens[0], out isExist) == false) {
 				Debugger.Assert (false, "nextlevel.parse.failed.bool");
