@@ -255,7 +255,7 @@ public class ClearPopupHandler : UGUIPopup
 
     private void HandleOnEarnHint()
     {
-        DWATTHelper.logEvent("UseVideoAds", new object[] { "Complete", string.Empty });
+        DWATTHelper.logEvent("UseVideoAds", "Complete", string.Empty);
         CBUtility.Gain("hint", 1);
     }
 

@@ -122,7 +122,7 @@ public class DailyPuzzleClearPopupHandler : UGUIPopup
 
     void HandleOnEarnHint()
     {
-        DWATTHelper.logEvent("UseVideoAds", new object[] { "Complete", string.Empty });
+        DWATTHelper.logEvent("UseVideoAds", "Complete", string.Empty);
         CBUtility.Gain("hint", 1);
     }
 

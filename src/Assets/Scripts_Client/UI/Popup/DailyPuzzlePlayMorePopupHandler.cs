@@ -73,7 +73,7 @@ public class DailyPuzzlePlayMorePopupHandler : UGUIPopup
 
     void HandleOnEarnHint()
     {
-        DWATTHelper.logEvent("UseVideoAds", new object[] { "Complete", string.Empty });
+        DWATTHelper.logEvent("UseVideoAds", "Complete", string.Empty);
         CBUtility.Gain("hint", 1);
     }
 

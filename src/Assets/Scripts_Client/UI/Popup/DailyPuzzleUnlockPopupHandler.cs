@@ -78,7 +78,7 @@ public class DailyPuzzleUnlockPopupHandler : UGUIPopup
 
     void HandleOnEarnHint()
     {
-        DWATTHelper.logEvent("UseVideoAds", new object[] { "Complete", string.Empty });
+        DWATTHelper.logEvent("UseVideoAds", "Complete", string.Empty);
         CBUtility.Gain("hint", 1);
     }
 
