@@ -10,9 +10,7 @@ public class DailyPuzzlePlayMorePopupHandler : UGUIPopup
     
     public static void OpenDailyPuzzlePlayMorePopup(UGUIRoot.UGUIParamDelegate onClose = null)
     {
-        var name = "DailyPuzzlePlayMorePopup";
-        var callback = onClose;
-        UGUIPopup.ShowPopup(name, null, callback);
+        UGUIPopup.ShowPopup("DailyPuzzlePlayMorePopup", null, onClose);
     }
 
     private UGUIRoot.Parameter CreateParam(bool confirm)
@@ -75,7 +73,7 @@ public class DailyPuzzlePlayMorePopupHandler : UGUIPopup
 
     void HandleOnEarnHint()
     {
-        DWATTHelper.logEvent("UseVideoAds", new object[] { "Complete", string.Empty });
+        DWATTHelper.logEvent("UseVideoAds", "Complete", string.Empty);
         CBUtility.Gain("hint", 1);
     }
 
