@@ -183,9 +183,9 @@ public class AdManager : MonoBehaviour
 
         if (mode != 0x111)
         {
-            useVideo = ((mode & 0x100) != 0);
-            useInterstitial = ((mode & 0x010) != 0);
-            useBanner = ((mode & 0x001) != 0);
+            useVideo = ((mode & AdManagerMode.Video) != 0);
+            useInterstitial = ((mode & AdManagerMode.Interstitial) != 0);
+            useBanner = ((mode & AdManagerMode.Banner) != 0);
         }
 
         Debugger.Log("AdManager.Run use Video : " + useVideo + ", Interstiial : " + useInterstitial + ", Banner : " + useBanner);
