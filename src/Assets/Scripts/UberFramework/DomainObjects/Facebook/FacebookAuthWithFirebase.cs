@@ -82,8 +82,7 @@ public class FacebookAuthWithFirebase
             List<string> permissions = new List<string>();
             permissions.Add("public_profile");
             permissions.Add("email");
-            List<string> permissionList = permissions;
-            FB.LogInWithReadPermissions(permissionList, result => AuthCallback(result, callback));
+            FB.LogInWithReadPermissions(permissions, result => AuthCallback(result, callback));
         }
         else
         {
