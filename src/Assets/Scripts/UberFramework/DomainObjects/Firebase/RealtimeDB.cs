@@ -19,10 +19,10 @@ public class RealtimeDB
         {
         }
 
-        public UserData(string displayName, string emaill, string photoUrl, string loginDate)
+        public UserData(string displayName, string email, string photoUrl, string loginDate)
         {
             userName = displayName;
-            userEmail = emaill;
+            userEmail = email;
             userPhotoUrl = photoUrl;
             userLoginDate = loginDate;
 
