@@ -152,12 +152,11 @@ public class RealtimeDB
     public void UpdateUser(string userId, string displayName, string email, string photoUrl, System.Action<bool> callback)
     {
         Log("FIREBASE]UpdateUser");
-        string currentUserId = userId;
         string completedDisplayName = displayName;
         string encodedPhotoUrl = WWW.EscapeURL(photoUrl);
 
         if (DefineHelper.IsEditor == true)
-            completedDisplayName = currentUserId;
+            completedDisplayName = userId;
 
         PlayerPrefsHelper.strValue["key.firebase.username"] = completedDisplayName;
         PlayerPrefsHelper.strValue["key.firebase.email"] = email;
@@ -169,7 +168,7 @@ public class RealtimeDB
 
         Log("userid : " + userId);
 
-        reference.Child("users").Child(currentUserId).GetValueAsync().ContinueWith(taskToFindUser => MainThreadKeeper.AddQueue(() =>
+        reference.Child("users").Child(userId).GetValueAsync().ContinueWith(taskToFindUser => MainThreadKeeper.AddQueue(() =>
         {
             Log("taskToFindUser");
             if (taskToFindUser.IsCompleted == false || taskToFindUser.IsFaulted || taskToFindUser.IsCanceled)
@@ -187,7 +186,7 @@ public class RealtimeDB
             {
                 Log("existUserData:false");
 
-                SendDataToRemote(currentUserId, data, callback);
+                SendDataToRemote(userId, data, callback);
                 return;
             }
 
@@ -195,7 +194,7 @@ public class RealtimeDB
             {
                 Log("taskToFindUser.Result(snapshot) is not null, but existUserData:false");
 
-                SendDataToRemote(currentUserId, data, callback);
+                SendDataToRemote(userId, data, callback);
                 return;
             }
 
@@ -208,7 +207,7 @@ public class RealtimeDB
             Log("userDataBody is empty :" + string.IsNullOrEmpty(userDataBody));
             UserData remoteUserData = JsonReader.Deserialize<UserData>(userDataBody);
 
-            SyncDataFromRemoteData(currentUserId, remoteUserData, callback);
+            SyncDataFromRemoteData(userId, remoteUserData, callback);
         })
         );
     }
