@@ -71,7 +71,7 @@ public class CloudSaveTests : IDisposable
 
 	static RealtimeDB.UserData Remote()
 	{
-		Task<DataSnapshot> task = FirebaseDatabase.DefaultInstance.RootReference.Child("users").Child(Account.LastConnectedFirebaseToken).GetValueAsync();
+		Task<DataSnapshot> task = FirebaseDatabase.DefaultInstance.RootReference.Child("users").Child(Account.LastConnectedFirebaseUserId).GetValueAsync();
 		Until(task);
 		return JsonReader.Deserialize<RealtimeDB.UserData>(task.Result.GetRawJsonValue());
 	}
@@ -101,7 +101,7 @@ public class CloudSaveTests : IDisposable
 		Login();
 
 		Assert.True(Account.Connected);
-		Assert.Equal(FirebaseAuth.DefaultInstance.CurrentUser.UserId, Account.LastConnectedFirebaseToken);
+		Assert.Equal(FirebaseAuth.DefaultInstance.CurrentUser.UserId, Account.LastConnectedFirebaseUserId);
 		RealtimeDB.UserData remote = Remote();
 		Assert.Equal(new[] { "Oak", "Spruce", "Cedar" }, remote.pack.ConvertAll(pack => pack.name));
 		Assert.Equal(new[] { 0 }, remote.pack[0].cleared);

@@ -6,8 +6,8 @@ using Facebook.Unity;
 
 public class FacebookAuthWithFirebase
 {
-    public bool Connected { get { return string.IsNullOrEmpty(LastConnectedFirebaseToken) == false; } }
-    public string LastConnectedFirebaseToken
+    public bool Connected { get { return string.IsNullOrEmpty(LastConnectedFirebaseUserId) == false; } }
+    public string LastConnectedFirebaseUserId
     {
         get
         {

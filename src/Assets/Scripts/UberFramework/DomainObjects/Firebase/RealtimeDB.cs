@@ -335,7 +335,7 @@ public class RealtimeDB
         localUserData = remoteData;
 
         SyncWithRootData(remoteData);
-        LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken = id;
+        LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseUserId = id;
 
         if (callback != null)
             callback(true);
@@ -355,12 +355,12 @@ public class RealtimeDB
         string photourl = PlayerPrefsHelper.strValue["key.firebase.photourl"];
         UserData data = new UserData(username, email, photourl, DateTime.Now.ToString("yyyyMMddHHmmss"));
 
-        SendDataToRemote(LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken, data, callback);
+        SendDataToRemote(LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseUserId, data, callback);
     }
 
     public void SendLevelDataAsCleared(string packageName, int levelIndex, bool cleared, bool unlocked, bool received, bool unlockStatusOfNextLevel)
     {
-        string id = LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken;
+        string id = LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseUserId;
 
         Log("Process - SendDataToRemote");
         int packIndex = localUserData.pack.FindIndex((UserData.PackageData item) => { return item.name.Equals(packageName); });
@@ -405,7 +405,7 @@ public class RealtimeDB
                 UnSyncedTaskCount--;
                 Log("Process - task is completed");
 
-                LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken = id;
+                LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseUserId = id;
 
                 if (callback != null)
                     callback(true);
