@@ -366,11 +366,11 @@ public class RealtimeDB
         int packIndex = localUserData.pack.FindIndex((UserData.PackageData item) => { return item.name.Equals(packageName); });
 
         UserData.PackageData syncedPackageData = SyncWithPackageData(packIndex, levelIndex, cleared, unlocked, received, unlockStatusOfNextLevel);
-        string responseData = JsonWriter.Serialize(syncedPackageData);
+        string packageDataJson = JsonWriter.Serialize(syncedPackageData);
 
         UnSyncedTaskCount++;
 
-        reference.Child("users").Child(id).Child("pack").Child(packIndex.ToString()).SetRawJsonValueAsync(responseData).ContinueWith(task => MainThreadKeeper.AddQueue(() =>
+        reference.Child("users").Child(id).Child("pack").Child(packIndex.ToString()).SetRawJsonValueAsync(packageDataJson).ContinueWith(task => MainThreadKeeper.AddQueue(() =>
         {
             if (task.IsCompleted == true && task.IsFaulted == false && task.IsCanceled == false)
             {
