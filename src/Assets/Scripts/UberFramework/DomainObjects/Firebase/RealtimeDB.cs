@@ -19,10 +19,10 @@ public class RealtimeDB
         {
         }
 
-        public UserData(string displayName, string emaill, string photoUrl, string loginDate)
+        public UserData(string displayName, string email, string photoUrl, string loginDate)
         {
             userName = displayName;
-            userEmail = emaill;
+            userEmail = email;
             userPhotoUrl = photoUrl;
             userLoginDate = loginDate;
 
@@ -152,12 +152,11 @@ public class RealtimeDB
     public void UpdateUser(string userId, string displayName, string email, string photoUrl, System.Action<bool> callback)
     {
         Log("FIREBASE]UpdateUser");
-        string currentUserId = userId;
         string completedDisplayName = displayName;
         string encodedPhotoUrl = WWW.EscapeURL(photoUrl);
 
         if (DefineHelper.IsEditor == true)
-            completedDisplayName = currentUserId;
+            completedDisplayName = userId;
 
         PlayerPrefsHelper.strValue["key.firebase.username"] = completedDisplayName;
         PlayerPrefsHelper.strValue["key.firebase.email"] = email;
@@ -169,7 +168,7 @@ public class RealtimeDB
 
         Log("userid : " + userId);
 
-        reference.Child("users").Child(currentUserId).GetValueAsync().ContinueWith(taskToFindUser => MainThreadKeeper.AddQueue(() =>
+        reference.Child("users").Child(userId).GetValueAsync().ContinueWith(taskToFindUser => MainThreadKeeper.AddQueue(() =>
         {
             Log("taskToFindUser");
             if (taskToFindUser.IsCompleted == false || taskToFindUser.IsFaulted || taskToFindUser.IsCanceled)
@@ -187,7 +186,7 @@ public class RealtimeDB
             {
                 Log("existUserData:false");
 
-                SendDataToRemote(currentUserId, data, callback);
+                SendDataToRemote(userId, data, callback);
                 return;
             }
 
@@ -195,7 +194,7 @@ public class RealtimeDB
             {
                 Log("taskToFindUser.Result(snapshot) is not null, but existUserData:false");
 
-                SendDataToRemote(currentUserId, data, callback);
+                SendDataToRemote(userId, data, callback);
                 return;
             }
 
@@ -208,7 +207,7 @@ public class RealtimeDB
             Log("userDataBody is empty :" + string.IsNullOrEmpty(userDataBody));
             UserData remoteUserData = JsonReader.Deserialize<UserData>(userDataBody);
 
-            SyncDataFromRemoteData(currentUserId, remoteUserData, callback);
+            SyncDataFromRemoteData(userId, remoteUserData, callback);
         })
         );
     }
@@ -336,7 +335,7 @@ public class RealtimeDB
         localUserData = remoteData;
 
         SyncWithRootData(remoteData);
-        LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken = id;
+        LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseUserId = id;
 
         if (callback != null)
             callback(true);
@@ -356,22 +355,22 @@ public class RealtimeDB
         string photourl = PlayerPrefsHelper.strValue["key.firebase.photourl"];
         UserData data = new UserData(username, email, photourl, DateTime.Now.ToString("yyyyMMddHHmmss"));
 
-        SendDataToRemote(LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken, data, callback);
+        SendDataToRemote(LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseUserId, data, callback);
     }
 
     public void SendLevelDataAsCleared(string packageName, int levelIndex, bool cleared, bool unlocked, bool received, bool unlockStatusOfNextLevel)
     {
-        string id = LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken;
+        string id = LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseUserId;
 
         Log("Process - SendDataToRemote");
         int packIndex = localUserData.pack.FindIndex((UserData.PackageData item) => { return item.name.Equals(packageName); });
 
         UserData.PackageData syncedPackageData = SyncWithPackageData(packIndex, levelIndex, cleared, unlocked, received, unlockStatusOfNextLevel);
-        string responseData = JsonWriter.Serialize(syncedPackageData);
+        string packageDataJson = JsonWriter.Serialize(syncedPackageData);
 
         UnSyncedTaskCount++;
 
-        reference.Child("users").Child(id).Child("pack").Child(packIndex.ToString()).SetRawJsonValueAsync(responseData).ContinueWith(task => MainThreadKeeper.AddQueue(() =>
+        reference.Child("users").Child(id).Child("pack").Child(packIndex.ToString()).SetRawJsonValueAsync(packageDataJson).ContinueWith(task => MainThreadKeeper.AddQueue(() =>
         {
             if (task.IsCompleted == true && task.IsFaulted == false && task.IsCanceled == false)
             {
@@ -406,7 +405,7 @@ public class RealtimeDB
                 UnSyncedTaskCount--;
                 Log("Process - task is completed");
 
-                LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseToken = id;
+                LocalDataCenter.facebookAuthWithFirebase.LastConnectedFirebaseUserId = id;
 
                 if (callback != null)
                     callback(true);
