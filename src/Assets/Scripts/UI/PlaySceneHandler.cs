@@ -286,7 +286,7 @@ public class PlaySceneHandler : UGUIScene
 	private void ConfigureColor()
 	{
 		colorIndex++;
-		if (colorIndex >= 5)
+		if (colorIndex >= UGUIResourceLinker.LINE_COLOR_COUNT)
 		{
 			colorIndex = 0;
 		}

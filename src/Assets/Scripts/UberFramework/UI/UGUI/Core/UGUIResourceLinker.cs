@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UGUIResourceLinker : SingletonMonoBehaviour<UGUIResourceLinker>
 {
-	private const int LINE_COLOR_COUNT = 5;
+	public const int LINE_COLOR_COUNT = 5;
 
 	public List<Material> matLineResourceList = new List<Material>();
 
